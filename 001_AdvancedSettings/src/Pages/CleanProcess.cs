@@ -1,0 +1,274 @@
+using System;
+using System.Linq;
+using System.Text;
+using System.Windows;
+using System.Windows.Controls;
+using System.Security.Permissions;
+using System.Security.Principal;
+using AdvancedSettings.courier;
+using System.Threading;
+
+using AdvancedSettings.Pages;
+using AdvancedSettings.Communication;
+using AdvancedSettings.Properties;
+using ZXPUpgrade;
+
+using XMLParser;
+using System.Windows.Threading;
+
+namespace AdvancedSettings.Pages
+{
+    /// <summary>
+    /// Interaction logic for CleanProcess.xaml
+    /// </summary>
+    public partial class CleanProcess : Window
+    {
+        public int nStep;
+        private Thread threadWatch;
+        private Thread threadStatus;
+        private CleanStatus oStatus;
+        private bool bExit;
+        private bool bHasError;
+
+        public CleanProcess()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Background loop that posts one status poll to the UI thread every second; the query,
+        /// parse and UI updates all run there. BeginInvoke does not wait, so the loop sees a bExit
+        /// set by a callback only on a later pass.
+        /// </summary>
+        private void RefreshThread()
+        {
+            // One buffer reused by every poll; its capacity matches the size passed to
+            // GetXMLWithType.
+            StringBuilder szXML = new StringBuilder(7024);
+            string strXML = "";
+            // Set once a clUndefined status has been seen; it decides whether clFailed means the
+            // printer was not ready yet or the cycle failed after starting.
+            bool bCleanStarted = false;
+
+            while (!bExit)
+            {
+                Thread.Sleep(1000);
+
+                Application.Current.Dispatcher.BeginInvoke((Action)delegate
+                {
+                    JaguarInvoke.GetXMLWithType((Application.Current as App).PrinterName,
+                        "Get Status",
+                        17,
+                        szXML,
+                        7024,
+                        "Get Status");
+
+                    strXML = szXML.ToString();
+
+                    JaguarInvoke.OutputDebugString(strXML);
+
+                    XMLParser.CleanLogParser parser = new XMLParser.CleanLogParser();
+                    parser.ParseCleanStatus(strXML, ref oStatus);
+                JaguarInvoke.OutputDebugString(oStatus.ToString());
+
+                // clUserCancel, clErrotCancel, clCompleted and clFailed with a printer error set
+                // bExit and relabel the button; every other status keeps polling.
+                switch (oStatus)
+                {
+                    case CleanStatus.clUndefined:
+                        {
+                            TxtHeading.Text = string.Concat(Properties.Resources.ResourceManager.GetString("IDS_CLEANING"), ".");
+                            lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PROGRESS");
+
+                            bCleanStarted = true;
+                        }
+                        break;
+                    case CleanStatus.clNotStarted:
+                        {
+                            TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPAREWITDOT");
+                            lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPAREWITDOT");
+                        }
+                        break;
+                    case CleanStatus.clFailed:
+                        if (!bCleanStarted)
+                        {
+                            TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPAREWITDOT");
+                            lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_NOTREADY");
+                        }
+                        else
+                        {
+                            ZMGeneralStatus generalStatus = new ZMGeneralStatus();
+
+                            GetPrinterStatus(ref generalStatus);
+                            // A clFailed with no printer error keeps polling and leaves the text
+                            // unchanged.
+                            if (generalStatus.error > 0)
+                            {
+                                TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_FAILED");
+                                lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_CARDJAM");
+                                btnCancel.Content = Properties.Resources.ResourceManager.GetString("IDS_CLOSE");
+                                btnCancel.IsEnabled = true;
+                                bExit = true;
+                            }
+                        }
+                        break;
+                    case CleanStatus.clUserCancel:
+                        TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_CANCELED");
+                        lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_RELOAD_RIBBONCARD");
+                        bExit = true;
+                        btnCancel.Content = Properties.Resources.ResourceManager.GetString("IDS_CLOSE");
+                        break;
+                    case CleanStatus.clErrotCancel:
+                        TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_CANCELED");
+                        lblText.Text = "";
+                        bExit = true;
+                        btnCancel.Content = Properties.Resources.ResourceManager.GetString("IDS_CLOSE");
+                        break;
+                    case CleanStatus.clWaitingForCard:
+                        TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_READY");
+                        lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_INSERTCARD");
+                        break;
+                    case CleanStatus.clCompleted:
+                        TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_COMPLETED");
+                        lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_RELOADRIBBONCARD");
+                        bExit = true;
+                        btnCancel.Content = Properties.Resources.ResourceManager.GetString("IDS_CLOSE");
+                        break;
+                    case CleanStatus.clPrintCard:
+                        TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPARE");
+                        lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_REMOVECARDS");
+                        break;
+                    case CleanStatus.clPrintRibbonPanel:
+                        TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPARE");
+                        lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_REMOVE_RIBBON");
+                        break;
+                    case CleanStatus.clRemoveForceRibbon:
+                        TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPARE");
+                        lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_REMOVE_RIBBONCARD");
+                        break;
+                }
+                });
+            }
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            ZMGeneralStatus generalStatus = new ZMGeneralStatus();
+
+            GetPrinterStatus(ref generalStatus);
+            // Cleaning starts only with no error (0) or one of these three codes; any other code
+            // leaves the not-ready message, and the button then just closes the dialog.
+            if (generalStatus.error != 4001
+                && generalStatus.error != 5001
+                && generalStatus.error != 7048
+                && generalStatus.error != 0)
+            {
+                TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPAREWITDOT");
+                lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PRINTERNOTREADY");
+                bHasError = true;
+                btnCancel.Content = Properties.Resources.ResourceManager.GetString("IDS_OK");
+                return;
+            }
+            // Second argument is 0 here; btnCancel_Click sends 1 to stop the cycle.
+            JaguarInvoke.CleanPrinter((Application.Current as App).PrinterName, 0);
+
+            lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPAREWITDOT");
+            TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPARE");
+            // Polling starts only after the clean command has been issued.
+            threadWatch = new Thread(this.RefreshThread);
+            threadWatch.Start();
+        }
+
+        /// <summary>
+        /// Returns false if the query or parse throws. The catch sets only status, so callers
+        /// reading error see whatever it held before.
+        /// </summary>
+        public bool GetPrinterStatus(ref ZMGeneralStatus generalStatus)
+        {
+            StringBuilder szXml = new StringBuilder(70240);
+            string strStatus = ""; 
+            XMLParser.GeneralStatusParser parser = new XMLParser.GeneralStatusParser();
+            try
+            {
+                // get (default) query string setup and query printer
+                JaguarInvoke.GetXML((Application.Current as App).PrinterName, "GetStatusGeneral", szXml, 70240);
+                strStatus = szXml.ToString();
+
+                parser.ParseXML(strStatus, ref generalStatus);
+            }
+            catch (Exception)
+            {
+                generalStatus.status = XMLParser.ZMPrinterStatus.ZMSTAT_CTRLERR;
+                return false;
+            }
+            return true;
+
+        }
+
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            StringBuilder szXML = new StringBuilder(7024);
+            string strXML = "";
+
+            // Set by Window_Loaded when the printer was not ready; no cycle was started, so the
+            // button only closes.
+            if (bHasError)
+            {
+                this.Close();
+                return;
+            }
+
+            // In these statuses the button closes the dialog instead of sending a stop; clFailed
+            // counts here even when the polling loop kept going.
+            switch (oStatus)
+            {
+                case CleanStatus.clUserCancel:
+                case CleanStatus.clErrotCancel:
+                case CleanStatus.clCompleted:
+                case CleanStatus.clFailed:
+                    // Ends the polling loop at its next check.
+                    bExit = true;
+                    if (threadWatch.ThreadState == ThreadState.Running)
+                        threadWatch.Abort();
+                    Close();
+                    return;
+            }
+
+            //else issue the advanced command to stop the operation
+            JaguarInvoke.CleanPrinter((Application.Current as App).PrinterName, 1);
+
+            // Blocks the UI thread for a second before reading the status once. Polling callbacks
+            // run on this thread too, so none changes oStatus while this handler runs.
+            Thread.Sleep(1000);
+            JaguarInvoke.GetXMLWithType((Application.Current as App).PrinterName,
+                "Get Status",
+                17,
+                szXML,
+                7024,
+                "Get Status");
+            strXML = szXML.ToString();
+            JaguarInvoke.OutputDebugString(strXML);
+
+            XMLParser.CleanLogParser parser = new XMLParser.CleanLogParser();
+            parser.ParseCleanStatus(strXML, ref oStatus);
+            JaguarInvoke.OutputDebugString(oStatus.ToString());
+
+            // Any other status leaves the dialog open and polling continues; a later click after
+            // clUserCancel or clErrotCancel closes it.
+            switch (oStatus)
+            {
+                case CleanStatus.clUserCancel:
+                    TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_CANCELED");
+                    lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_RELOADRIBBONCARD");
+                    bExit = true;
+                    break;
+                case CleanStatus.clErrotCancel:
+                    TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_CANCELED");
+                    lblText.Text = "";
+                    bExit = true;
+                    break;
+            }
+        }
+
+    }
+}
