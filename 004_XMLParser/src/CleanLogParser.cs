@@ -303,7 +303,7 @@ namespace XMLParser
             }
             else if (wszState.CompareTo("paused") == 0)
             {
-                return ZMPrinterStatus.PRINTER_STATE_PAUSING;
+                return ZMPrinterStatus.PRINTER_STATE_PAUSED;
             }
             else
             {

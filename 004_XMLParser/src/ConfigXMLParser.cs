@@ -167,6 +167,7 @@ namespace XMLParser
                     feederValue = eFeedMode.auto;
                     break;
                 case "alreadyinprinter":
+                case "inprinter":
                     feederValue = eFeedMode.alreadyinprinter;
                     break;
             }
@@ -264,15 +265,15 @@ namespace XMLParser
                     return RibbonName.RIBBON_NAME_SCRATCH_OFF;
 
 
-                case "UcYMCK":
+                case "ucymck":
                     return RibbonName.RIBBON_NAME_UCYMCK;
-                case "Black Wax":
+                case "black wax":
                     return RibbonName.RIBBON_NAME_BLACK_WAX;
-                case "Overlay":
+                case "overlay":
                     return RibbonName.RIBBON_NAME_OVERLAY;
-                case "Hologram":
+                case "hologram":
                     return RibbonName.RIBBON_NAME_HOLOGRAM;
-                case "WrKr":
+                case "wrkr":
                     return RibbonName.RIBBON_NAME_WRKR;
 
                 default:
@@ -815,11 +816,12 @@ namespace XMLParser
                     pNode = null;
                 }
 
-                // White Mono Resin
+                // White Mono Resin is the x-resin setting: both names share the one object, so
+                // an edit through either is written back as x-resin.
                 pNode = xmlNode.SelectSingleNode("x-resin");
                 if (pNode != null)
                 {
-                    GetMinMaxValue(pNode, ref powerAdjustments.whiteMonoResin);
+                    powerAdjustments.whiteMonoResin = powerAdjustments.xresin;
                     pNode = null;
                 }
             } //end try
@@ -2559,7 +2561,7 @@ namespace XMLParser
             }
 
             // Jaguar2 Cleaning Thresholds
-            pNode = xmlDoc.DocumentElement.SelectSingleNode("/configuration/cleaning_thresholds");
+            pNode = xmlDoc.DocumentElement.SelectSingleNode("/configuration/cleaning_thresholds[last()]");
             if (pNode != null)
             {
                 GetJaguarCleaningThresholds(pNode, ref printerConfig.cleaningThresholds, ref errorText);

@@ -136,7 +136,7 @@ namespace XMLParser
                     return "hologram";
                 case LaminateRegistration.contact:
                     return "contact";
-                case LaminateRegistration.none:
+                case LaminateRegistration.noreg:
                     return "none";
             }
             return "none";
@@ -246,10 +246,9 @@ namespace XMLParser
                     {
                         xmlWriter.WriteStartElement("eap");
                         xmlWriter.WriteElementString("method", wirelessParams.strEAP);
-                        // CompareTo throws when strEAP is null, so an EAP configuration must carry
-                        // a method string. The tunnel element is written only when the method is
-                        // exactly "ttls", case-sensitive.
-                        if (wirelessParams.strEAP.CompareTo("ttls") == 0)
+                        // The tunnel element is written only when the method is exactly "ttls",
+                        // case-sensitive; a null method writes no tunnel.
+                        if (wirelessParams.strEAP == "ttls")
                         {
                             xmlWriter.WriteElementString("ttls_tunnel", wirelessParams.strAut);
                         }
@@ -332,10 +331,9 @@ namespace XMLParser
         {
             WriteMinMaxValue(ref xmlWriter, "card_center_x_offset", mechanicalAdjustments.cardCenterXOffset);
             WriteMinMaxValue(ref xmlWriter, "card_mag_x_offset", mechanicalAdjustments.cardMagXOffset);
-            WriteMinMaxValue(ref xmlWriter, "card_smart_card_x_offset", mechanicalAdjustments.smartCardXOffset);
             WriteMinMaxValue(ref xmlWriter, "card_center_y_offset", mechanicalAdjustments.cardCenterYOffset);
-            // This reuses the card_smart_card_x_offset name, so the element appears twice with
-            // smartCardXOffset first and contact_x_offset second.
+            // card_smart_card_x_offset is written once, from contact_x_offset, the field the
+            // pages edit (the parser reads smartCardXOffset from the same element).
             WriteMinMaxValue(ref xmlWriter, "card_smart_card_x_offset", mechanicalAdjustments.contact_x_offset);
             WriteMinMaxValue(ref xmlWriter, "card_smart_card_lf_x_offset", mechanicalAdjustments.lf_x_offset);
             WriteMinMaxValue(ref xmlWriter, "card_smart_card_uhf_x_offset", mechanicalAdjustments.uhf_x_offset);

@@ -810,13 +810,13 @@ namespace XMLParser
         {
             switch (KMode)
             {
-                case K_MODE_TEXT:
+                case (int)KPanelOptimizationEnum.Text:
                     return "text";
-                case K_MODE_BARCODE:
+                case (int)KPanelOptimizationEnum.Barcode:
                     return "barcode";
-                case K_MODE_PICTURE:
+                case (int)KPanelOptimizationEnum.Photo:
                     return "picture";
-                case K_MODE_MIXED:
+                case (int)KPanelOptimizationEnum.Mixed:
                 default:
                     return "mixed";
             }
@@ -1187,8 +1187,8 @@ namespace XMLParser
             trackSubNode = trackNode.SelectSingleNode("TrackDataFormat");
             if (trackSubNode != null)
             {
-                // Only "ascii", in any case, selects ASCII. Anything else is treated as Binary.
-                trackAttributes.trackDataFormat = (trackSubNode.InnerText.ToLower().Equals("ascii")) ? MagDataFormatEnum.ASCII : MagDataFormatEnum.Binary;
+                // Only "ascii", in any case, selects ASCII. Anything else is treated as Hex.
+                trackAttributes.trackDataFormat = (trackSubNode.InnerText.ToLower().Equals("ascii")) ? MagDataFormatEnum.Ascii : MagDataFormatEnum.Hex;
             }
             trackSubNode = trackNode.SelectSingleNode("TrackDensity");
             if (trackSubNode != null) { trackAttributes.trackDensity = Int32.Parse(trackSubNode.InnerText); }
@@ -1605,10 +1605,10 @@ namespace XMLParser
                 
                 node = xmlDocument.DocumentElement.SelectSingleNode("/TelvoTixPrinterSettings/FrontRotation");
                 // The comparison is case-sensitive: only "yes" selects Rotate_180.
-                if (node != null) { devmode.frontRotation = node.InnerText.Equals("yes") ? RotationEnum.Rotate_180 : RotationEnum.NoRotation; node = null; }
+                if (node != null) { devmode.frontRotation = node.InnerText.Equals("yes") ? RotationEnum.Rotate_180 : RotationEnum.Rotate_0; node = null; }
                 
                 node = xmlDocument.DocumentElement.SelectSingleNode("/TelvoTixPrinterSettings/BackRotation");
-                if (node != null) { devmode.backRotation = node.InnerText.Equals("yes") ? RotationEnum.Rotate_180 : RotationEnum.NoRotation; node = null; }
+                if (node != null) { devmode.backRotation = node.InnerText.Equals("yes") ? RotationEnum.Rotate_180 : RotationEnum.Rotate_0; node = null; }
                 
                 node = xmlDocument.DocumentElement.SelectSingleNode("/TelvoTixPrinterSettings/CardType");
                 if (node != null) { devmode.cardType = BYTE.Parse(node.InnerText); node = null; }
@@ -1886,8 +1886,8 @@ namespace XMLParser
                 // reads back as landscape (2).
                 CreateNodeWithAttribute(devmodeWriter, "dmOrientation", OrientationToString(devmode.dm.dmOrientation), "Type", "string");
                 CreateNodeWithAttribute(devmodeWriter, "dmPaperSize", devmode.dm.dmPaperSize.ToString(), "Type", "short");
-                CreateNodeWithAttribute(devmodeWriter, "dmPapaerLength", devmode.dm.dmPaperLength.ToString(), "Type", "short");
-                CreateNodeWithAttribute(devmodeWriter, "dmPapaerWidth", devmode.dm.dmPaperWidth.ToString(), "Type", "short");
+                CreateNodeWithAttribute(devmodeWriter, "dmPaperLength", devmode.dm.dmPaperLength.ToString(), "Type", "short");
+                CreateNodeWithAttribute(devmodeWriter, "dmPaperWidth", devmode.dm.dmPaperWidth.ToString(), "Type", "short");
                 CreateNodeWithAttribute(devmodeWriter, "dmScale", devmode.dm.dmScale.ToString(), "Type", "short");
                 CreateNodeWithAttribute(devmodeWriter, "dmCopies", devmode.dm.dmCopies.ToString(), "Type", "short");
                 CreateNodeWithAttribute(devmodeWriter, "dmDefaultSource", CardSourceToString(devmode.dm.dmDefaultSource), "Type", "string");
@@ -1955,8 +1955,8 @@ namespace XMLParser
                 // For Mono
                 CreateNodeWithAttribute(devmodeWriter, "MonoIPOptionsFront", MonoChromeConvToString(devmode.frontMono.monoOption), "Type", "string");
                 CreateNodeWithAttribute(devmodeWriter, "MonoIPOptionsBack", MonoChromeConvToString(devmode.backMono.monoOption), "Type", "string");
-                // The enum is cast to int and mapped through the K_MODE_* constants. A value with
-                // no matching constant is written as "mixed".
+                // The enum is cast to int and mapped by its KPanelOptimizationEnum value. A value
+                // with no matching member is written as "mixed".
                 CreateNodeWithAttribute(devmodeWriter, "FrontKMode", KModeToString((int)devmode.frontMono.kMode), "Type", "int");
                 CreateNodeWithAttribute(devmodeWriter, "BackKMode", KModeToString((int)devmode.backMono.kMode), "Type", "int");
                 CreateNodeWithAttribute(devmodeWriter, "FrontMonoThreshold", devmode.frontMono.threshold.ToString(), "Type", "int");
@@ -2159,9 +2159,10 @@ namespace XMLParser
         private bool AddTrackAttributes(XmlWriter Writer, TrackAttributes trackAttributes)
         {
             CreateNodeWithAttribute(Writer, "TrackDataFormat", trackAttributes.trackDataFormat.ToString(), "Type", "string");
-            CreateNodeWithAttribute(Writer, "CharSize", trackAttributes.charSize.ToString(), "Type", "int");
-            CreateNodeWithAttribute(Writer, "SentinelStart", trackAttributes.sentinelStart.ToString(), "Type", "CHAR");
-            CreateNodeWithAttribute(Writer, "SentinelEnd", trackAttributes.sentinelEnd.ToString(), "Type", "CHAR");
+            CreateNodeWithAttribute(Writer, "CharSize", Convert.ToString(trackAttributes.charSize), "Type", "int");
+            // An unset sentinel ('\0' cannot stand in XML) is left out; the reader then keeps its own.
+            if (trackAttributes.sentinelStart != '\0') { CreateNodeWithAttribute(Writer, "SentinelStart", trackAttributes.sentinelStart.ToString(), "Type", "CHAR"); }
+            if (trackAttributes.sentinelEnd != '\0') { CreateNodeWithAttribute(Writer, "SentinelEnd", trackAttributes.sentinelEnd.ToString(), "Type", "CHAR"); }
             CreateNodeWithAttribute(Writer, "SentinelStartOffset", trackAttributes.sentinelFormat.ToString(), "Type", "int");
             CreateNodeWithAttribute(Writer, "TrackDensity", trackAttributes.trackDensity.ToString(), "Type", "int");
             CreateNodeWithAttribute(Writer, "Parity", ParityToString(trackAttributes.parity), "Type", "string");
