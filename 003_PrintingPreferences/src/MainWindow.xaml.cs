@@ -524,12 +524,12 @@ namespace PrintingPreferences
 
             switch ((int)nErrorCode)
             {
-                case (int)ZMPrinterStatus.ZMW_STATUS_INIT:
+                case (int)ZMPrinterStatus.PRINTER_STATE_INITIALIZING:
                     {
                         bError = 0;
                         return Properties.Resources.IDS_STATUS_INIT;
                     }
-                case (int)ZMPrinterStatus.ZMW_STATUS_READY:
+                case (int)ZMPrinterStatus.PRINTER_STATE_IDLE:
                     {
                         // Only READY, STANDBY and READYTOREAD look at Warning. A non-zero warning
                         // turns them into severity 2 with the warning's own text, and every other
@@ -546,12 +546,12 @@ namespace PrintingPreferences
                             return szErrorString;
                         }
                     }
-                case (int)ZMPrinterStatus.ZMW_STATUS_HEATING:
+                case (int)ZMPrinterStatus.PRINTER_STATE_HEATING:
                     {
                         bError = 0;
                         return Properties.Resources.IDS_STATUS_HEATING;
                     }
-                case (int)ZMPrinterStatus.ZMW_STATUS_STANDBY:
+                case (int)ZMPrinterStatus.PRINTER_STATE_STANDBY:
                     {
                         if (Warning == 0)
                         {
@@ -566,69 +566,69 @@ namespace PrintingPreferences
                             return szErrorString;
                         }
                     }
-                case (int)ZMPrinterStatus.ZMW_STATUS_PRINTING:
+                case (int)ZMPrinterStatus.PRINTER_STATE_PRINTING:
                     {
                         bError = 0;
                         return Properties.Resources.IDS_STATUS_PRINTING;
                     }
-                case (int)ZMPrinterStatus.ZMW_STATUS_OFFLINE:
+                case (int)ZMPrinterStatus.PRINTER_STATE_OFFLINE:
                     {
                         bError = 1;
                         return Properties.Resources.IDS_STATUS_OFFLINE;
                     }
-                case (int)ZMPrinterStatus.ZMW_STATUS_CANCELING:
+                case (int)ZMPrinterStatus.PRINTER_STATE_CANCELING:
                     {
                         bError = 0;
 
                         return Properties.Resources.IDS_STATUS_CANCELING;
                     }
-                case (int)ZMPrinterStatus.ZMW_STATUS_TEMPOUT:
+                case (int)ZMPrinterStatus.PRINTER_STATE_TEMP_OUT_OF_RANGE:
                     {
                         bError = 1;
 
                         return Properties.Resources.IDS_STATUS_TEMPOUT;
                     }
-                case (int)ZMPrinterStatus.ZMW_STATUS_MAGOP:
+                case (int)ZMPrinterStatus.PRINTER_STATE_MAG_OPS:
                     {
                         bError = 0;
                         return Properties.Resources.IDS_STATUS_MAGOP;
                     }
-                case (int)ZMPrinterStatus.ZMW_STATUS_CONTACTOP:
+                case (int)ZMPrinterStatus.PRINTER_STATE_CONTACT_OPS:
                     {
                         bError = 0;
                         return Properties.Resources.IDS_STATUS_CONTACTOP;
                     }
-                case (int)ZMPrinterStatus.ZMW_STATUS_CONTACTLESSOP:
+                case (int)ZMPrinterStatus.PRINTER_STATE_CONTACTLESS_OPS:
                     {
                         bError = 0;
                         return Properties.Resources.IDS_STATUS_CONTACTLESSOP;
                     }
-                case (int)ZMPrinterStatus.ZMW_STATUS_DIAGNOSTICS:
+                case (int)ZMPrinterStatus.PRINTER_STATE_DIAGNOSTIC_MODE:
                     {
                         bError = 0;
                         return Properties.Resources.IDS_DIAGNOSTICS;
                     }
-                case (int)ZMPrinterStatus.ZMW_STATUS_INSERTCARD:
+                case (int)ZMPrinterStatus.PRINTER_STATE_INSERT_CARD:
                     {
                         bError = 0;
                         return Properties.Resources.IDS_STATUS_INSERTCARD;
                     }
-                case (int)ZMPrinterStatus.ZMW_STATUS_PAUSING:
+                case (int)ZMPrinterStatus.PRINTER_STATE_PAUSING:
                     {
                         bError = 0;
                         return Properties.Resources.IDS_STATUS_PAUSING;
                     }
-                case (int)ZMPrinterStatus.ZMW_STATUS_PAUSED:
+                case (int)ZMPrinterStatus.PRINTER_STATE_PAUSED:
                     {
                         bError = 0;
                         return Properties.Resources.IDS_STATUS_PAUSED;
                     }
-                case (int)ZMPrinterStatus.ZMW_STATUS_PRINTERERROR:
+                case (int)ZMPrinterStatus.PRINTER_STATE_ALARM_HANDLING:
                     {
                         bError = 1;
                         return Properties.Resources.IDS_STATUS_PRINTERERROR;
                     }
-                case (int)ZMPrinterStatus.ZMW_STATUS_READYTOREAD:
+                case (int)ZMPrinterStatus.PRINTER_STATE_CARD_READY:
                     {
                         if (Warning == 0)
                         {
@@ -642,12 +642,12 @@ namespace PrintingPreferences
                             return szErrorString;
                         }
                     }
-                case (int)ZMPrinterStatus.ZMW_STATUS_CLEANING:
+                case (int)ZMPrinterStatus.PRINTER_STATE_CLEANING:
                     {
                         bError = 0;
                         return Properties.Resources.IDS_STATUS_CLEANING;
                     }
-	           case (int)ZMPrinterStatus.ZMW_STATUS_FIRMUPGRADE:
+	           case (int)ZMPrinterStatus.PRINTER_STATE_UPGRADING_FIRMWARE:
                     {
                        bError = 0;
                         return Properties.Resources.IDS_STATUS_FIRMWARE_UPGRADE;

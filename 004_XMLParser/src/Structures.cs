@@ -1433,6 +1433,48 @@ public enum Print_Type
 
     /// <summary>print card with lamination second type</summary>
     PRINT_TYPE_LAMINATE2 = 0x0400,
+
+    /// <summary>no panel on this side</summary>
+    PRINT_TYPE_NONE = 0x0000,
+
+    /// <summary>YMCK panels</summary>
+    PRINT_TYPE_YMCK = PRINT_TYPE_COLOR | PRINT_TYPE_MONO_K,
+
+    /// <summary>YMCO panels</summary>
+    PRINT_TYPE_YMCO = PRINT_TYPE_COLOR | PRINT_TYPE_OVERLAY,
+
+    /// <summary>YMCKO panels</summary>
+    PRINT_TYPE_YMCKO = PRINT_TYPE_COLOR | PRINT_TYPE_MONO_K | PRINT_TYPE_OVERLAY,
+
+    /// <summary>KO panels</summary>
+    PRINT_TYPE_KO = PRINT_TYPE_MONO_K | PRINT_TYPE_OVERLAY,
+
+    /// <summary>KdO panels</summary>
+    PRINT_TYPE_KDO = PRINT_TYPE_GRAY | PRINT_TYPE_OVERLAY,
+
+    /// <summary>YMCPKO panels</summary>
+    PRINT_TYPE_YMCPKO = PRINT_TYPE_COLOR | PRINT_TYPE_OVI | PRINT_TYPE_MONO_K | PRINT_TYPE_OVERLAY,
+
+    /// <summary>YMCPO panels</summary>
+    PRINT_TYPE_YMCPO = PRINT_TYPE_COLOR | PRINT_TYPE_OVI | PRINT_TYPE_OVERLAY,
+
+    /// <summary>SDYMCKO panels</summary>
+    PRINT_TYPE_SDYMCKO = PRINT_TYPE_SILVERDYE | PRINT_TYPE_COLOR | PRINT_TYPE_MONO_K | PRINT_TYPE_OVERLAY,
+
+    /// <summary>SDYMCO panels</summary>
+    PRINT_TYPE_SDYMCO = PRINT_TYPE_SILVERDYE | PRINT_TYPE_COLOR | PRINT_TYPE_OVERLAY,
+
+    /// <summary>YMCKLL panels</summary>
+    PRINT_TYPE_YMCKLL = PRINT_TYPE_COLOR | PRINT_TYPE_MONO_K | PRINT_TYPE_LAMINATE | PRINT_TYPE_LAMINATE2,
+
+    /// <summary>YMCLL panels</summary>
+    PRINT_TYPE_YMCLL = PRINT_TYPE_COLOR | PRINT_TYPE_LAMINATE | PRINT_TYPE_LAMINATE2,
+
+    /// <summary>YMCKOO panels</summary>
+    PRINT_TYPE_YMCKOO = PRINT_TYPE_COLOR | PRINT_TYPE_MONO_K | PRINT_TYPE_OVERLAY | PRINT_TYPE_OVERLAY2,
+
+    /// <summary>YMCOO panels</summary>
+    PRINT_TYPE_YMCOO = PRINT_TYPE_COLOR | PRINT_TYPE_OVERLAY | PRINT_TYPE_OVERLAY2,
 }
 
 /// <summary>Enumeration of printer sides.</summary>

@@ -212,7 +212,7 @@ namespace PrintingPreferences.Communication
                     break;
 
                 case ErrorCodes.ERR_ZMC_END_ACTION:
-                    strText = Properties.Resources.IDS_ERROR35;
+                    strText = Properties.Resources.IDS_ERROR36;
                     break;
 
                 case ErrorCodes.ERR_ZMC_CANCEL_ACTION:

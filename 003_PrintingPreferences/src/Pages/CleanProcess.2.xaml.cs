@@ -53,10 +53,10 @@ namespace PrintingPreferences.Pages
                 return;
             }
             // Checking the status before sending the abort command
-            if (oStatus == XMLParser.CleanStatus.STATUS_ABORT_COMPLETED ||
-                oStatus == XMLParser.CleanStatus.STATUS_CANCELLING_CLEANING ||
-                oStatus == XMLParser.CleanStatus.STATUS_CLEANING_COMPLETE ||
-                oStatus == XMLParser.CleanStatus.STATUS_CLEANING_CARD_INJECT_FAILED)
+            if (oStatus == XMLParser.CleanStatus.cleaning_aborted_early ||
+                oStatus == XMLParser.CleanStatus.cleaning_aborted ||
+                oStatus == XMLParser.CleanStatus.reload_ribbon_and_cards ||
+                oStatus == XMLParser.CleanStatus.cleaning_not_in_progress)
             {
                 // Stop the loop before closing, so no further queued updates run against this
                 // window.
@@ -85,7 +85,7 @@ namespace PrintingPreferences.Pages
 
             // Only these two statuses update the screen here. Any other status is left for the
             // refresh loop to report.
-            if (oStatus == CleanStatus.STATUS_ABORT_COMPLETED)
+            if (oStatus == CleanStatus.cleaning_aborted_early)
             {
                 // Abort command is carried out
                 TxtHeading.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLEANING_CANCELED");
@@ -94,7 +94,7 @@ namespace PrintingPreferences.Pages
                 this.btnCancel.Content = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLOSE");
 
             }
-            else if (oStatus == CleanStatus.STATUS_CANCELLING_CLEANING)
+            else if (oStatus == CleanStatus.cleaning_aborted)
             {
                 TxtHeading.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLEANING_CANCELED");
                 lblText.Text = "";
@@ -119,7 +119,7 @@ namespace PrintingPreferences.Pages
             }
             catch (System.Exception)
             {
-                generalStatus.status = XMLParser.ZMPrinterStatus.STATUS_PRINTER_OFFLINE;
+                generalStatus.status = XMLParser.ZMPrinterStatus.PRINTER_STATE_OFFLINE;
                 return false;
             }
             return true;
@@ -151,18 +151,18 @@ namespace PrintingPreferences.Pages
                     // Get the clean job status, and update the screen accordingly.
                     switch (oStatus)
                     {
-                        case CleanStatus.STATUS_AWAITING_CLEANING:
+                        case CleanStatus.cleaning:
                             TxtHeading.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLEANING") + ".";
                             lblText.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PROGRESS");
                             // Remembers that cleaning has begun. This decides how a later
                             // card-inject failure is shown.
                             bCleanStarted = true;
                             break;
-                        case CleanStatus.STATUS_NOT_READY:
+                        case CleanStatus.prepare_cleaning:
                             TxtHeading.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPAREWITDOT");
                             lblText.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPAREWITDOT");
                             break;
-                        case CleanStatus.STATUS_CLEANING_CARD_INJECT_FAILED:
+                        case CleanStatus.cleaning_not_in_progress:
                             // Before cleaning has begun, an inject failure is shown as not ready
                             // and polling continues.
                             if (!bCleanStarted)
@@ -184,39 +184,39 @@ namespace PrintingPreferences.Pages
                                 bExit = true;
                             }
                             break;
-                        case CleanStatus.STATUS_ABORT_COMPLETED:
+                        case CleanStatus.cleaning_aborted_early:
                             TxtHeading.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLEANING_CANCELED");
                             lblText.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_RELOAD_RIBBONCARD");
                             bExit = true;
                             btnCancel.Content = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLOSE");
                             break;
-                        case CleanStatus.STATUS_CANCELLING_CLEANING:
+                        case CleanStatus.cleaning_aborted:
                             TxtHeading.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLEANING_CANCELED");
                             lblText.Text = "";
                             bExit = true;
                             btnCancel.Content = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLOSE");
                             break;
-                        case CleanStatus.STATUS_AWAITING_CLEANING_CARD_RETRACT:
+                        case CleanStatus.insert_cleaning_card:
                             TxtHeading.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLEANING_READY");
                             lblText.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLEANING_INSERTCARD");
                             break;
-                        case CleanStatus.STATUS_CLEANING_COMPLETE:
+                        case CleanStatus.reload_ribbon_and_cards:
                             TxtHeading.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLEANING_COMPLETED");
                             lblText.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLEANING_RELOADRIBBONCARD");
                             bExit = true;
                             btnCancel.Content = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLOSE");
                             break;
-                        case CleanStatus.STATUS_FEED_CLEANING_IN_FEEDER_2:
+                        case CleanStatus.remove_cards:
                             TxtHeading.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPARE");
                             lblText.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLEANING_REMOVECARDS");
                             break;
                         // To display the remove ribbon alert.
-                        case CleanStatus.STATUS_FEED_HEAD_CLEANING_CARD:
+                        case CleanStatus.remove_ribbon:
                             TxtHeading.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPARE");
                             lblText.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLEANING_REMOVE_RIBBON");
                             break;
                         // To display the remove ribbon and card alert.
-                        case CleanStatus.STATUS_FEED_CLEANING_IN_FEEDER_1:
+                        case CleanStatus.remove_ribbon_and_cards:
                             TxtHeading.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPARE");
                             lblText.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLEANING_REMOVE_RIBBONCARD");
                             break;

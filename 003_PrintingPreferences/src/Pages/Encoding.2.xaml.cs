@@ -44,16 +44,16 @@ namespace PrintingPreferences.Pages
                 case MagEncodingTypeEnum.AAMVA:
                     TxtType.Text = "AAMVA";
                     break;
-                case MagEncodingTypeEnum.BINARY:
+                case MagEncodingTypeEnum.Binary:
                     TxtType.Text = "Binary";
                     break;
-                case MagEncodingTypeEnum.CUSTOM:
+                case MagEncodingTypeEnum.Custom:
                     TxtType.Text = "Custom";
                     break;
             }
 
             // Every coercivity other than HIGH is shown as low.
-            if (devmode.magData.magEncodeCoercivity == MagCoercivityEnum.HIGH)
+            if (devmode.magData.magEncodeCoercivity == MagCoercivityEnum.HighCo)
             {
                 TxtCoercivity.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_COER_HIGH");
             }
@@ -74,7 +74,7 @@ namespace PrintingPreferences.Pages
             TxtMode.Text = (devmode.magData.magEncodeOnly) ? PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_STR_ON") : PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_STR_OFF");
             // Hex shows On only when track 1 uses the HEX data format. Other tracks are not
             // checked.
-            TxtHex.Text = (devmode.magData.trackAttributes1.trackDataFormat == MagDataFormatEnum.HEX) ? PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_STR_ON") : PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_STR_OFF");
+            TxtHex.Text = (devmode.magData.trackAttributes1.trackDataFormat == MagDataFormatEnum.Hex) ? PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_STR_ON") : PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_STR_OFF");
             TxtEraseBeforeEncode.Text = (devmode.magData.magEraseEncode) ? PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_STR_ON") : PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_STR_OFF");
             JaguarInvoke.OutputDebugString(devmode.magData.trackAttributes1.trackDataFormat.ToString());
             // Bit 0 of nSecurity gates the advanced settings link. For example, nSecurity 3

@@ -240,7 +240,7 @@ namespace PrintingPreferences.Pages
 
             // On a one-sided printer neither duplex option applies, so both checkboxes start
             // disabled. The branches below only ever enable front-on-back on a two-sided printer.
-            if (((MainWindow)Application.Current.MainWindow).printSide != PrinterSides.PRINTER_2_SIDED)
+            if (((MainWindow)Application.Current.MainWindow).printSide != PrinterSides.Double)
             {
                 btnPrintOnBoth.IsEnabled = false;
                 btnPrintFrontOnBack.IsEnabled = false;
@@ -279,7 +279,7 @@ namespace PrintingPreferences.Pages
             {
                 btnPrintOnBoth.IsChecked = false;
 
-                if (((MainWindow)Application.Current.MainWindow).printSide == PrinterSides.PRINTER_2_SIDED)
+                if (((MainWindow)Application.Current.MainWindow).printSide == PrinterSides.Double)
                 {
                     if (m_bMagEncoderAvail == true)
                     {
@@ -295,7 +295,7 @@ namespace PrintingPreferences.Pages
             {
                 btnPrintOnBoth.IsChecked = false;
 
-                if (((MainWindow)Application.Current.MainWindow).printSide == PrinterSides.PRINTER_2_SIDED)
+                if (((MainWindow)Application.Current.MainWindow).printSide == PrinterSides.Double)
                 {
                     if (m_bMagEncoderAvail == true)
                     {
@@ -313,18 +313,18 @@ namespace PrintingPreferences.Pages
             // printer for ribbon status.
             MediaType mediaType = (MediaType)pDevmode.dm.dmMediaType;
 
-            if ((mediaType == XMLParser.MediaType.BLACK_WAX) ||
-                 (mediaType == XMLParser.MediaType.K) ||
-                 (mediaType == XMLParser.MediaType.MONOCHROME_BLACK) ||
-                 (mediaType == XMLParser.MediaType.MONOCHROME_WHITE) ||
-                 (mediaType == XMLParser.MediaType.MONOCHROME_RED) ||
-                 (mediaType == XMLParser.MediaType.MONOCHROME_GREEN) ||
-                 (mediaType == XMLParser.MediaType.MONOCHROME_BLUE) ||
-                 (mediaType == XMLParser.MediaType.MONOCHROME_GOLD) ||
-                 (mediaType == XMLParser.MediaType.MONOCHROME_SILVER) ||
-                 (mediaType == XMLParser.MediaType.MONOCHROME_GRAY) ||
-                 (mediaType == XMLParser.MediaType.CUSTOM_MONOCHROME) ||
-                 (mediaType == XMLParser.MediaType.HOLOGRAM))
+            if ((mediaType == XMLParser.MediaType.DMMEDIA_BLACK_WAX) ||
+                 (mediaType == XMLParser.MediaType.DMMEDIA_K) ||
+                 (mediaType == XMLParser.MediaType.DMMEDIA_MONOBLACK) ||
+                 (mediaType == XMLParser.MediaType.DMMEDIA_MONOWHITE) ||
+                 (mediaType == XMLParser.MediaType.DMMEDIA_MONORED) ||
+                 (mediaType == XMLParser.MediaType.DMMEDIA_MONOGREEN) ||
+                 (mediaType == XMLParser.MediaType.DMMEDIA_MONOBLUE) ||
+                 (mediaType == XMLParser.MediaType.DMMEDIA_MONOGOLD) ||
+                 (mediaType == XMLParser.MediaType.DMMEDIA_MONOSILVER) ||
+                 (mediaType == XMLParser.MediaType.DMMEDIA_MONOGRAY) ||
+                 (mediaType == XMLParser.MediaType.DMMEDIA_MONOCHROME) ||
+                 (mediaType == XMLParser.MediaType.DMMEDIA_HOLOGRAM))
             {
                 PanelImagesRemaining.Visibility = Visibility.Hidden;
             }
@@ -357,31 +357,31 @@ namespace PrintingPreferences.Pages
             // Load Rotate Option
             LoadRotateOptions();
             // Check for 180 Degree
-            if ((m_FrontRotation == RotationEnum.Rotate180) && (m_PrintSide == PrintSide.Front))
+            if ((m_FrontRotation == RotationEnum.Rotate_180) && (m_PrintSide == PrintSide.Front))
             {
                 // The single-sided lists from LoadRotateOptions are [None, Front] or [None, Back],
                 // so index 1 is the only rotated entry. These side-specific tests come before the
                 // two-sided combinations for that reason.
                 cmbRotate.SelectedIndex = 1;
             }
-            else if ((m_BackRotation == RotationEnum.Rotate180) && (m_PrintSide == PrintSide.Back))
+            else if ((m_BackRotation == RotationEnum.Rotate_180) && (m_PrintSide == PrintSide.Back))
             {
                 cmbRotate.SelectedIndex = 1;
             }
-            else if ((m_FrontRotation == RotationEnum.NoRotation) && (m_BackRotation == RotationEnum.NoRotation))
+            else if ((m_FrontRotation == RotationEnum.Rotate_0) && (m_BackRotation == RotationEnum.Rotate_0))
             {
                 cmbRotate.SelectedIndex = 0;
             }
-            else if ((m_FrontRotation == RotationEnum.Rotate180) && (m_BackRotation == RotationEnum.Rotate180))
+            else if ((m_FrontRotation == RotationEnum.Rotate_180) && (m_BackRotation == RotationEnum.Rotate_180))
             {
                 // Two-sided list order is None 0, Front 1, Back 2, Both 3.
                 cmbRotate.SelectedIndex = 3;
             }
-            else if ((m_FrontRotation == RotationEnum.Rotate180) && (m_BackRotation == RotationEnum.NoRotation))
+            else if ((m_FrontRotation == RotationEnum.Rotate_180) && (m_BackRotation == RotationEnum.Rotate_0))
             {
                 cmbRotate.SelectedIndex = 1;
             }
-            else if ((m_FrontRotation == RotationEnum.NoRotation) && (m_BackRotation == RotationEnum.Rotate180))
+            else if ((m_FrontRotation == RotationEnum.Rotate_0) && (m_BackRotation == RotationEnum.Rotate_180))
             {
                 cmbRotate.SelectedIndex = 2;
             }
@@ -415,13 +415,13 @@ namespace PrintingPreferences.Pages
                 // Selection goes by text, so the index shift from an absent reject entry does not
                 // matter. An unmatched destination leaves the list without a selection, and
                 // Get_SetupPageValues then keeps the devmode value.
-                case DestinationTypeEnum.ToHopper:
+                case DestinationTypeEnum.Eject:
                     cmbCardDestination.SelectedValue = (string)Properties.Resources.ResourceManager.GetString("IDS_DEST_HOPPER"); 
                     break;
-                case DestinationTypeEnum.ToReject:
+                case DestinationTypeEnum.Reject:
                     cmbCardDestination.SelectedValue = (string)Properties.Resources.ResourceManager.GetString("IDS_DEST_REJECT"); 
                     break;
-                case DestinationTypeEnum.ToBeIgnored:
+                case DestinationTypeEnum.Hold:
                     cmbCardDestination.SelectedValue = (string)Properties.Resources.ResourceManager.GetString("IDS_DEST_LEAVEINPRINTER"); 
                     break;
                 default:
@@ -476,7 +476,10 @@ namespace PrintingPreferences.Pages
             // Rotate Image
             RotateImage();
 
-            // Start the status thread if it is not running
+            // Start the status thread if it is not running. A finished thread cannot be started
+            // again, so a stopped one is replaced by a new one first.
+            if (((MainWindow)Application.Current.MainWindow).ThStatus.ThreadState == ThreadState.Stopped)
+                ((MainWindow)Application.Current.MainWindow).ThStatus = new Thread(new ThreadStart(((MainWindow)Application.Current.MainWindow).UpdateStatus));
             if (((MainWindow)Application.Current.MainWindow).ThStatus.ThreadState == ThreadState.Stopped ||
                  ((MainWindow)Application.Current.MainWindow).ThStatus.ThreadState == ThreadState.Unstarted)
                 ((MainWindow)Application.Current.MainWindow).ThStatus.Start();
@@ -613,23 +616,23 @@ namespace PrintingPreferences.Pages
             {
                 if (((string)Properties.Resources.ResourceManager.GetString("IDS_SIDE_NONE")).CompareTo(rotate) == 0)
                 {
-                    devmode.frontRotation = RotationEnum.NoRotation;
-                    devmode.backRotation = RotationEnum.NoRotation;
+                    devmode.frontRotation = RotationEnum.Rotate_0;
+                    devmode.backRotation = RotationEnum.Rotate_0;
                 }
                 else if (((string)Properties.Resources.ResourceManager.GetString("IDS_SIDE_FRONT")).CompareTo(rotate) == 0)
                 {
-                    devmode.frontRotation = RotationEnum.Rotate180;
-                    devmode.backRotation = RotationEnum.NoRotation;
+                    devmode.frontRotation = RotationEnum.Rotate_180;
+                    devmode.backRotation = RotationEnum.Rotate_0;
                 }
                 else if (((string)Properties.Resources.ResourceManager.GetString("IDS_SIDE_BACK")).CompareTo(rotate) == 0)
                 {
-                    devmode.frontRotation = RotationEnum.NoRotation;
-                    devmode.backRotation = RotationEnum.Rotate180;
+                    devmode.frontRotation = RotationEnum.Rotate_0;
+                    devmode.backRotation = RotationEnum.Rotate_180;
                 }
                 else if (((string)Properties.Resources.ResourceManager.GetString("IDS_SIDE_BOTH")).CompareTo(rotate) == 0)
                 {
-                    devmode.frontRotation = RotationEnum.Rotate180;
-                    devmode.backRotation = RotationEnum.Rotate180;
+                    devmode.frontRotation = RotationEnum.Rotate_180;
+                    devmode.backRotation = RotationEnum.Rotate_180;
                 }
             }
 
@@ -665,15 +668,15 @@ namespace PrintingPreferences.Pages
             {
                 if (destination.CompareTo(((string)Properties.Resources.ResourceManager.GetString("IDS_DEST_HOPPER"))) == 0)
                 {
-                    devmode.destination = DestinationTypeEnum.ToHopper;
+                    devmode.destination = DestinationTypeEnum.Eject;
                 }
                 else if (destination.CompareTo((string)Properties.Resources.ResourceManager.GetString("IDS_DEST_REJECT")) == 0)
                 {
-                    devmode.destination = DestinationTypeEnum.ToReject;
+                    devmode.destination = DestinationTypeEnum.Reject;
                 }
                 else if (destination.CompareTo((string)Properties.Resources.ResourceManager.GetString("IDS_DEST_LEAVEINPRINTER")) == 0)
                 {
-                    devmode.destination = DestinationTypeEnum.ToBeIgnored;
+                    devmode.destination = DestinationTypeEnum.Hold;
                 }
             }
             
@@ -710,7 +713,7 @@ namespace PrintingPreferences.Pages
 
             cmbOrientation.SelectedIndex = 1;
 
-            if (((MainWindow)Application.Current.MainWindow).printSide == PrinterSides.PRINTER_2_SIDED)
+            if (((MainWindow)Application.Current.MainWindow).printSide == PrinterSides.Double)
             {
                 btnPrintOnBoth.IsChecked = true;
                 btnPrintOnBoth.IsEnabled = true;
@@ -739,8 +742,8 @@ namespace PrintingPreferences.Pages
 
             // These values only seed InitRibbonCombination, which replaces both fields with the
             // pair it selects for the ribbon.
-            m_nFrontColor = Print_Type.COLOR_YMC;
-            m_nBackColor = Print_Type.COLOR_K;
+            m_nFrontColor = Print_Type.PRINT_TYPE_COLOR;
+            m_nBackColor = Print_Type.PRINT_TYPE_MONO_K;
 
             InitRibbonCombination((XMLParser.MediaType)pDevmode.dm.dmMediaType, m_PrintSide, m_nFrontColor, m_nBackColor);
 
@@ -794,10 +797,10 @@ namespace PrintingPreferences.Pages
         {
             MediaType mediaType = (MediaType)pDevmode.dm.dmMediaType;
 
-            if ((mediaType == XMLParser.MediaType.YMCK) || (mediaType == XMLParser.MediaType.YMCH) || (mediaType == XMLParser.MediaType.YMC) || (mediaType == XMLParser.MediaType.UCYMCK) || 
-                (mediaType == XMLParser.MediaType.YMCKO) || (mediaType == XMLParser.MediaType.YMCKOK) || (mediaType == XMLParser.MediaType.YMCKI ) || (mediaType == XMLParser.MediaType.YMCKKI) ||
-                (mediaType == XMLParser.MediaType.YMCP0KO) || (mediaType == XMLParser.MediaType.SD_YMCKO) || (mediaType == XMLParser.MediaType.YMCKLL) || (mediaType == XMLParser.MediaType.YMCKK) ||
-                (mediaType == XMLParser.MediaType.YMCKO12) || (mediaType == XMLParser.MediaType.YMCUVK) || (mediaType == XMLParser.MediaType.YMCKO359) || (mediaType == XMLParser.MediaType.YMCKOO))
+            if ((mediaType == XMLParser.MediaType.DMMEDIA_YMCK) || (mediaType == XMLParser.MediaType.DMMEDIA_YMCKH) || (mediaType == XMLParser.MediaType.DMMEDIA_YMC) || (mediaType == XMLParser.MediaType.DMMEDIA_UCYMCK) || 
+                (mediaType == XMLParser.MediaType.DMMEDIA_YMCKO) || (mediaType == XMLParser.MediaType.DMMEDIA_YMCKOK) || (mediaType == XMLParser.MediaType.DMMEDIA_YMCKI ) || (mediaType == XMLParser.MediaType.DMMEDIA_YMCKKI) ||
+                (mediaType == XMLParser.MediaType.DMMEDIA_YMCOVIKO) || (mediaType == XMLParser.MediaType.DMMEDIA_SRDYMCKO) || (mediaType == XMLParser.MediaType.DMMEDIA_YMCKLL) || (mediaType == XMLParser.MediaType.DMMEDIA_YMCKK) ||
+                (mediaType == XMLParser.MediaType.DMMEDIA_HALF_YMCKO) || (mediaType == XMLParser.MediaType.DMMEDIA_YMCUVK) || (mediaType == XMLParser.MediaType.DMMEDIA_HALF_YMCKOKO) || (mediaType == XMLParser.MediaType.DMMEDIA_YMCKOO))
             {
                 return true;
             }
@@ -813,8 +816,8 @@ namespace PrintingPreferences.Pages
             // Print_Type is tested as a bit mask, so a side qualifies when every bit of COLOR_YMCK
             // is set in its value, extra bits or not. The test reads the main window's devmode, so
             // it reflects the last Apply, not unapplied changes on this page.
-            if(((((MainWindow)Application.Current.MainWindow).m_Devmode.frontColor & (Print_Type.COLOR_YMCK)) == (Print_Type.COLOR_YMCK)) ||
-               ((((MainWindow)Application.Current.MainWindow).m_Devmode.backColor & (Print_Type.COLOR_YMCK)) == (Print_Type.COLOR_YMCK)))
+            if(((((MainWindow)Application.Current.MainWindow).m_Devmode.frontColor & (Print_Type.PRINT_TYPE_YMCK)) == (Print_Type.PRINT_TYPE_YMCK)) ||
+               ((((MainWindow)Application.Current.MainWindow).m_Devmode.backColor & (Print_Type.PRINT_TYPE_YMCK)) == (Print_Type.PRINT_TYPE_YMCK)))
             {
                 ((MainWindow)Application.Current.MainWindow).LaunchImageQuality((string)Properties.Resources.ResourceManager.GetString("IDS_STR_BLACKEXTRACTION"));
             }
@@ -1054,7 +1057,7 @@ namespace PrintingPreferences.Pages
                     m_PrintSide = PrintSide.Front;
                 }
 
-                if (((MainWindow)Application.Current.MainWindow).printSide == PrinterSides.PRINTER_2_SIDED)
+                if (((MainWindow)Application.Current.MainWindow).printSide == PrinterSides.Double)
                 {
                     if (m_bMagEncoderAvail == true)
                     {
@@ -1068,8 +1071,8 @@ namespace PrintingPreferences.Pages
             }
             // The colours are reset to YMC/K before the rebuild, so the list opens on its default
             // pair for the new side count instead of matching the previous one.
-            pDevmode.frontColor = Print_Type.COLOR_YMC;
-            pDevmode.backColor = Print_Type.COLOR_K;
+            pDevmode.frontColor = Print_Type.PRINT_TYPE_COLOR;
+            pDevmode.backColor = Print_Type.PRINT_TYPE_MONO_K;
             if (pDevmode.printFrontOnBackSide == false)
             {
                 InitRibbonCombination((XMLParser.MediaType)pDevmode.dm.dmMediaType, m_PrintSide, pDevmode.frontColor, pDevmode.backColor);
@@ -1095,77 +1098,77 @@ namespace PrintingPreferences.Pages
             JaguarInvoke.OutputDebugString("PrintingPreferences - Setup - MediaTypeToString - Enter");
             switch (mediaType)
             {
-                case XMLParser.MediaType.YMCKK:
+                case XMLParser.MediaType.DMMEDIA_YMCKK:
                     return "ymckk";
-                case XMLParser.MediaType.YMCK:
+                case XMLParser.MediaType.DMMEDIA_YMCK:
                     return "ymck";
-                case XMLParser.MediaType.YMC:
+                case XMLParser.MediaType.DMMEDIA_YMC:
                     return "ymc";
-                case XMLParser.MediaType.YMCKO:
+                case XMLParser.MediaType.DMMEDIA_YMCKO:
                     return "ymcko";
-                case XMLParser.MediaType.YMCKOK:
+                case XMLParser.MediaType.DMMEDIA_YMCKOK:
                     return "ymckok";
-                case XMLParser.MediaType.YMCUVK:
+                case XMLParser.MediaType.DMMEDIA_YMCUVK:
                     return "ymcuvk";
-                case XMLParser.MediaType.YMCKI:
+                case XMLParser.MediaType.DMMEDIA_YMCKI:
                     return "ymcki";
-                case XMLParser.MediaType.YMCKKI:
+                case XMLParser.MediaType.DMMEDIA_YMCKKI:
                     return "ymckki";
-                case XMLParser.MediaType.YMCH:
+                case XMLParser.MediaType.DMMEDIA_YMCKH:
                     return "ymckh";
-                case XMLParser.MediaType.K:
+                case XMLParser.MediaType.DMMEDIA_K:
                     return "k";
-                case XMLParser.MediaType.WAX:
+                case XMLParser.MediaType.DMMEDIA_MONOBLACK:
                     return "monochrome";
-                case XMLParser.MediaType.MONOCHROME_WHITE:
+                case XMLParser.MediaType.DMMEDIA_MONOWHITE:
                     return "monochrome white";
-                case XMLParser.MediaType.MONOCHROME_RED:
+                case XMLParser.MediaType.DMMEDIA_MONORED:
                     return "monochrome red";
-                case XMLParser.MediaType.MONOCHROME_GREEN:
+                case XMLParser.MediaType.DMMEDIA_MONOGREEN:
                     return "monochrome green";
-                case XMLParser.MediaType.MONOCHROME_BLUE:
+                case XMLParser.MediaType.DMMEDIA_MONOBLUE:
                     return "monochrome blue";
-                case XMLParser.MediaType.MONOCHROME_GOLD:
+                case XMLParser.MediaType.DMMEDIA_MONOGOLD:
                     return "monochrome gold";
-                case XMLParser.MediaType.MONOCHROME_SILVER:
+                case XMLParser.MediaType.DMMEDIA_MONOSILVER:
                     return "monochrome silver";
-                case XMLParser.MediaType.MONOCHROME_GRAY:
+                case XMLParser.MediaType.DMMEDIA_MONOGRAY:
                     return "monochrome gray";
-                case XMLParser.MediaType.CUSTOM_MONOCHROME:
+                case XMLParser.MediaType.DMMEDIA_MONOCHROME:
                     return "monochrome";
-                case XMLParser.MediaType.SCRATCH_OFF:
+                case XMLParser.MediaType.DMMEDIA_SCRATCH_OFF:
                     return "Scratch-off";
-                case XMLParser.MediaType.GENIE:
+                case XMLParser.MediaType.DMMEDIA_WRKR:
                     return "wrkr";
-                case XMLParser.MediaType.UCYMCK:
+                case XMLParser.MediaType.DMMEDIA_UCYMCK:
                     return "ucymck";
-                case XMLParser.MediaType.BLACK_WAX:
+                case XMLParser.MediaType.DMMEDIA_BLACK_WAX:
                     return "black wax";
-                case XMLParser.MediaType.OVERLAY:
+                case XMLParser.MediaType.DMMEDIA_OVERLAY:
                     return "overlay";
-                case XMLParser.MediaType.YMCKO12:
+                case XMLParser.MediaType.DMMEDIA_HALF_YMCKO:
                     return "1/2 ymcko";
-                case XMLParser.MediaType.HOLOGRAM:
+                case XMLParser.MediaType.DMMEDIA_HOLOGRAM:
                     return "hologram";
-                case XMLParser.MediaType.YMCKO359:
+                case XMLParser.MediaType.DMMEDIA_HALF_YMCKOKO:
                     return "1/2 ymckoko";
-                case XMLParser.MediaType.YMCKOO:
+                case XMLParser.MediaType.DMMEDIA_YMCKOO:
                     return "ymckoo";
-                case XMLParser.MediaType.YMCP0KO:
+                case XMLParser.MediaType.DMMEDIA_YMCOVIKO:
                     return "ymcpko";
-                case XMLParser.MediaType.SD_YMCKO:
+                case XMLParser.MediaType.DMMEDIA_SRDYMCKO:
                     return "sdymcko";
-                case XMLParser.MediaType.YMCKLL:
+                case XMLParser.MediaType.DMMEDIA_YMCKLL:
                     return "ymckll";
-                case XMLParser.MediaType.WHITE_GREEN:
+                case XMLParser.MediaType.DMMEDIA_WROKRO:
                     return "wrokro";
-                case XMLParser.MediaType.SILVER_GREEN:
+                case XMLParser.MediaType.DMMEDIA_SROKRO:
                     return "srokro";
-                case XMLParser.MediaType.GREEN_GREEN:
+                case XMLParser.MediaType.DMMEDIA_GROKRO:
                     return "grokro";
-                case XMLParser.MediaType.KDO:
+                case XMLParser.MediaType.DMMEDIA_KDO:
                     return "kdo";
-                case XMLParser.MediaType.KRO:
+                case XMLParser.MediaType.DMMEDIA_KRO:
                     return "kro";
                 default:
                     return "monochrome";
@@ -1190,12 +1193,12 @@ namespace PrintingPreferences.Pages
 
             switch (MediaType)
             {
-                case XMLParser.MediaType.YMCP0KO:
+                case XMLParser.MediaType.DMMEDIA_YMCOVIKO:
                     if (nSide != PrintSide.Both)
                     {
                         cmbCombination.Items.Add("YMCPKO Front");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_YMCPKO;
-                        m_nBackColor = Print_Type.COLOR_NONE;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCPKO;
+                        m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                         cmbCombination.SelectedIndex = 0;
                     }
                     else
@@ -1203,26 +1206,26 @@ namespace PrintingPreferences.Pages
                         cmbCombination.Items.Add("YMCPO Front / K Back");
                         cmbCombination.Items.Add("YMCPKO Front / YMCPKO Back");
 
-                        if ((nFrontColor == XMLParser.Print_Type.COLOR_YMCPKO) && (nBackColor == Print_Type.COLOR_YMCPKO))
+                        if ((nFrontColor == XMLParser.Print_Type.PRINT_TYPE_YMCPKO) && (nBackColor == Print_Type.PRINT_TYPE_YMCPKO))
                         {
-                            m_nFrontColor = XMLParser.Print_Type.COLOR_YMCPKO;
+                            m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCPKO;
                             m_nBackColor = m_nFrontColor;
                             cmbCombination.SelectedIndex = 1;
                         }
                         else
                         {
-                            m_nFrontColor = XMLParser.Print_Type.COLOR_YMCPO;
-                            m_nBackColor = Print_Type.COLOR_K;
+                            m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCPO;
+                            m_nBackColor = Print_Type.PRINT_TYPE_MONO_K;
                             cmbCombination.SelectedIndex = 0;
                         }
                     }
                     break;
-                case XMLParser.MediaType.SD_YMCKO:
+                case XMLParser.MediaType.DMMEDIA_SRDYMCKO:
                     if (nSide != PrintSide.Both)
                     {
                         cmbCombination.Items.Add("SDYMCKO Front");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_SD_YMCKO;
-                        m_nBackColor = Print_Type.COLOR_NONE;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_SDYMCKO;
+                        m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                         cmbCombination.SelectedIndex = 0;
                     }
                     else
@@ -1230,26 +1233,26 @@ namespace PrintingPreferences.Pages
                         cmbCombination.Items.Add("SDYMCKO Front / SDYMCKO Back");
                         cmbCombination.Items.Add("SDYMCO Front / K Back");
 
-                        if ((nFrontColor == XMLParser.Print_Type.COLOR_SD_YMCKO) && (nBackColor == Print_Type.COLOR_SD_YMCKO))
+                        if ((nFrontColor == XMLParser.Print_Type.PRINT_TYPE_SDYMCKO) && (nBackColor == Print_Type.PRINT_TYPE_SDYMCKO))
                         {
-                            m_nFrontColor = XMLParser.Print_Type.COLOR_SD_YMCKO;
-                            m_nBackColor = Print_Type.COLOR_SD_YMCKO;
+                            m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_SDYMCKO;
+                            m_nBackColor = Print_Type.PRINT_TYPE_SDYMCKO;
                             cmbCombination.SelectedIndex = 0;
                         }
                         else
                         {
-                            m_nFrontColor = XMLParser.Print_Type.COLOR_SD_YMCO;
-                            m_nBackColor = Print_Type.COLOR_K;
+                            m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_SDYMCO;
+                            m_nBackColor = Print_Type.PRINT_TYPE_MONO_K;
                             cmbCombination.SelectedIndex = 1;
                         }
                     }
                     break;
-                case XMLParser.MediaType.YMCKLL:
+                case XMLParser.MediaType.DMMEDIA_YMCKLL:
                     if (nSide != PrintSide.Both)
                     {
                         cmbCombination.Items.Add("YMCKLL Front");
-                        m_nFrontColor = (Print_Type.COLOR_YMCKLL);
-                        m_nBackColor = Print_Type.COLOR_NONE;
+                        m_nFrontColor = (Print_Type.PRINT_TYPE_YMCKLL);
+                        m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                         cmbCombination.SelectedIndex = 0;
                     }
                     else
@@ -1257,41 +1260,41 @@ namespace PrintingPreferences.Pages
                         cmbCombination.Items.Add("YMCKLL Front / YMCKLL Back");
                         cmbCombination.Items.Add("YMCLL Front / K Back");
                         
-                        if ((nFrontColor == Print_Type.COLOR_YMCKLL) && (nBackColor == Print_Type.COLOR_YMCKLL))
+                        if ((nFrontColor == Print_Type.PRINT_TYPE_YMCKLL) && (nBackColor == Print_Type.PRINT_TYPE_YMCKLL))
                         {
                             cmbCombination.SelectedIndex = 0;
-                            m_nFrontColor = (Print_Type.COLOR_YMCKLL);
+                            m_nFrontColor = (Print_Type.PRINT_TYPE_YMCKLL);
                             m_nBackColor = m_nFrontColor;
                         }
                         else
                         {
                             cmbCombination.SelectedIndex = 1;
-                            m_nFrontColor = (Print_Type.COLOR_YMCLL);
-                            m_nBackColor = Print_Type.COLOR_K;
+                            m_nFrontColor = (Print_Type.PRINT_TYPE_YMCLL);
+                            m_nBackColor = Print_Type.PRINT_TYPE_MONO_K;
                         }
                     }
                     break;
 
-                case XMLParser.MediaType.YMC:
+                case XMLParser.MediaType.DMMEDIA_YMC:
                     if (nSide != PrintSide.Both)
                     {
                         cmbCombination.Items.Add("YMC Front");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_YMC;
-                        m_nBackColor = Print_Type.COLOR_NONE;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_COLOR;
+                        m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else
                     {
                         cmbCombination.Items.Add("YMC Front / YMC Back");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_YMC;
-                        m_nBackColor = Print_Type.COLOR_YMC;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_COLOR;
+                        m_nBackColor = Print_Type.PRINT_TYPE_COLOR;
                     }
                     break;
-                case XMLParser.MediaType.YMCKO:
+                case XMLParser.MediaType.DMMEDIA_YMCKO:
                     if (nSide != PrintSide.Both)
                     {
                         cmbCombination.Items.Add("YMCKO Front");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
-                        m_nBackColor = Print_Type.COLOR_NONE;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
+                        m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                         cmbCombination.SelectedIndex = 0;
                     }
                     else
@@ -1302,69 +1305,69 @@ namespace PrintingPreferences.Pages
                         // Any front other than YMCKO_YMCO selects "YMCO Front / K Back". The back
                         // colour does not change which entry is picked, only which branch sets the
                         // same pair.
-                        if (nFrontColor == Print_Type.COLOR_YMCKO_YMCO)
+                        if (nFrontColor == Print_Type.PRINT_TYPE_YMCKO)
                         {
-                            if (nBackColor == Print_Type.COLOR_YMCKO_YMCO)
+                            if (nBackColor == Print_Type.PRINT_TYPE_YMCKO)
                             {
                                 cmbCombination.SelectedIndex = 0;
-                                m_nFrontColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
+                                m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
                                 m_nBackColor = m_nFrontColor;
                             }
                             else
                             {
                                 cmbCombination.SelectedIndex = 0;
-                               m_nFrontColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
+                               m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
                                m_nBackColor = m_nFrontColor;
                             }
                         }
-                        else if (nFrontColor == Print_Type.COLOR_YMCO_KO)
+                        else if (nFrontColor == Print_Type.PRINT_TYPE_YMCO)
                         {
-                            if (nBackColor == Print_Type.COLOR_K)
+                            if (nBackColor == Print_Type.PRINT_TYPE_MONO_K)
                             {
                                 cmbCombination.SelectedIndex = 1;
-                                m_nFrontColor = XMLParser.Print_Type.COLOR_YMCO_KO;
-                                m_nBackColor = Print_Type.COLOR_K;
+                                m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCO;
+                                m_nBackColor = Print_Type.PRINT_TYPE_MONO_K;
                             }
                             else
                             {
                                 cmbCombination.SelectedIndex = 1;
-                                m_nFrontColor = XMLParser.Print_Type.COLOR_YMCO_KO;
-                                m_nBackColor = Print_Type.COLOR_K;
+                                m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCO;
+                                m_nBackColor = Print_Type.PRINT_TYPE_MONO_K;
                             }
                         }
                         else
                         {
                             cmbCombination.SelectedIndex = 1;
-                            m_nFrontColor = XMLParser.Print_Type.COLOR_YMCO_KO;
-                            m_nBackColor = Print_Type.COLOR_K;
+                            m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCO;
+                            m_nBackColor = Print_Type.PRINT_TYPE_MONO_K;
                         }
                     }
                     break;
 
-                case XMLParser.MediaType.YMCKO12:      
+                case XMLParser.MediaType.DMMEDIA_HALF_YMCKO:      
                     if (nSide != PrintSide.Both)
                     {
                         cmbCombination.Items.Add("YMCKO Front");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_YMCKO;
-                        m_nBackColor = Print_Type.COLOR_NONE;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
+                        m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                         cmbCombination.SelectedIndex = 0;
                     }
                     else
                     {
                         cmbCombination.Items.Add("YMCKO Front / YMCKO Back");
                         cmbCombination.SelectedIndex = 0;
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_YMCKO;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
                         m_nBackColor = m_nFrontColor;
                     }
                     break;
 
-                case XMLParser.MediaType.YMCKK:
+                case XMLParser.MediaType.DMMEDIA_YMCKK:
                     if (nSide != PrintSide.Both)
                     {
                         cmbCombination.Items.Add("YMCK Front");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_YMCK;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
                         cmbCombination.SelectedIndex = 0;
-                        m_nBackColor = Print_Type.COLOR_NONE;
+                        m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else
                     {
@@ -1374,284 +1377,284 @@ namespace PrintingPreferences.Pages
 
                         // "K Front / YMCK Back" is picked whenever the front is not YMCK, whatever
                         // the back holds.
-                        if (nFrontColor == XMLParser.Print_Type.COLOR_YMCK)
+                        if (nFrontColor == XMLParser.Print_Type.PRINT_TYPE_YMCK)
                         {
-                            if (nBackColor == Print_Type.COLOR_YMCK)
+                            if (nBackColor == Print_Type.PRINT_TYPE_YMCK)
                             {
                                 cmbCombination.SelectedIndex = 0;
-                                m_nFrontColor = XMLParser.Print_Type.COLOR_YMCK;
+                                m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
                                 m_nBackColor = m_nFrontColor;
                             }
                             else
                             {
                                 cmbCombination.SelectedIndex = 1;
-                                m_nFrontColor = XMLParser.Print_Type.COLOR_YMCK;
-                                m_nBackColor = Print_Type.COLOR_K;
+                                m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
+                                m_nBackColor = Print_Type.PRINT_TYPE_MONO_K;
                             }
                         }
                         else
                         {
                             cmbCombination.SelectedIndex = 2;
-                            m_nFrontColor = XMLParser.Print_Type.COLOR_K;
-                            m_nBackColor = Print_Type.COLOR_YMCK;
+                            m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                            m_nBackColor = Print_Type.PRINT_TYPE_YMCK;
                         }
                     }
                     break;
 
-                case XMLParser.MediaType.YMCKOK:
+                case XMLParser.MediaType.DMMEDIA_YMCKOK:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("YMCKO Front / YMCKO Back");
                         cmbCombination.Items.Add("YMCKO Front / K Back");
-                        if (nFrontColor == Print_Type.COLOR_YMCKO_YMCO &&
-                            nBackColor == Print_Type.COLOR_YMCKO_YMCO)
+                        if (nFrontColor == Print_Type.PRINT_TYPE_YMCKO &&
+                            nBackColor == Print_Type.PRINT_TYPE_YMCKO)
                         {
                             cmbCombination.SelectedIndex = 0;
-                            m_nFrontColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
+                            m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
                             m_nBackColor = m_nFrontColor;
                         }
                         else
                         {
                             cmbCombination.SelectedIndex = 1;
-                            m_nFrontColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
-                            m_nBackColor = Print_Type.COLOR_K;
+                            m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
+                            m_nBackColor = Print_Type.PRINT_TYPE_MONO_K;
                         }
                     }
                     else
                     {
                         cmbCombination.Items.Add("YMCKO Front");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
-                        m_nBackColor = Print_Type.COLOR_NONE;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
+                        m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                         cmbCombination.SelectedIndex = 0;
                     }
                     break;
-                case XMLParser.MediaType.YMCKO359:
+                case XMLParser.MediaType.DMMEDIA_HALF_YMCKOKO:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("YMCKO Front / KO Back");
                         cmbCombination.Items.Add("YMCKO Front / YMCKO Back");
-                        if (nFrontColor == Print_Type.COLOR_YMCKO_YMCO &&
-                            nBackColor == Print_Type.COLOR_YMCKO_YMCO)
+                        if (nFrontColor == Print_Type.PRINT_TYPE_YMCKO &&
+                            nBackColor == Print_Type.PRINT_TYPE_YMCKO)
                         {
                             cmbCombination.SelectedIndex = 1;
-                            m_nFrontColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
+                            m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
                             m_nBackColor = m_nFrontColor;
                         }
                         else
                         {
                             cmbCombination.SelectedIndex = 0;
-                            m_nFrontColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
-                            m_nBackColor = Print_Type.COLOR_KO;
+                            m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
+                            m_nBackColor = Print_Type.PRINT_TYPE_KO;
                         }
                     }
                     else
                     {
                         cmbCombination.Items.Add("YMCKO Front");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
-                        m_nBackColor = Print_Type.COLOR_NONE;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
+                        m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                         cmbCombination.SelectedIndex = 0;
                     }
                     break;
-                case XMLParser.MediaType.YMCKOO:
+                case XMLParser.MediaType.DMMEDIA_YMCKOO:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("YMCO Front / KO Back");
                         cmbCombination.Items.Add("YMCOO Front / K Back");
                         cmbCombination.Items.Add("YMCKOO Front / YMCKOO Back");
-                        if (nFrontColor == Print_Type.COLOR_YMCKOO &&
-                            nBackColor == Print_Type.COLOR_YMCKOO)
+                        if (nFrontColor == Print_Type.PRINT_TYPE_YMCKOO &&
+                            nBackColor == Print_Type.PRINT_TYPE_YMCKOO)
                         {
                             cmbCombination.SelectedIndex = 2;
-                            m_nFrontColor = XMLParser.Print_Type.COLOR_YMCKOO;
+                            m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKOO;
                             m_nBackColor = m_nFrontColor;
                         }
-                        else if (nFrontColor == Print_Type.COLOR_YMCOO &&
-                                nBackColor == Print_Type.COLOR_K)
+                        else if (nFrontColor == Print_Type.PRINT_TYPE_YMCOO &&
+                                nBackColor == Print_Type.PRINT_TYPE_MONO_K)
                         {
                             cmbCombination.SelectedIndex = 1;
-                            m_nFrontColor = XMLParser.Print_Type.COLOR_YMCOO;
-                            m_nBackColor = Print_Type.COLOR_K;
+                            m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCOO;
+                            m_nBackColor = Print_Type.PRINT_TYPE_MONO_K;
                         }
                         else
                         {
                             cmbCombination.SelectedIndex = 0;
-                            m_nFrontColor = XMLParser.Print_Type.COLOR_YMCO_KO;
-                            m_nBackColor = Print_Type.COLOR_KO;
+                            m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCO;
+                            m_nBackColor = Print_Type.PRINT_TYPE_KO;
                         }
                     }
                     else
                     {
                         cmbCombination.Items.Add("YMCKOO Front");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_YMCKOO;
-                        m_nBackColor = Print_Type.COLOR_NONE;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKOO;
+                        m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                         cmbCombination.SelectedIndex = 0;
                     }
                     break;
-                case XMLParser.MediaType.WHITE_GREEN:
+                case XMLParser.MediaType.DMMEDIA_WROKRO:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("WrO Front / KrO Back");
                         cmbCombination.SelectedIndex = 0;
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_WHITE_GREEN;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_WHITE_GREEN;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_KO;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_KO;
                     }
                     else
                     {
                         cmbCombination.Items.Add("WrO Front");
                         cmbCombination.SelectedIndex = 0;
-                        m_nFrontColor = Print_Type.COLOR_YMCO_KO;
-                        m_nBackColor = Print_Type.COLOR_NONE;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_YMCO;
+                        m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     break;
-                case XMLParser.MediaType.SILVER_GREEN:
+                case XMLParser.MediaType.DMMEDIA_SROKRO:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("SrO Front / KrO Back");
                         cmbCombination.SelectedIndex = 0;
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_WHITE_GREEN;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_WHITE_GREEN;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_KO;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_KO;
                     }
                     else
                     {
                         cmbCombination.Items.Add("SrO Front");
                         cmbCombination.SelectedIndex = 0;
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_WHITE_GREEN;
-                        m_nBackColor = Print_Type.COLOR_NONE;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_KO;
+                        m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     break;
-                case XMLParser.MediaType.GREEN_GREEN:
+                case XMLParser.MediaType.DMMEDIA_GROKRO:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("GrO Front / KrO Back");
                         cmbCombination.SelectedIndex = 0;
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_WHITE_GREEN;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_WHITE_GREEN;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_KO;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_KO;
                     }
                     else
                     {
                         cmbCombination.Items.Add("GrO Front");
                         cmbCombination.SelectedIndex = 0;
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_WHITE_GREEN;
-                        m_nBackColor = Print_Type.COLOR_NONE;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_KO;
+                        m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     break;
 
-                case XMLParser.MediaType.BLACK_WAX:
-                case XMLParser.MediaType.WAX:
-                case XMLParser.MediaType.K:
+                case XMLParser.MediaType.DMMEDIA_BLACK_WAX:
+                case XMLParser.MediaType.DMMEDIA_MONOBLACK:
+                case XMLParser.MediaType.DMMEDIA_K:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("K Front / K Back");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_K;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_K;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
                     }
                     else
                     {
                         cmbCombination.Items.Add("K Front");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_K;
-                        m_nBackColor = Print_Type.COLOR_NONE;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     cmbCombination.SelectedIndex = 0;
                     break;
 
-                case XMLParser.MediaType.KDO:
+                case XMLParser.MediaType.DMMEDIA_KDO:
                     if (nSide != PrintSide.Both)
                     {
                         cmbCombination.Items.Add("KdO Front");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_KDO;
-                        m_nBackColor = Print_Type.COLOR_NONE;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_KDO;
+                        m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else
                     {
                         cmbCombination.Items.Add("KdO Front / KdO Back");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_KDO;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_KDO;
                         m_nBackColor = m_nFrontColor;
                     }
                     cmbCombination.SelectedIndex = 0;
                     break;
 
-                case XMLParser.MediaType.KRO:
+                case XMLParser.MediaType.DMMEDIA_KRO:
                     if (nSide != PrintSide.Both)
                     {
                         cmbCombination.Items.Add("KrO Front");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_KRO;
-                        m_nBackColor = Print_Type.COLOR_NONE;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_KO;
+                        m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else
                     {
                         cmbCombination.Items.Add("KrO Front / KrO Back");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_KRO;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_KO;
                         m_nBackColor = m_nFrontColor;
                     }
                     cmbCombination.SelectedIndex = 0;
                     break;
 
-                case XMLParser.MediaType.MONOCHROME_WHITE:
-                case XMLParser.MediaType.MONOCHROME_RED:
-                case XMLParser.MediaType.MONOCHROME_GREEN:
-                case XMLParser.MediaType.MONOCHROME_BLUE:
-                case XMLParser.MediaType.MONOCHROME_GOLD:
-                case XMLParser.MediaType.MONOCHROME_SILVER:
-                case XMLParser.MediaType.MONOCHROME_GRAY:
-                case XMLParser.MediaType.CUSTOM_MONOCHROME:
+                case XMLParser.MediaType.DMMEDIA_MONOWHITE:
+                case XMLParser.MediaType.DMMEDIA_MONORED:
+                case XMLParser.MediaType.DMMEDIA_MONOGREEN:
+                case XMLParser.MediaType.DMMEDIA_MONOBLUE:
+                case XMLParser.MediaType.DMMEDIA_MONOGOLD:
+                case XMLParser.MediaType.DMMEDIA_MONOSILVER:
+                case XMLParser.MediaType.DMMEDIA_MONOGRAY:
+                case XMLParser.MediaType.DMMEDIA_MONOCHROME:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("K Front / K Back");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_K;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_K;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
                     }
                     else
                     {
                         cmbCombination.Items.Add("K Front");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_K;
-                        m_nBackColor = Print_Type.COLOR_NONE;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     cmbCombination.SelectedIndex = 0;
                     break;
-                case XMLParser.MediaType.HOLOGRAM:
-                case XMLParser.MediaType.OVERLAY:
+                case XMLParser.MediaType.DMMEDIA_HOLOGRAM:
+                case XMLParser.MediaType.DMMEDIA_OVERLAY:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("O Front / O Back");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_O;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_O;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_OVERLAY;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_OVERLAY;
                     }
                     else
                     {
                         cmbCombination.Items.Add("O Front");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_O;
-                        m_nBackColor = Print_Type.COLOR_NONE;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_OVERLAY;
+                        m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     cmbCombination.SelectedIndex = 0;
                     break;
-                case XMLParser.MediaType.GENIE:
+                case XMLParser.MediaType.DMMEDIA_WRKR:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("Wr Front / Kr Back");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_K;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_K;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
                     }
                     else
                     {
                         cmbCombination.Items.Add("Wr Front");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_K;
-                        m_nBackColor = Print_Type.COLOR_NONE;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     cmbCombination.SelectedIndex = 0;
                     break;
 
-                case XMLParser.MediaType.SCRATCH_OFF:
+                case XMLParser.MediaType.DMMEDIA_SCRATCH_OFF:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("K Front / K Back");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_K;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_K;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
                     }
                     else
                     {
                         cmbCombination.Items.Add("K Front");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_K;
-                        m_nBackColor = Print_Type.COLOR_NONE;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     cmbCombination.SelectedIndex = 0;
                     break;
@@ -1661,8 +1664,8 @@ namespace PrintingPreferences.Pages
                     {
                         cmbCombination.Items.Add("YMCK Front");
                         cmbCombination.SelectedIndex = 0;
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_YMCK;
-                        m_nBackColor = Print_Type.COLOR_NONE;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
+                        m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else
                     {
@@ -1672,23 +1675,23 @@ namespace PrintingPreferences.Pages
                         // This list serves YMCK and every unlisted media type. A YMC front picks
                         // index 0 whatever the back is; only YMCK on both sides picks index 1;
                         // anything else falls back to index 0.
-                        if (nFrontColor == Print_Type.COLOR_YMC)
+                        if (nFrontColor == Print_Type.PRINT_TYPE_COLOR)
                         {
                             cmbCombination.SelectedIndex = 0;
-                            m_nFrontColor = XMLParser.Print_Type.COLOR_YMC;
-                            m_nBackColor = Print_Type.COLOR_K;
+                            m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_COLOR;
+                            m_nBackColor = Print_Type.PRINT_TYPE_MONO_K;
                         }
-                        else if (nFrontColor == Print_Type.COLOR_YMCK && nBackColor == Print_Type.COLOR_YMCK)
+                        else if (nFrontColor == Print_Type.PRINT_TYPE_YMCK && nBackColor == Print_Type.PRINT_TYPE_YMCK)
                         {
                             cmbCombination.SelectedIndex = 1;
-                            m_nFrontColor = XMLParser.Print_Type.COLOR_YMCK;
-                            m_nBackColor = Print_Type.COLOR_YMCK;
+                            m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
+                            m_nBackColor = Print_Type.PRINT_TYPE_YMCK;
                         }
                         else
                         {
                             cmbCombination.SelectedIndex = 0;
-                            m_nFrontColor = XMLParser.Print_Type.COLOR_YMC;
-                            m_nBackColor = Print_Type.COLOR_K;
+                            m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_COLOR;
+                            m_nBackColor = Print_Type.PRINT_TYPE_MONO_K;
                         }
                     }
                     break;
@@ -1713,12 +1716,12 @@ namespace PrintingPreferences.Pages
 
             switch (mediaType)
             {
-                case XMLParser.MediaType.YMCP0KO:
+                case XMLParser.MediaType.DMMEDIA_YMCOVIKO:
                     if (nSide != PrintSide.Both)
                     {
                         cmbCombination.Items.Add("YMCPKO Back");
-                        m_nBackColor = XMLParser.Print_Type.COLOR_YMCPKO;
-                        m_nFrontColor = Print_Type.COLOR_NONE;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCPKO;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
                         cmbCombination.SelectedIndex = 0;
                     }
                     else
@@ -1726,26 +1729,26 @@ namespace PrintingPreferences.Pages
                         cmbCombination.Items.Add("YMCPO Back / K Front");
                         cmbCombination.Items.Add("YMCPKO Back / YMCPKO Front");
 
-                        if ((tFrontColor == Print_Type.COLOR_YMCPKO) && (tBackColor == Print_Type.COLOR_YMCPKO))
+                        if ((tFrontColor == Print_Type.PRINT_TYPE_YMCPKO) && (tBackColor == Print_Type.PRINT_TYPE_YMCPKO))
                         {
-                            m_nBackColor = XMLParser.Print_Type.COLOR_YMCPKO;
+                            m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCPKO;
                             m_nFrontColor = m_nBackColor;
                             cmbCombination.SelectedIndex = 1;
                         }
                         else
                         {
-                            m_nBackColor = XMLParser.Print_Type.COLOR_YMCPO;
-                            m_nFrontColor = Print_Type.COLOR_K;
+                            m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCPO;
+                            m_nFrontColor = Print_Type.PRINT_TYPE_MONO_K;
                             cmbCombination.SelectedIndex = 0;
                         }
                     }
                     break;
-                case XMLParser.MediaType.SD_YMCKO:
+                case XMLParser.MediaType.DMMEDIA_SRDYMCKO:
                     if (nSide != PrintSide.Both)
                     {
                         cmbCombination.Items.Add("SDYMCKO Back");
-                        m_nBackColor = XMLParser.Print_Type.COLOR_SD_YMCKO;
-                        m_nFrontColor = Print_Type.COLOR_NONE;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_SDYMCKO;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
                         cmbCombination.SelectedIndex = 0;
                     }
                     else
@@ -1753,26 +1756,26 @@ namespace PrintingPreferences.Pages
                         cmbCombination.Items.Add("SDYMCKO Back / SDYMCKO Front");
                         cmbCombination.Items.Add("SDYMCO Back / K Front");
 
-                        if ((tFrontColor == Print_Type.COLOR_SD_YMCKO) && (tBackColor == Print_Type.COLOR_SD_YMCKO))
+                        if ((tFrontColor == Print_Type.PRINT_TYPE_SDYMCKO) && (tBackColor == Print_Type.PRINT_TYPE_SDYMCKO))
                         {
-                            m_nBackColor = XMLParser.Print_Type.COLOR_SD_YMCKO;
-                            m_nFrontColor = XMLParser.Print_Type.COLOR_SD_YMCKO;
+                            m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_SDYMCKO;
+                            m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_SDYMCKO;
                             cmbCombination.SelectedIndex = 0;
                         }
                         else
                         {
-                            m_nBackColor = XMLParser.Print_Type.COLOR_SD_YMCO;
-                            m_nFrontColor = Print_Type.COLOR_K;
+                            m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_SDYMCO;
+                            m_nFrontColor = Print_Type.PRINT_TYPE_MONO_K;
                             cmbCombination.SelectedIndex = 1;
                         }
                     }
                     break;
-                case XMLParser.MediaType.YMCKLL:
+                case XMLParser.MediaType.DMMEDIA_YMCKLL:
                     if (nSide != PrintSide.Both)
                     {
                         cmbCombination.Items.Add("YMCKLL Back");
-                        m_nBackColor = (Print_Type.COLOR_YMCKLL);
-                        m_nFrontColor = Print_Type.COLOR_NONE;
+                        m_nBackColor = (Print_Type.PRINT_TYPE_YMCKLL);
+                        m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
                         cmbCombination.SelectedIndex = 0;
                     }
                     else
@@ -1780,116 +1783,116 @@ namespace PrintingPreferences.Pages
                         cmbCombination.Items.Add("YMCKLL Back / YMCKLL Front");
                         cmbCombination.Items.Add("YMCLL Back / K Front");
 
-                        if ((tFrontColor == Print_Type.COLOR_YMCKLL) && (tBackColor == Print_Type.COLOR_YMCKLL))
+                        if ((tFrontColor == Print_Type.PRINT_TYPE_YMCKLL) && (tBackColor == Print_Type.PRINT_TYPE_YMCKLL))
                         {
                             cmbCombination.SelectedIndex = 0;
-                            m_nFrontColor = (Print_Type.COLOR_YMCKLL);
+                            m_nFrontColor = (Print_Type.PRINT_TYPE_YMCKLL);
                             m_nBackColor = m_nFrontColor;
                         }
                         else
                         {
                             cmbCombination.SelectedIndex = 1;
-                            m_nBackColor = Print_Type.COLOR_YMCLL;
-                            m_nFrontColor = Print_Type.COLOR_K;
+                            m_nBackColor = Print_Type.PRINT_TYPE_YMCLL;
+                            m_nFrontColor = Print_Type.PRINT_TYPE_MONO_K;
                         }
                     }
                     break;
 
-                case XMLParser.MediaType.YMC:
+                case XMLParser.MediaType.DMMEDIA_YMC:
                     if (nSide != PrintSide.Both)
                     {
                         cmbCombination.Items.Add("YMC Back");
                         cmbCombination.SelectedIndex = 0;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_YMC;
-                        m_nFrontColor = Print_Type.COLOR_NONE;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_COLOR;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
                         cmbCombination.SelectedIndex = 0;
                     }
                     else
                     {
                         cmbCombination.Items.Add("YMC Back / YMC Front");
                         cmbCombination.SelectedIndex = 0;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_YMC;
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_YMC;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_COLOR;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_COLOR;
                         cmbCombination.SelectedIndex = 0;
                     }
                     break;
 
-                case XMLParser.MediaType.YMCKO:
+                case XMLParser.MediaType.DMMEDIA_YMCKO:
                     if (nSide != PrintSide.Both)
                     {
                         cmbCombination.Items.Add("YMCKO Back");
                         cmbCombination.SelectedIndex = 0;
-                        m_nFrontColor = Print_Type.COLOR_NONE;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
                     }
                     else
                     {
                         cmbCombination.Items.Add("YMCKO Back / YMCKO Front");
                         cmbCombination.Items.Add("YMCO Back / K Front");
 
-                        if (tFrontColor == Print_Type.COLOR_YMCKO_YMCO)
+                        if (tFrontColor == Print_Type.PRINT_TYPE_YMCKO)
                         {
-                            if (tBackColor == Print_Type.COLOR_YMCKO_YMCO)
+                            if (tBackColor == Print_Type.PRINT_TYPE_YMCKO)
                             {
                                 cmbCombination.SelectedIndex = 0;
-                                m_nBackColor = XMLParser.Print_Type.COLOR_YMCKO;
+                                m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
                                 m_nFrontColor = m_nBackColor;
                             }
                             else
                             {
                                 cmbCombination.SelectedIndex = 0;
-                                m_nBackColor = XMLParser.Print_Type.COLOR_YMCKO;
+                                m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
                                 m_nFrontColor = m_nBackColor;
                             }
                         }
-                        else if (tFrontColor == Print_Type.COLOR_YMCO_KO)
+                        else if (tFrontColor == Print_Type.PRINT_TYPE_YMCO)
                         {
-                            if (tBackColor == Print_Type.COLOR_K)
+                            if (tBackColor == Print_Type.PRINT_TYPE_MONO_K)
                             {
                                 cmbCombination.SelectedIndex = 1;
-                                m_nBackColor = XMLParser.Print_Type.COLOR_YMCO_KO;
-                                m_nFrontColor = Print_Type.COLOR_K;
+                                m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCO;
+                                m_nFrontColor = Print_Type.PRINT_TYPE_MONO_K;
                             }
                             else
                             {
                                 cmbCombination.SelectedIndex = 1;
-                                m_nBackColor = XMLParser.Print_Type.COLOR_YMCO_KO;
-                                m_nFrontColor = Print_Type.COLOR_K;
+                                m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCO;
+                                m_nFrontColor = Print_Type.PRINT_TYPE_MONO_K;
                             }
                         }
                         else
                         {
                             cmbCombination.SelectedIndex = 1;
-                            m_nBackColor = XMLParser.Print_Type.COLOR_YMCO_KO;
-                            m_nFrontColor = Print_Type.COLOR_K;
+                            m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCO;
+                            m_nFrontColor = Print_Type.PRINT_TYPE_MONO_K;
                         }
                     }
                     break;
 
-                case XMLParser.MediaType.YMCKO12:
+                case XMLParser.MediaType.DMMEDIA_HALF_YMCKO:
                     if (nSide != PrintSide.Both)
                     {
                         cmbCombination.Items.Add("YMCKO Back");
                         cmbCombination.SelectedIndex = 0;
-                        m_nFrontColor = Print_Type.COLOR_NONE;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_YMCKO;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
                     }
                     else
                     {
                         cmbCombination.Items.Add("YMCKO Back / YMCKO Front");
                         cmbCombination.SelectedIndex = 0;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_YMCKO;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
                         m_nFrontColor = m_nBackColor;
                     }
                     break;
 
-                case XMLParser.MediaType.YMCKK:
+                case XMLParser.MediaType.DMMEDIA_YMCKK:
                     if (nSide != PrintSide.Both)
                     {
                         cmbCombination.Items.Add("YMCK Back");
                         cmbCombination.SelectedIndex = 0;
-                        m_nFrontColor = Print_Type.COLOR_NONE;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_YMCK;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
                     }
                     else
                     {
@@ -1897,308 +1900,308 @@ namespace PrintingPreferences.Pages
                         cmbCombination.Items.Add("YMCK Back / K Front");
                         cmbCombination.Items.Add("K Back / YMCK Front");
 
-                        if (tBackColor == Print_Type.COLOR_YMCK)
+                        if (tBackColor == Print_Type.PRINT_TYPE_YMCK)
                         {
-                            if (tFrontColor == Print_Type.COLOR_YMCK)
+                            if (tFrontColor == Print_Type.PRINT_TYPE_YMCK)
                             {
                                 cmbCombination.SelectedIndex = 0;
-                                m_nBackColor = XMLParser.Print_Type.COLOR_YMCK;
+                                m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
                                 m_nFrontColor = m_nBackColor;
                             }
                             else
                             {
                                 cmbCombination.SelectedIndex = 2;
-                                m_nFrontColor = XMLParser.Print_Type.COLOR_YMCK;
-                                m_nBackColor = Print_Type.COLOR_K;
+                                m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
+                                m_nBackColor = Print_Type.PRINT_TYPE_MONO_K;
                             }
                         }
                         else
                         {
                             cmbCombination.SelectedIndex = 1;
-                            m_nFrontColor = Print_Type.COLOR_K;
-                            m_nBackColor = XMLParser.Print_Type.COLOR_YMCK;
+                            m_nFrontColor = Print_Type.PRINT_TYPE_MONO_K;
+                            m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
                         }
                     }
                     break;
 
-                case XMLParser.MediaType.YMCKOK:
+                case XMLParser.MediaType.DMMEDIA_YMCKOK:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("YMCKO Back / YMCKO Front");
                         cmbCombination.Items.Add("YMCKO Back / K Front");
-                        if (tFrontColor == Print_Type.COLOR_YMCKO_YMCO &&
-                            tBackColor == Print_Type.COLOR_YMCKO_YMCO)
+                        if (tFrontColor == Print_Type.PRINT_TYPE_YMCKO &&
+                            tBackColor == Print_Type.PRINT_TYPE_YMCKO)
                         {
                             cmbCombination.SelectedIndex = 0;
-                            m_nBackColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
+                            m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
                             m_nFrontColor = m_nBackColor;
                         }
                         else
                         {
                             cmbCombination.SelectedIndex = 1;
-                            m_nBackColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
-                            m_nFrontColor = Print_Type.COLOR_K;
+                            m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
+                            m_nFrontColor = Print_Type.PRINT_TYPE_MONO_K;
                         }
                     }
                     else
                     {
                         cmbCombination.Items.Add("YMCKO Back");
                         cmbCombination.SelectedIndex = 0;
-                        m_nFrontColor = Print_Type.COLOR_NONE;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
                     }
                     break;
                 // UCYMCK has its own case only in this front-on-back mapping; in
                 // InitRibbonCombination it falls to the default list.
-                case XMLParser.MediaType.UCYMCK:
+                case XMLParser.MediaType.DMMEDIA_UCYMCK:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("UcYMC Back / K Front");
                         cmbCombination.Items.Add("UcYMCK Back / UcYMCK Front");
-                        if (tBackColor == Print_Type.COLOR_YMC)
+                        if (tBackColor == Print_Type.PRINT_TYPE_COLOR)
                         {
-                            m_nBackColor = XMLParser.Print_Type.COLOR_UCYMC;
-                            m_nFrontColor = Print_Type.COLOR_K;
+                            m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_COLOR;
+                            m_nFrontColor = Print_Type.PRINT_TYPE_MONO_K;
                             cmbCombination.SelectedIndex = 0;
                         }
-                        else if (tBackColor == XMLParser.Print_Type.COLOR_UCYMCK && tFrontColor == XMLParser.Print_Type.COLOR_UCYMCK)
+                        else if (tBackColor == XMLParser.Print_Type.PRINT_TYPE_YMCK && tFrontColor == XMLParser.Print_Type.PRINT_TYPE_YMCK)
                         {
                             cmbCombination.SelectedIndex = 1;
-                            m_nBackColor = XMLParser.Print_Type.COLOR_UCYMCK;
-                            m_nFrontColor = XMLParser.Print_Type.COLOR_UCYMCK;
+                            m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
+                            m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
                         }
                         else
                         {
                             cmbCombination.SelectedIndex = 0;
-                            m_nBackColor = XMLParser.Print_Type.COLOR_UCYMC;
-                            m_nFrontColor = Print_Type.COLOR_K;
+                            m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_COLOR;
+                            m_nFrontColor = Print_Type.PRINT_TYPE_MONO_K;
                         }
                     }
                     else
                     {
                         cmbCombination.Items.Add("UcYMCK Back");
                         cmbCombination.SelectedIndex = 0;
-                        m_nFrontColor = Print_Type.COLOR_NONE;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_UCYMCK;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
                     }
                     break;
 
                 // K media gets a single back-only entry whatever the side count.
-                case XMLParser.MediaType.K:
+                case XMLParser.MediaType.DMMEDIA_K:
                     cmbCombination.Items.Add("K Back");
                     cmbCombination.SelectedIndex = 0;
-                    m_nBackColor = Print_Type.COLOR_K;
-                    m_nFrontColor = Print_Type.COLOR_NONE;
+                    m_nBackColor = Print_Type.PRINT_TYPE_MONO_K;
+                    m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
                     break;
 
-                case XMLParser.MediaType.KDO:
+                case XMLParser.MediaType.DMMEDIA_KDO:
                     if (nSide != PrintSide.Both)
                     {
                         cmbCombination.Items.Add("KdO Back");
-                        m_nBackColor = XMLParser.Print_Type.COLOR_KDO;
-                        m_nFrontColor = Print_Type.COLOR_NONE;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_KDO;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else
                     {
                         cmbCombination.Items.Add("KdO Back / KdO Front");
-                        m_nBackColor = XMLParser.Print_Type.COLOR_KDO;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_KDO;
                         m_nFrontColor = m_nBackColor;
                     }
                     cmbCombination.SelectedIndex = 0;
                     break;
 
-                case XMLParser.MediaType.KRO:
+                case XMLParser.MediaType.DMMEDIA_KRO:
                     if (nSide != PrintSide.Both)
                     {
                         cmbCombination.Items.Add("KrO Back");
-                        m_nBackColor = XMLParser.Print_Type.COLOR_KRO;
-                        m_nFrontColor = Print_Type.COLOR_NONE;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_KO;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else
                     {
                         cmbCombination.Items.Add("KrO Back / KrO Front");
-                        m_nBackColor = XMLParser.Print_Type.COLOR_KRO;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_KO;
                         m_nFrontColor = m_nBackColor;
                     }
                     cmbCombination.SelectedIndex = 0;
                     break;
-                case XMLParser.MediaType.MONOCHROME_BLACK:
-                case XMLParser.MediaType.MONOCHROME_WHITE:
-                case XMLParser.MediaType.MONOCHROME_RED:
-                case XMLParser.MediaType.MONOCHROME_GREEN:
-                case XMLParser.MediaType.MONOCHROME_BLUE:
-                case XMLParser.MediaType.MONOCHROME_GOLD:
-                case XMLParser.MediaType.MONOCHROME_SILVER:
-                case XMLParser.MediaType.MONOCHROME_GRAY:
-                case XMLParser.MediaType.CUSTOM_MONOCHROME:
-                case XMLParser.MediaType.BLACK_WAX:
+                case XMLParser.MediaType.DMMEDIA_MONOBLACK:
+                case XMLParser.MediaType.DMMEDIA_MONOWHITE:
+                case XMLParser.MediaType.DMMEDIA_MONORED:
+                case XMLParser.MediaType.DMMEDIA_MONOGREEN:
+                case XMLParser.MediaType.DMMEDIA_MONOBLUE:
+                case XMLParser.MediaType.DMMEDIA_MONOGOLD:
+                case XMLParser.MediaType.DMMEDIA_MONOSILVER:
+                case XMLParser.MediaType.DMMEDIA_MONOGRAY:
+                case XMLParser.MediaType.DMMEDIA_MONOCHROME:
+                case XMLParser.MediaType.DMMEDIA_BLACK_WAX:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("K Back / K Front");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_K;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_K;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
                     }
                     else
                     {
                         cmbCombination.Items.Add("K Back");
-                        m_nFrontColor = Print_Type.COLOR_NONE;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_K;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
                     }
                     cmbCombination.SelectedIndex = 0;
                     break;
-                case XMLParser.MediaType.HOLOGRAM:
-                case XMLParser.MediaType.OVERLAY:
+                case XMLParser.MediaType.DMMEDIA_HOLOGRAM:
+                case XMLParser.MediaType.DMMEDIA_OVERLAY:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("O Back / O Front");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_O;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_O;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_OVERLAY;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_OVERLAY;
                     }
                     else
                     {
                         cmbCombination.Items.Add("O Back");
-                        m_nFrontColor = Print_Type.COLOR_NONE;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_O;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_OVERLAY;
                     }
                     cmbCombination.SelectedIndex = 0;
                     break;
-                case XMLParser.MediaType.GENIE:
+                case XMLParser.MediaType.DMMEDIA_WRKR:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("Wr Back / Kr Front");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_K;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_K;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
                     }
                     else
                     {
                         cmbCombination.Items.Add("Wr Back");
-                        m_nFrontColor = Print_Type.COLOR_NONE;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_K;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
                     }
                     cmbCombination.SelectedIndex = 0;
                     break;
 
-                case XMLParser.MediaType.SCRATCH_OFF:
+                case XMLParser.MediaType.DMMEDIA_SCRATCH_OFF:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("K Back / K Front");
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_K;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_K;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
                     }
                     else
                     {
                         cmbCombination.Items.Add("K Back");
-                        m_nFrontColor = Print_Type.COLOR_NONE;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_K;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
                     }
                     cmbCombination.SelectedIndex = 0;
                     break;
-                case XMLParser.MediaType.YMCKO359:
+                case XMLParser.MediaType.DMMEDIA_HALF_YMCKOKO:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("YMCKO Back / KO Front");
                         cmbCombination.Items.Add("YMCKO Back / YMCKO Front");
-                        if (tFrontColor == Print_Type.COLOR_YMCKO_YMCO &&
-                            tBackColor == Print_Type.COLOR_YMCKO_YMCO)
+                        if (tFrontColor == Print_Type.PRINT_TYPE_YMCKO &&
+                            tBackColor == Print_Type.PRINT_TYPE_YMCKO)
                         {
                             cmbCombination.SelectedIndex = 1;
-                            m_nBackColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
+                            m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
                             m_nFrontColor = m_nBackColor;
                         }
                         else
                         {
                             cmbCombination.SelectedIndex = 0;
-                            m_nBackColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
-                            m_nFrontColor = Print_Type.COLOR_KO;
+                            m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
+                            m_nFrontColor = Print_Type.PRINT_TYPE_KO;
                         }
                     }
                     else
                     {
                         cmbCombination.Items.Add("YMCKO Back");
                         cmbCombination.SelectedIndex = 0;
-                        m_nFrontColor = Print_Type.COLOR_NONE;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
                     }
                     break;
-                case XMLParser.MediaType.YMCKOO:
+                case XMLParser.MediaType.DMMEDIA_YMCKOO:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("YMCO Back / KO Front");
                         cmbCombination.Items.Add("YMCOO Back / K Front");
                         cmbCombination.Items.Add("YMCKOO Back / YMCKOO Front");
-                        if (tFrontColor == Print_Type.COLOR_YMCKOO &&
-                            tBackColor == Print_Type.COLOR_YMCKOO)
+                        if (tFrontColor == Print_Type.PRINT_TYPE_YMCKOO &&
+                            tBackColor == Print_Type.PRINT_TYPE_YMCKOO)
                         {
                             cmbCombination.SelectedIndex = 2;
-                            m_nBackColor = XMLParser.Print_Type.COLOR_YMCKOO;
+                            m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCKOO;
                             m_nFrontColor = m_nBackColor;
                         }
-                        else if (tFrontColor == Print_Type.COLOR_YMCOO &&
-                            tBackColor == Print_Type.COLOR_K)
+                        else if (tFrontColor == Print_Type.PRINT_TYPE_YMCOO &&
+                            tBackColor == Print_Type.PRINT_TYPE_MONO_K)
                         {
                             cmbCombination.SelectedIndex = 1;
-                            m_nBackColor = XMLParser.Print_Type.COLOR_YMCOO;
-                            m_nFrontColor = Print_Type.COLOR_K;
+                            m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCOO;
+                            m_nFrontColor = Print_Type.PRINT_TYPE_MONO_K;
                         }
                         else
                         {
                             cmbCombination.SelectedIndex = 0;
-                            m_nBackColor = XMLParser.Print_Type.COLOR_YMCO_KO;
-                            m_nFrontColor = Print_Type.COLOR_KO;
+                            m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCO;
+                            m_nFrontColor = Print_Type.PRINT_TYPE_KO;
                         }
                     }
                     else
                     {
                         cmbCombination.Items.Add("YMCKOO Back");
                         cmbCombination.SelectedIndex = 0;
-                        m_nFrontColor = Print_Type.COLOR_NONE;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_YMCKOO;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCKOO;
                     }
                     break;
-                case XMLParser.MediaType.WHITE_GREEN:
+                case XMLParser.MediaType.DMMEDIA_WROKRO:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("WrO Back / KrO Front");
                         cmbCombination.SelectedIndex = 0;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_WHITE_GREEN;
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_WHITE_GREEN;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_KO;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_KO;
                     }
                     else
                     {
                         cmbCombination.Items.Add("WrO Back");
                         cmbCombination.SelectedIndex = 0;
-                        m_nFrontColor = Print_Type.COLOR_NONE;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_WHITE_GREEN;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_KO;
                     }
                     break;
-                case XMLParser.MediaType.SILVER_GREEN:
+                case XMLParser.MediaType.DMMEDIA_SROKRO:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("SrO Back / KrO Front");
                         cmbCombination.SelectedIndex = 0;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_WHITE_GREEN;
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_WHITE_GREEN;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_KO;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_KO;
                     }
                     else
                     {
                         cmbCombination.Items.Add("SrO Back");
                         cmbCombination.SelectedIndex = 0;
-                        m_nFrontColor = Print_Type.COLOR_NONE;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_WHITE_GREEN;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_KO;
                     }
                     break;
-                case XMLParser.MediaType.GREEN_GREEN:
+                case XMLParser.MediaType.DMMEDIA_GROKRO:
                     if (nSide == PrintSide.Both)
                     {
                         cmbCombination.Items.Add("GrO Back / KrO Front");
-                        m_nBackColor = XMLParser.Print_Type.COLOR_WHITE_GREEN;
-                        m_nFrontColor = XMLParser.Print_Type.COLOR_WHITE_GREEN;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_KO;
+                        m_nFrontColor = XMLParser.Print_Type.PRINT_TYPE_KO;
                     }
                     else
                     {
                         cmbCombination.Items.Add("GrO Back");
-                        m_nFrontColor = Print_Type.COLOR_NONE;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_WHITE_GREEN;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_KO;
                     }
                     cmbCombination.SelectedIndex = 0;
                     break;
@@ -2206,8 +2209,8 @@ namespace PrintingPreferences.Pages
                     if (nSide != PrintSide.Both)
                     {
                         cmbCombination.Items.Add("YMCK Back");
-                        m_nFrontColor = Print_Type.COLOR_NONE;
-                        m_nBackColor = XMLParser.Print_Type.COLOR_YMCK;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_NONE;
+                        m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
                         cmbCombination.SelectedIndex = 0;
                     }
                     else
@@ -2215,22 +2218,22 @@ namespace PrintingPreferences.Pages
                         cmbCombination.Items.Add("YMCK Back / K Front");
                         cmbCombination.Items.Add("YMCK Back / YMCK Front");
 
-                        if (tBackColor == Print_Type.COLOR_YMC)
+                        if (tBackColor == Print_Type.PRINT_TYPE_COLOR)
                         {
-                            m_nBackColor = XMLParser.Print_Type.COLOR_YMC;
-                            m_nFrontColor = Print_Type.COLOR_K;
+                            m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_COLOR;
+                            m_nFrontColor = Print_Type.PRINT_TYPE_MONO_K;
                             cmbCombination.SelectedIndex = 0;
                         }
-                        else if (tBackColor == Print_Type.COLOR_YMCK && tFrontColor == Print_Type.COLOR_YMCK)
+                        else if (tBackColor == Print_Type.PRINT_TYPE_YMCK && tFrontColor == Print_Type.PRINT_TYPE_YMCK)
                         {
-                            m_nBackColor = XMLParser.Print_Type.COLOR_YMCK;
-                            m_nFrontColor = Print_Type.COLOR_YMCK;
+                            m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
+                            m_nFrontColor = Print_Type.PRINT_TYPE_YMCK;
                             cmbCombination.SelectedIndex = 1;
                         }
                         else
                         {
-                            m_nBackColor = XMLParser.Print_Type.COLOR_YMC;
-                            m_nFrontColor = Print_Type.COLOR_K;
+                            m_nBackColor = XMLParser.Print_Type.PRINT_TYPE_COLOR;
+                            m_nFrontColor = Print_Type.PRINT_TYPE_MONO_K;
                             cmbCombination.SelectedIndex = 0;
                         }
                     }
@@ -2255,11 +2258,11 @@ namespace PrintingPreferences.Pages
 
             if (btnPrintOnBoth.IsChecked == true)
             {
-                nSide = PrinterSides.PRINTER_2_SIDED;
+                nSide = PrinterSides.Double;
             }
             else
             {
-                nSide = PrinterSides.PRINTER_1_SIDED;
+                nSide = PrinterSides.Single;
             }
             nIndex = cmbCombination.SelectedIndex;
 
@@ -2267,63 +2270,63 @@ namespace PrintingPreferences.Pages
 
             switch (mediaType)
             {
-                case XMLParser.MediaType.YMCP0KO:
-                    if (nSide != PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_YMCOVIKO:
+                    if (nSide != PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_YMCPKO;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCPKO;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else if (nIndex == 1)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_YMCPKO;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCPKO;
                         BackColor = FrontColor;
                     }
                     else
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_YMCPO;
-                        BackColor = Print_Type.COLOR_K;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCPO;
+                        BackColor = Print_Type.PRINT_TYPE_MONO_K;
                     }
                     break;
 
-                case XMLParser.MediaType.SD_YMCKO:
-                    if (nSide != PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_SRDYMCKO:
+                    if (nSide != PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_SD_YMCKO;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_SDYMCKO;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else
                     {
                         if (nIndex == 0)
                         {
-                            FrontColor = XMLParser.Print_Type.COLOR_SD_YMCKO;
-                            BackColor = XMLParser.Print_Type.COLOR_SD_YMCKO;
+                            FrontColor = XMLParser.Print_Type.PRINT_TYPE_SDYMCKO;
+                            BackColor = XMLParser.Print_Type.PRINT_TYPE_SDYMCKO;
 
                         }
                         else
                         {
-                            FrontColor = XMLParser.Print_Type.COLOR_SD_YMCO;
-                            BackColor = Print_Type.COLOR_K;
+                            FrontColor = XMLParser.Print_Type.PRINT_TYPE_SDYMCO;
+                            BackColor = Print_Type.PRINT_TYPE_MONO_K;
                         }
                     }
                     break;
 
-                case XMLParser.MediaType.YMCKLL:
-                    if (nSide != PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_YMCKLL:
+                    if (nSide != PrinterSides.Double)
                     {
-                        FrontColor = Print_Type.COLOR_YMCKLL;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = Print_Type.PRINT_TYPE_YMCKLL;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else
                     {
                         switch (nIndex)
                         {
                             case 0:
-                                FrontColor = Print_Type.COLOR_YMCKLL;
-                                BackColor = Print_Type.COLOR_YMCKLL;
+                                FrontColor = Print_Type.PRINT_TYPE_YMCKLL;
+                                BackColor = Print_Type.PRINT_TYPE_YMCKLL;
                                 break;
                             case 1:
-                                FrontColor = Print_Type.COLOR_YMCLL;
-                                BackColor = Print_Type.COLOR_K;
+                                FrontColor = Print_Type.PRINT_TYPE_YMCLL;
+                                BackColor = Print_Type.PRINT_TYPE_MONO_K;
                                 break;
 
                             default:
@@ -2332,76 +2335,76 @@ namespace PrintingPreferences.Pages
                     }
                     break;
 
-                case XMLParser.MediaType.YMC:
-                    if (nSide != PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_YMC:
+                    if (nSide != PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_YMC;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_COLOR;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_YMC;
-                        BackColor = Print_Type.COLOR_YMC;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_COLOR;
+                        BackColor = Print_Type.PRINT_TYPE_COLOR;
                     }
                     break;
 
-                case XMLParser.MediaType.YMCK:
-                    if (nSide != PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_YMCK:
+                    if (nSide != PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_YMCK;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else if (nIndex == 0)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_YMC;
-                        BackColor = Print_Type.COLOR_K;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_COLOR;
+                        BackColor = Print_Type.PRINT_TYPE_MONO_K;
                     }
                     else
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_YMCK;
-                        BackColor = XMLParser.Print_Type.COLOR_YMCK;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
+                        BackColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
                     }
                     break;
 
-                case XMLParser.MediaType.UCYMCK:
-                    if (nSide != PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_UCYMCK:
+                    if (nSide != PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_UCYMCK;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else if (nIndex == 0)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_UCYMC;
-                        BackColor = Print_Type.COLOR_K;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_COLOR;
+                        BackColor = Print_Type.PRINT_TYPE_MONO_K;
                     }
                     else
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_UCYMCK;
-                        BackColor = XMLParser.Print_Type.COLOR_UCYMCK;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
+                        BackColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
                     }
                     break;
 
-                case XMLParser.MediaType.YMCKO:
-                    if (nSide != PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_YMCKO:
+                    if (nSide != PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;                      
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;                      
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else
                     {
                         switch (nIndex)
                         {   
                             case 0:
-                                FrontColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
-                                BackColor = Print_Type.COLOR_YMCKO_YMCO;
+                                FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
+                                BackColor = Print_Type.PRINT_TYPE_YMCKO;
                                 break;
                             case 1:
-                                FrontColor = XMLParser.Print_Type.COLOR_YMCO_KO;
-                                BackColor = Print_Type.COLOR_K;
+                                FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCO;
+                                BackColor = Print_Type.PRINT_TYPE_MONO_K;
                                 break;
                             case 2:
-                                FrontColor = Print_Type.COLOR_YMC;
-                                BackColor = XMLParser.Print_Type.COLOR_KO;
+                                FrontColor = Print_Type.PRINT_TYPE_COLOR;
+                                BackColor = XMLParser.Print_Type.PRINT_TYPE_KO;
                                 break;
 
                             default:
@@ -2410,40 +2413,40 @@ namespace PrintingPreferences.Pages
                     }
                     break;
                     
-                case XMLParser.MediaType.YMCKO12:
-                    if (nSide != PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_HALF_YMCKO:
+                    if (nSide != PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_YMCKO;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_YMCKO;
-                        BackColor = Print_Type.COLOR_YMCKO;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
+                        BackColor = Print_Type.PRINT_TYPE_YMCKO;
                     }
                     break;
 
-                case XMLParser.MediaType.YMCKK:
-                    if (nSide != PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_YMCKK:
+                    if (nSide != PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_YMCK;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else
                     {
                         switch (nIndex)
                         {
                             case 0:
-                                FrontColor = XMLParser.Print_Type.COLOR_YMCK;
-                                BackColor = XMLParser.Print_Type.COLOR_YMCK;
+                                FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
+                                BackColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
                                 break;
                             case 1:
-                                FrontColor = XMLParser.Print_Type.COLOR_YMCK;
-                                BackColor = Print_Type.COLOR_K;                                
+                                FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
+                                BackColor = Print_Type.PRINT_TYPE_MONO_K;                                
                                 break;
                             case 2:
-                                FrontColor = Print_Type.COLOR_K;
-                                BackColor = XMLParser.Print_Type.COLOR_YMCK;
+                                FrontColor = Print_Type.PRINT_TYPE_MONO_K;
+                                BackColor = XMLParser.Print_Type.PRINT_TYPE_YMCK;
                                 break;
 
                             default:
@@ -2452,31 +2455,31 @@ namespace PrintingPreferences.Pages
                     }
                     break;
 
-                case XMLParser.MediaType.YMCKOK:
-                    if (nSide != PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_YMCKOK:
+                    if (nSide != PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else
                     {
                         if (nIndex == 0)
                         {
-                            FrontColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
-                            BackColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
+                            FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
+                            BackColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
                         }
                         else
                         {
-                            FrontColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
-                            BackColor = Print_Type.COLOR_K;
+                            FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
+                            BackColor = Print_Type.PRINT_TYPE_MONO_K;
                         }
                     }
                     break;
-                case XMLParser.MediaType.YMCKO359:
-                    if (nSide != PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_HALF_YMCKOKO:
+                    if (nSide != PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else
                     {
@@ -2484,21 +2487,21 @@ namespace PrintingPreferences.Pages
                         // saves "YMCKO Front / KO Back".
                         if (nIndex != 1)
                         {
-                            FrontColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
-                            BackColor = XMLParser.Print_Type.COLOR_KO;
+                            FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
+                            BackColor = XMLParser.Print_Type.PRINT_TYPE_KO;
                         }
                         else
                         {
-                            FrontColor = XMLParser.Print_Type.COLOR_YMCKO_YMCO;
+                            FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKO;
                             BackColor = FrontColor;
                         }
                     }
                     break;
-                case XMLParser.MediaType.YMCKOO:
-                    if (nSide != PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_YMCKOO:
+                    if (nSide != PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_YMCKOO;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKOO;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else
                     {
@@ -2508,225 +2511,225 @@ namespace PrintingPreferences.Pages
                         switch (nIndex)
                         {
                             default:
-                                FrontColor = XMLParser.Print_Type.COLOR_YMCO_KO;
-                                BackColor = XMLParser.Print_Type.COLOR_KO;
+                                FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCO;
+                                BackColor = XMLParser.Print_Type.PRINT_TYPE_KO;
                                 break;
                             case 1:
-                                FrontColor = XMLParser.Print_Type.COLOR_YMCOO;
-                                BackColor = Print_Type.COLOR_K;
+                                FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCOO;
+                                BackColor = Print_Type.PRINT_TYPE_MONO_K;
                                 break;
                             case 2:
-                                FrontColor = XMLParser.Print_Type.COLOR_YMCKOO;
-                                BackColor = XMLParser.Print_Type.COLOR_YMCKOO;
+                                FrontColor = XMLParser.Print_Type.PRINT_TYPE_YMCKOO;
+                                BackColor = XMLParser.Print_Type.PRINT_TYPE_YMCKOO;
                                 break;
                         }
                     }
                     break;
                 // The three green-panel ribbons share one colour code on both sides.
-                case XMLParser.MediaType.WHITE_GREEN:
-                case XMLParser.MediaType.SILVER_GREEN:
-                case XMLParser.MediaType.GREEN_GREEN:
-                    if (nSide != PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_WROKRO:
+                case XMLParser.MediaType.DMMEDIA_SROKRO:
+                case XMLParser.MediaType.DMMEDIA_GROKRO:
+                    if (nSide != PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_WHITE_GREEN;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_KO;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_WHITE_GREEN;
-                        BackColor = XMLParser.Print_Type.COLOR_WHITE_GREEN;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_KO;
+                        BackColor = XMLParser.Print_Type.PRINT_TYPE_KO;
                     }
                     break;
                 // K media always saves front-only colours, whatever the checkbox says.
-                case XMLParser.MediaType.K:
-                    FrontColor = XMLParser.Print_Type.COLOR_K;
-                    BackColor = Print_Type.COLOR_NONE;
+                case XMLParser.MediaType.DMMEDIA_K:
+                    FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                    BackColor = Print_Type.PRINT_TYPE_NONE;
                     break;
 
-                case XMLParser.MediaType.KDO:
-                    if (nSide != PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_KDO:
+                    if (nSide != PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_KDO;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_KDO;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_KDO;
-                        BackColor = XMLParser.Print_Type.COLOR_KDO;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_KDO;
+                        BackColor = XMLParser.Print_Type.PRINT_TYPE_KDO;
                     }
                     break;
-                case XMLParser.MediaType.KRO:
-                    if (nSide != PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_KRO:
+                    if (nSide != PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_KRO;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_KO;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     else
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_KRO;
-                        BackColor = XMLParser.Print_Type.COLOR_KRO;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_KO;
+                        BackColor = XMLParser.Print_Type.PRINT_TYPE_KO;
                     }
                     break;
                 // Monochrome ribbons print with K (gray with D) and report a colour code in
                 // MonoColor: black 0, white 1, red 2, green 3, blue 4, gold 5, silver 6, gray 7.
-                case XMLParser.MediaType.MONOCHROME_BLACK:
-                    if (nSide == PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_MONOBLACK:
+                    if (nSide == PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_K;
-                        BackColor = Print_Type.COLOR_K;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        BackColor = Print_Type.PRINT_TYPE_MONO_K;
                         MonoColor = 0;
                     }
                     else
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_K;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     MonoColor = 0;
                     break;
-                case XMLParser.MediaType.MONOCHROME_WHITE:
-                    if (nSide == PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_MONOWHITE:
+                    if (nSide == PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_K;
-                        BackColor = XMLParser.Print_Type.COLOR_K;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        BackColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
                     }
                     else
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_K;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     MonoColor = 1;
                     break;
-                case XMLParser.MediaType.MONOCHROME_RED:
-                    if (nSide == PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_MONORED:
+                    if (nSide == PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_K;
-                        BackColor = XMLParser.Print_Type.COLOR_K;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        BackColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
                     }
                     else
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_K;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     MonoColor = 2;
                     break;
-                case XMLParser.MediaType.MONOCHROME_GREEN:
-                    if (nSide == PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_MONOGREEN:
+                    if (nSide == PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_K;
-                        BackColor = XMLParser.Print_Type.COLOR_K;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        BackColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
                     }
                     else
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_K;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     MonoColor = 3;
                     break;
-                case XMLParser.MediaType.MONOCHROME_BLUE:
-                    if (nSide == PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_MONOBLUE:
+                    if (nSide == PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_K;
-                        BackColor = XMLParser.Print_Type.COLOR_K;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        BackColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
                     }
                     else
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_K;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     MonoColor = 4;
                     break;
-                case XMLParser.MediaType.MONOCHROME_GOLD:
-                    if (nSide == PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_MONOGOLD:
+                    if (nSide == PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_K;
-                        BackColor = XMLParser.Print_Type.COLOR_K;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        BackColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
                     }
                     else
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_K;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     MonoColor = 5;
                     break;
-                case XMLParser.MediaType.MONOCHROME_SILVER:
-                    if (nSide == PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_MONOSILVER:
+                    if (nSide == PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_K;
-                        BackColor = XMLParser.Print_Type.COLOR_K;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        BackColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
                     }
                     else
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_K;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
 					MonoColor = 6;
                     break;
-                case XMLParser.MediaType.MONOCHROME_GRAY:
-                    if (nSide == PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_MONOGRAY:
+                    if (nSide == PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_D;
-                        BackColor = XMLParser.Print_Type.COLOR_D;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_GRAY;
+                        BackColor = XMLParser.Print_Type.PRINT_TYPE_GRAY;
                     }
                     else
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_D;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_GRAY;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     MonoColor = 7;
                     break;
-                case XMLParser.MediaType.CUSTOM_MONOCHROME:
-                case XMLParser.MediaType.BLACK_WAX:
-                    if (nSide == PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_MONOCHROME:
+                case XMLParser.MediaType.DMMEDIA_BLACK_WAX:
+                    if (nSide == PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_K;
-                        BackColor = XMLParser.Print_Type.COLOR_K;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        BackColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
                     }
                     else
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_K;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     // Custom monochrome and black wax take the code from the selected index. Their
                     // lists hold one entry, so whenever something is selected this is 0.
                     MonoColor = nIndex;
                     break;
 
-                case XMLParser.MediaType.SCRATCH_OFF:
-                    if (nSide == PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_SCRATCH_OFF:
+                    if (nSide == PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_K;
-                        BackColor = XMLParser.Print_Type.COLOR_K;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        BackColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
                     }
                     else
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_K;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     break;
 
-                case XMLParser.MediaType.GENIE:
-                    if (nSide == PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_WRKR:
+                    if (nSide == PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_K;
-                        BackColor = XMLParser.Print_Type.COLOR_K;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        BackColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
                     }
                     else
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_K;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     break;
-                case XMLParser.MediaType.OVERLAY:
-                case XMLParser.MediaType.HOLOGRAM:
-                    if (nSide == PrinterSides.PRINTER_2_SIDED)
+                case XMLParser.MediaType.DMMEDIA_OVERLAY:
+                case XMLParser.MediaType.DMMEDIA_HOLOGRAM:
+                    if (nSide == PrinterSides.Double)
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_O;
-                        BackColor = XMLParser.Print_Type.COLOR_O;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_OVERLAY;
+                        BackColor = XMLParser.Print_Type.PRINT_TYPE_OVERLAY;
                     }
                     else
                     {
-                        FrontColor = XMLParser.Print_Type.COLOR_O;
-                        BackColor = Print_Type.COLOR_NONE;
+                        FrontColor = XMLParser.Print_Type.PRINT_TYPE_OVERLAY;
+                        BackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     break;
                 default:
@@ -2820,12 +2823,12 @@ namespace PrintingPreferences.Pages
                     String buffXml = "";
                     String error = "";
                     ZMConfiguration printerConfig = new ZMConfiguration();
-                    // Casting the index relies on Feeder, ATM Slot and Manual Feed being in the
-                    // same order as the eFeedMode values.
-                    printerConfig.FeederMode = (eFeedMode)cmbCardSource.SelectedIndex;
+                    // Feeder, ATM Slot and Manual Feed (indexes 0, 1, 2) are eFeedMode's auto,
+                    // Hopper and manual (2, 1, 0), in reverse order.
+                    printerConfig.FeederMode = (eFeedMode)(2 - cmbCardSource.SelectedIndex);
                     //Send Set Configuration XML Command
                     ConfigXMLWriter configWriter = new ConfigXMLWriter(false);
-                    configWriter.ComposeSetConfigXML(printerConfig, ConfigXMLWriter.ConfigType.ZM_FEEDER_MODE, ref buffXml, ref error);
+                    configWriter.ComposeSetConfigXML(printerConfig, ConfigXMLWriter.ConfigType.SC_feeder_mode, ref buffXml, ref error);
 
                     JaguarInvoke.OutputDebugString(buffXml);
                     // SetXML returns 1 on success. m_Source is updated only then, so after a
@@ -2956,7 +2959,7 @@ namespace PrintingPreferences.Pages
             ZMGeneralStatus generalStatus = new ZMGeneralStatus();
             GetPrinterStatus(ref generalStatus);
 
-            if( (generalStatus.status != ZMPrinterStatus.ZM_ST_IDLE) && (generalStatus.status != ZMPrinterStatus.ZM_ST_PRINTBUSY))
+            if( (generalStatus.status != ZMPrinterStatus.PRINTER_STATE_IDLE) && (generalStatus.status != ZMPrinterStatus.PRINTER_STATE_PRINTING))
             {
                 MessageBox.Show((string)Properties.Resources.ResourceManager.GetString("IDS_ERROR1"), ((App)Application.Current).PrinterName, MessageBoxButton.OK, MessageBoxImage.Error);                
                 return;
@@ -3002,15 +3005,15 @@ namespace PrintingPreferences.Pages
         {
             switch (security)
             {
-                case WirelessSecurityTypeEnum.WIRELESS_SECURITY_WEP40:
+                case WirelessSecurityTypeEnum.WEP40:
                     return "WEP40";
-                case WirelessSecurityTypeEnum.WIRELESS_SECURITY_WEP104:
+                case WirelessSecurityTypeEnum.WEP104:
                     return "WEP104";
-                case WirelessSecurityTypeEnum.WIRELESS_SECURITY_WPA_PSK:
+                case WirelessSecurityTypeEnum.WPA:
                     return "WPA-PSK";
-                case WirelessSecurityTypeEnum.WIRELESS_SECURITY_WPA2_PSK:
+                case WirelessSecurityTypeEnum.WPA2:
                     return "WPA2-PSK";
-                case WirelessSecurityTypeEnum.WIRELESS_SECURITY_WPA2_WPA:
+                case WirelessSecurityTypeEnum.EAP:
                     return "WPA-EAP";
                 default:
                     return "None";
@@ -3188,23 +3191,23 @@ namespace PrintingPreferences.Pages
                 // keep the earlier text.
                 switch (mcaps.magEncoderType)
                 {
-                    case XMLParser.MagEncoderType.MAGENCODER_ISO_HICO:
+                    case XMLParser.MagEncoderType.ISO:
                         mTestCard.MagEncoder = "Yes";
                         break;
 
-                    case XMLParser.MagEncoderType.MAGENCODER_ISO_LOCO:
+                    case XMLParser.MagEncoderType.AAMVA:
                         mTestCard.MagEncoder = "Yes";
                         break;
 
-                    case XMLParser.MagEncoderType.MAGENCODER_JIS:
+                    case XMLParser.MagEncoderType.JIS:
                         mTestCard.MagEncoder = "Yes";
                         break;
 
-                    case XMLParser.MagEncoderType.MAGENCODER_ALL:
+                    case XMLParser.MagEncoderType.Custom:
                         mTestCard.MagEncoder = "Yes";
                         break;
 
-                    case XMLParser.MagEncoderType.MAGENCODER_NONE:
+                    case XMLParser.MagEncoderType.None:
                         mTestCard.MagEncoder = "No";
                         break;
                 }
@@ -3253,7 +3256,7 @@ namespace PrintingPreferences.Pages
             ZMGeneralStatus generalStatus = new ZMGeneralStatus();
             GetPrinterStatus(ref generalStatus);
 
-            if ((generalStatus.status != ZMPrinterStatus.ZM_ST_IDLE) && (generalStatus.status != ZMPrinterStatus.ZM_ST_PRINTBUSY))
+            if ((generalStatus.status != ZMPrinterStatus.PRINTER_STATE_IDLE) && (generalStatus.status != ZMPrinterStatus.PRINTER_STATE_PRINTING))
             {
                 MessageBox.Show((string)Properties.Resources.ResourceManager.GetString("IDS_ERROR1"), ((App)Application.Current).PrinterName, MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
@@ -3324,7 +3327,7 @@ namespace PrintingPreferences.Pages
             }
             catch (Exception)
             {
-                generalStatus.status = ZMPrinterStatus.ZM_ST_OFFLINE;
+                generalStatus.status = ZMPrinterStatus.PRINTER_STATE_OFFLINE;
                 return false;
             }
             return true;
