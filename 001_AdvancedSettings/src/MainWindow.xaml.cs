@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using XMLParser;
-using System.Windows.Xps;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Controls.Primitives;
@@ -203,77 +202,77 @@ namespace AdvancedSettings
             JaguarInvoke.OutputDebugString("AdvancedSettings - Information - MediaTypeToString - Enter");
             switch (mediaType)
             {
-                case MediaType.YMCKK:
+                case MediaType.DMMEDIA_YMCKK:
                     return "ymckk";
-                case MediaType.YMCK:
+                case MediaType.DMMEDIA_YMCK:
                     return "ymck";
-                case MediaType.YMC:
+                case MediaType.DMMEDIA_YMC:
                     return "ymc";
-                case MediaType.YMCKO:
+                case MediaType.DMMEDIA_YMCKO:
                     return "ymcko";
-                case MediaType.YMCKOK:
+                case MediaType.DMMEDIA_YMCKOK:
                     return "ymckok";
-                case MediaType.YMCUVK:
+                case MediaType.DMMEDIA_YMCUVK:
                     return "ymcuvk";
-                case MediaType.YMCKI:
+                case MediaType.DMMEDIA_YMCKI:
                     return "ymcki";
-                case MediaType.YMCKKI:
+                case MediaType.DMMEDIA_YMCKKI:
                     return "ymckki";
-                case MediaType.YMCKH:
+                case MediaType.DMMEDIA_YMCKH:
                     return "ymckh";
-                case MediaType.K:
+                case MediaType.DMMEDIA_K:
                     return "k";
-                case MediaType.MONOCHROME_BLACK:
+                case MediaType.DMMEDIA_MONOBLACK:
                     return "monochrome black";
-                case MediaType.MONOCHROME_WHITE:
+                case MediaType.DMMEDIA_MONOWHITE:
                     return "monochrome white";
-                case MediaType.MONOCHROME_RED:
+                case MediaType.DMMEDIA_MONORED:
                     return "monochrome red";
-                case MediaType.MONOCHROME_GREEN:
+                case MediaType.DMMEDIA_MONOGREEN:
                     return "monochrome green";
-                case MediaType.MONOCHROME_BLUE:
+                case MediaType.DMMEDIA_MONOBLUE:
                     return "monochrome blue";
-                case MediaType.MONOCHROME_GOLD:
+                case MediaType.DMMEDIA_MONOGOLD:
                     return "monochrome gold";
-                case MediaType.MONOCHROME_SILVER:
+                case MediaType.DMMEDIA_MONOSILVER:
                     return "monochrome silver";
-                case MediaType.MONOCHROME_GREY:
+                case MediaType.DMMEDIA_MONOGRAY:
                     return "monochrome gray";
-                case MediaType.MONOCHROME_CUSTOM:
+                case MediaType.DMMEDIA_MONOCHROME:
                     return "monochrome";
-                case MediaType.SCRATCH:
+                case MediaType.DMMEDIA_SCRATCH_OFF:
                     return "Scratch-off";
-                case MediaType.WR:
+                case MediaType.DMMEDIA_WRKR:
                     return "wrkr";
-                case MediaType.UCYMCK:
+                case MediaType.DMMEDIA_UCYMCK:
                     return "ucymck";
-                case MediaType.BLACK_WAX:
+                case MediaType.DMMEDIA_BLACK_WAX:
                     return "black wax";
-                case MediaType.OVERLAY:
+                case MediaType.DMMEDIA_OVERLAY:
                     return "overlay";
-                case MediaType.YMCKO_HALF:
+                case MediaType.DMMEDIA_HALF_YMCKO:
                     return "1/2 ymcko";
-                case MediaType.HOLOGRAM:
+                case MediaType.DMMEDIA_HOLOGRAM:
                     return "hologram";
-                case MediaType.YMCKOKO_HALF:
+                case MediaType.DMMEDIA_HALF_YMCKOKO:
                     return "1/2 ymckoko";
-                case MediaType.YMCKOO:
+                case MediaType.DMMEDIA_YMCKOO:
                     return "ymckoo";
-                case MediaType.YMCPKO:
+                case MediaType.DMMEDIA_YMCOVIKO:
                     return "ymcpko";
-                case MediaType.SDYMCKO:
+                case MediaType.DMMEDIA_SRDYMCKO:
                     return "sdymcko";
-                case MediaType.YMCKLL:
+                case MediaType.DMMEDIA_YMCKLL:
                     return "ymckll";
-                case MediaType.WrO:
+                case MediaType.DMMEDIA_WROKRO:
                     return "wrokro";
-                case MediaType.SrO:
+                case MediaType.DMMEDIA_SROKRO:
                     return "srokro";
-                case MediaType.GrO:
+                case MediaType.DMMEDIA_GROKRO:
                     return "grokro";
-                case MediaType.KdO:
+                case MediaType.DMMEDIA_KDO:
                     return "kdo";
-                case MediaType.KrO:
+                case MediaType.DMMEDIA_KRO:
                     return "kro";
                 default:
                     return "monochrome";
@@ -302,14 +301,14 @@ namespace AdvancedSettings
             // frontColor and backColor are not read.
             switch (MediaType)
             {
-                case MediaType.YMCPKO:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_YMCOVIKO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCPKO Front";
-                        ColorOptimization = OptimizationSide.FRONT;
-                        KOptimization = OptimizationSide.FRONT;
-                        BlackExtraction = OptimizationSide.FRONT;
-                        OverlayPanel = OptimizationSide.FRONT;
+                        ColorOptimization = OptimizationSide.Front;
+                        KOptimization = OptimizationSide.Front;
+                        BlackExtraction = OptimizationSide.Front;
+                        OverlayPanel = OptimizationSide.Front;
                     }
                     else
                     {
@@ -319,60 +318,60 @@ namespace AdvancedSettings
                         if ((int)frontColor == 267 && (int)backColor == 267)
                         {
                             RibbonCombination = "YMCPKO Front / YMCPKO Back";
-                            ColorOptimization = OptimizationSide.BOTH;
-                            KOptimization = OptimizationSide.BOTH;
-                            BlackExtraction = OptimizationSide.BOTH;
-                            OverlayPanel = OptimizationSide.BOTH;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.Both;
                         }
                         else
                         {
                             RibbonCombination = "YMCPO Front / K Back";
-                            ColorOptimization = OptimizationSide.FRONT;
-                            KOptimization = OptimizationSide.BACK;
-                            BlackExtraction = OptimizationSide.NONE;
-                            OverlayPanel = OptimizationSide.FRONT;
+                            ColorOptimization = OptimizationSide.Front;
+                            KOptimization = OptimizationSide.Back;
+                            BlackExtraction = OptimizationSide.None;
+                            OverlayPanel = OptimizationSide.Front;
                         }
                     }
                     break;
-                case MediaType.SDYMCKO:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_SRDYMCKO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "SDYMCKO Front";
-                        ColorOptimization = OptimizationSide.FRONT;
-                        KOptimization = OptimizationSide.FRONT;
-                        BlackExtraction = OptimizationSide.FRONT;
-                        OverlayPanel = OptimizationSide.FRONT;
+                        ColorOptimization = OptimizationSide.Front;
+                        KOptimization = OptimizationSide.Front;
+                        BlackExtraction = OptimizationSide.Front;
+                        OverlayPanel = OptimizationSide.Front;
                     }
                     else
                     {
                         // Both sides must be SDYMCKO. Any mixed pair takes the SDYMCO / K layout
                         // in the else branch.
-                        if (frontColor == Print_Type.SDYMCKO && backColor == Print_Type.SDYMCKO)
+                        if (frontColor == Print_Type.PRINT_TYPE_SDYMCKO && backColor == Print_Type.PRINT_TYPE_SDYMCKO)
                         {
                             RibbonCombination = "SDYMCKO Front / SDYMCKO Back";
-                            ColorOptimization = OptimizationSide.BOTH;
-                            KOptimization = OptimizationSide.BOTH;
-                            BlackExtraction = OptimizationSide.BOTH;
-                            OverlayPanel = OptimizationSide.BOTH;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.Both;
                         }
                         else
                         {
                             RibbonCombination = "SDYMCO Front / K Back";
-                            ColorOptimization = OptimizationSide.FRONT;
-                            KOptimization = OptimizationSide.BACK;
-                            BlackExtraction = OptimizationSide.NONE;
-                            OverlayPanel = OptimizationSide.FRONT;
+                            ColorOptimization = OptimizationSide.Front;
+                            KOptimization = OptimizationSide.Back;
+                            BlackExtraction = OptimizationSide.None;
+                            OverlayPanel = OptimizationSide.Front;
                         }
                     }
                     break;
-                case MediaType.YMCKLL:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_YMCKLL:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCKLL Front";
-                        ColorOptimization = OptimizationSide.FRONT;
-                        KOptimization = OptimizationSide.FRONT;
-                        BlackExtraction = OptimizationSide.FRONT;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.Front;
+                        KOptimization = OptimizationSide.Front;
+                        BlackExtraction = OptimizationSide.Front;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     else
                     {
@@ -382,223 +381,223 @@ namespace AdvancedSettings
                         if ((int)frontColor == 1539 && (int)backColor == 1539)
                         {
                             RibbonCombination = "YMCKLL Front / YMCKLL Back";
-                            ColorOptimization = OptimizationSide.BOTH;
-                            KOptimization = OptimizationSide.BOTH;
-                            BlackExtraction = OptimizationSide.BOTH;
-                            OverlayPanel = OptimizationSide.NONE;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.None;
                         }
                         else
                         {
                             RibbonCombination = "YMCLL Front / K Back";
-                            ColorOptimization = OptimizationSide.FRONT;
-                            KOptimization = OptimizationSide.BACK;
-                            BlackExtraction = OptimizationSide.NONE;
-                            OverlayPanel = OptimizationSide.NONE;
+                            ColorOptimization = OptimizationSide.Front;
+                            KOptimization = OptimizationSide.Back;
+                            BlackExtraction = OptimizationSide.None;
+                            OverlayPanel = OptimizationSide.None;
                         }
                     }
                     break;
-                case MediaType.YMC:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_YMC:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMC Front";
-                        ColorOptimization = OptimizationSide.FRONT;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.Front;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     else
                     {
                         RibbonCombination = "YMC Front / YMC Back";
-                        ColorOptimization = OptimizationSide.BOTH;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.Both;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     break;
-                case MediaType.YMCKO:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_YMCKO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCKO Front";
-                        ColorOptimization = OptimizationSide.FRONT;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.FRONT;
-                        OverlayPanel = OptimizationSide.FRONT;
+                        ColorOptimization = OptimizationSide.Front;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.Front;
+                        OverlayPanel = OptimizationSide.Front;
                     }
                     else
                     {
                         // With YMCKO media, only a FULLOVERLAY front colour gives the YMCKO pair.
                         // Every other front colour ends in "YMCO Front / K Back" with the same
                         // four sides.
-                        if (frontColor == Print_Type.FULLOVERLAY) //YMCKO combination
+                        if (frontColor == Print_Type.PRINT_TYPE_YMCKO) //YMCKO combination
                         {
-                            if (backColor == Print_Type.FULLOVERLAY) //YMCKO / YMCKO combination
+                            if (backColor == Print_Type.PRINT_TYPE_YMCKO) //YMCKO / YMCKO combination
                             {
                                 RibbonCombination = "YMCKO Front / YMCKO Back";
-                                ColorOptimization = OptimizationSide.BOTH;
-                                KOptimization = OptimizationSide.NONE;
-                                BlackExtraction = OptimizationSide.BOTH;
-                                OverlayPanel = OptimizationSide.BOTH;
+                                ColorOptimization = OptimizationSide.Both;
+                                KOptimization = OptimizationSide.None;
+                                BlackExtraction = OptimizationSide.Both;
+                                OverlayPanel = OptimizationSide.Both;
                             }
                             else
                             {
                                 RibbonCombination = "YMCKO Front / YMCKO Back";
-                                ColorOptimization = OptimizationSide.BOTH;
-                                KOptimization = OptimizationSide.NONE;
-                                BlackExtraction = OptimizationSide.BOTH;
-                                OverlayPanel = OptimizationSide.BOTH;
+                                ColorOptimization = OptimizationSide.Both;
+                                KOptimization = OptimizationSide.None;
+                                BlackExtraction = OptimizationSide.Both;
+                                OverlayPanel = OptimizationSide.Both;
                             }
                         }
-                        else if(frontColor == Print_Type.PANEL && (int)backColor == 1) //YMCO combination and K combination
+                        else if(frontColor == Print_Type.PRINT_TYPE_YMCO && (int)backColor == 1) //YMCO combination and K combination
                         {
                             RibbonCombination = "YMCO Front / K Back";
-                            ColorOptimization = OptimizationSide.FRONT;
-                            KOptimization = OptimizationSide.BACK;
-                            BlackExtraction = OptimizationSide.NONE;
-                            OverlayPanel = OptimizationSide.FRONT;
+                            ColorOptimization = OptimizationSide.Front;
+                            KOptimization = OptimizationSide.Back;
+                            BlackExtraction = OptimizationSide.None;
+                            OverlayPanel = OptimizationSide.Front;
                         }
                         else
                         {
                             RibbonCombination = "YMCO Front / K Back";
-                            ColorOptimization = OptimizationSide.FRONT;
-                            KOptimization = OptimizationSide.BACK;
-                            BlackExtraction = OptimizationSide.NONE;
-                            OverlayPanel = OptimizationSide.FRONT;
+                            ColorOptimization = OptimizationSide.Front;
+                            KOptimization = OptimizationSide.Back;
+                            BlackExtraction = OptimizationSide.None;
+                            OverlayPanel = OptimizationSide.Front;
                         }
                     }
                     break;
-                case MediaType.YMCKO_HALF:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_HALF_YMCKO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCKO Front";
-                        ColorOptimization = OptimizationSide.FRONT;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.FRONT;
-                        OverlayPanel = OptimizationSide.FRONT;
+                        ColorOptimization = OptimizationSide.Front;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.Front;
+                        OverlayPanel = OptimizationSide.Front;
                     }
                     else
                     {
                         RibbonCombination = "YMCKO Front / YMCKO Back";
-                        ColorOptimization = OptimizationSide.BOTH;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.BOTH;
-                        OverlayPanel = OptimizationSide.BOTH;
+                        ColorOptimization = OptimizationSide.Both;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.Both;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     break;
-                case MediaType.YMCKK:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_YMCKK:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCK Front";
-                        ColorOptimization = OptimizationSide.FRONT;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.BOTH;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.Front;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.Both;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     else
                     {
                         // The front colour is tested first. A PRINT_ID front gives YMCK on the
                         // front and a second test on the back. Any other front puts K on the front
                         // and YMCK on the back, with colour and black extraction moved to BACK.
-                        if(frontColor == Print_Type.PRINT_ID)
+                        if(frontColor == Print_Type.PRINT_TYPE_YMCK)
                         {
-                            if(backColor == Print_Type.PRINT_ID) //YMCK / YMCK combination
+                            if(backColor == Print_Type.PRINT_TYPE_YMCK) //YMCK / YMCK combination
                             {
                                 RibbonCombination = "YMCK Front / YMCK Back";
-                                ColorOptimization = OptimizationSide.BOTH;
-                                KOptimization = OptimizationSide.NONE;
-                                BlackExtraction = OptimizationSide.BOTH;
-                                OverlayPanel = OptimizationSide.NONE;
+                                ColorOptimization = OptimizationSide.Both;
+                                KOptimization = OptimizationSide.None;
+                                BlackExtraction = OptimizationSide.Both;
+                                OverlayPanel = OptimizationSide.None;
                             }
                             else //YMCK / K combination
                             {
                                 RibbonCombination = "YMCK Front / K Back";
-                                ColorOptimization = OptimizationSide.FRONT;
-                                KOptimization = OptimizationSide.BACK;
-                                BlackExtraction = OptimizationSide.FRONT;
-                                OverlayPanel = OptimizationSide.NONE;
+                                ColorOptimization = OptimizationSide.Front;
+                                KOptimization = OptimizationSide.Back;
+                                BlackExtraction = OptimizationSide.Front;
+                                OverlayPanel = OptimizationSide.None;
                             }
                         }
                         else//K/YMCK
                         {
                             RibbonCombination = "K Front / YMCK Back";
-                            ColorOptimization = OptimizationSide.BACK;
-                            KOptimization = OptimizationSide.FRONT;
-                            BlackExtraction = OptimizationSide.BACK;
-                            OverlayPanel = OptimizationSide.NONE;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Front;
+                            BlackExtraction = OptimizationSide.Back;
+                            OverlayPanel = OptimizationSide.None;
                         }
                     }
                     break;
-                case MediaType.YMCKOK:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_YMCKOK:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCKO Front";
-                        ColorOptimization = OptimizationSide.FRONT;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.FRONT;
-                        OverlayPanel = OptimizationSide.FRONT;
+                        ColorOptimization = OptimizationSide.Front;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.Front;
+                        OverlayPanel = OptimizationSide.Front;
                     }
                     else
                     {
                         // Both sides must be FULLOVERLAY for the YMCKO pair. Any other pairing
                         // gives YMCKO front / K back with black extraction turned off.
-                        if (frontColor == Print_Type.FULLOVERLAY && backColor == Print_Type.FULLOVERLAY)
+                        if (frontColor == Print_Type.PRINT_TYPE_YMCKO && backColor == Print_Type.PRINT_TYPE_YMCKO)
                         {
                             RibbonCombination = "YMCKO Front / YMCKO Back";
-                            ColorOptimization = OptimizationSide.FRONT;
-                            KOptimization = OptimizationSide.BACK;
-                            BlackExtraction = OptimizationSide.FRONT;
-                            OverlayPanel = OptimizationSide.BACK;
+                            ColorOptimization = OptimizationSide.Front;
+                            KOptimization = OptimizationSide.Back;
+                            BlackExtraction = OptimizationSide.Front;
+                            OverlayPanel = OptimizationSide.Back;
                         }
                         else
                         {
                             RibbonCombination = "YMCKO Front / K Back";
-                            ColorOptimization = OptimizationSide.FRONT;
-                            KOptimization = OptimizationSide.BACK;
-                            BlackExtraction = OptimizationSide.NONE;
-                            OverlayPanel = OptimizationSide.FRONT;
+                            ColorOptimization = OptimizationSide.Front;
+                            KOptimization = OptimizationSide.Back;
+                            BlackExtraction = OptimizationSide.None;
+                            OverlayPanel = OptimizationSide.Front;
                         }
                     }
                     break;
-                case MediaType.YMCKOKO_HALF:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_HALF_YMCKOKO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCKO Front";
-                        ColorOptimization = OptimizationSide.FRONT;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.FRONT;
-                        OverlayPanel = OptimizationSide.FRONT;
+                        ColorOptimization = OptimizationSide.Front;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.Front;
+                        OverlayPanel = OptimizationSide.Front;
                     }
                     else
                     {
                         // A mixed pair gives "YMCKO Front / KO Back": colour stays on the front, K
                         // optimization moves to the back, and the overlay is applied to both
                         // sides.
-                        if(frontColor == Print_Type.FULLOVERLAY && backColor == Print_Type.FULLOVERLAY)
+                        if(frontColor == Print_Type.PRINT_TYPE_YMCKO && backColor == Print_Type.PRINT_TYPE_YMCKO)
                         {
                             RibbonCombination = "YMCKO Front / YMCKO Back";
-                            ColorOptimization = OptimizationSide.BOTH;
-                            KOptimization = OptimizationSide.NONE;
-                            BlackExtraction = OptimizationSide.BOTH;
-                            OverlayPanel = OptimizationSide.BOTH;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.None;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.Both;
                         }
                         else
                         {
                             RibbonCombination = "YMCKO Front / KO Back";
-                            ColorOptimization = OptimizationSide.FRONT;
-                            KOptimization = OptimizationSide.BACK;
-                            BlackExtraction = OptimizationSide.FRONT;
-                            OverlayPanel = OptimizationSide.BOTH;
+                            ColorOptimization = OptimizationSide.Front;
+                            KOptimization = OptimizationSide.Back;
+                            BlackExtraction = OptimizationSide.Front;
+                            OverlayPanel = OptimizationSide.Both;
                         }
                         
                     }
                     break;
-                case MediaType.YMCKOO:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_YMCKOO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCKOO Front";
-                        ColorOptimization = OptimizationSide.FRONT;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.FRONT;
-                        OverlayPanel = OptimizationSide.FRONT;
+                        ColorOptimization = OptimizationSide.Front;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.Front;
+                        OverlayPanel = OptimizationSide.Front;
                     }
                     else
                     {
@@ -608,262 +607,262 @@ namespace AdvancedSettings
                         if ((int)frontColor == 139 && (int)backColor == 139)
                         {
                             RibbonCombination = "YMCKOO Front / YMCKOO Back";
-                            ColorOptimization = OptimizationSide.BOTH;
-                            KOptimization = OptimizationSide.NONE;
-                            BlackExtraction = OptimizationSide.BOTH;
-                            OverlayPanel = OptimizationSide.BOTH;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.None;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.Both;
                         }
                         else if ((int)frontColor == 138 && (int)backColor == 1)
                         {
                             RibbonCombination = "YMCOO Front / K Back";
-                            ColorOptimization = OptimizationSide.FRONT;
-                            KOptimization = OptimizationSide.BACK;
-                            BlackExtraction = OptimizationSide.NONE;
-                            OverlayPanel = OptimizationSide.FRONT;
+                            ColorOptimization = OptimizationSide.Front;
+                            KOptimization = OptimizationSide.Back;
+                            BlackExtraction = OptimizationSide.None;
+                            OverlayPanel = OptimizationSide.Front;
                         }
                         else
                         {
                             RibbonCombination = "YMCO Front / KO Back";
-                            ColorOptimization = OptimizationSide.BOTH;
-                            KOptimization = OptimizationSide.NONE;
-                            BlackExtraction = OptimizationSide.BOTH;
-                            OverlayPanel = OptimizationSide.BOTH;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.None;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.Both;
                         }
                     }
                     break;
                 /* WrO */
-                case MediaType.WrO:
+                case MediaType.DMMEDIA_WROKRO:
                     // The rO media types (WrO, SrO, GrO) set no colour, K or black-extraction side
                     // in either mode. Only OverlayPanel changes: FRONT when one-sided and BOTH
                     // when two-sided, with KrO named for the back.
-                    if (nSide == PrintSide.PRINT_TWOSIDE)
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "WrO Front / KrO Back";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.BOTH;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     else
                     {
                         RibbonCombination = "WrO Front";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.FRONT;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Front;
                     }
                     break;
                 /* SrO */
-                case MediaType.SrO:
-                    if (nSide == PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_SROKRO:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "SrO Front / KrO Back";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.BOTH;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     else
                     {
                         RibbonCombination = "SrO Front";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.FRONT;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Front;
                     }
                     break;
                 /* GrO */
-                case MediaType.GrO:
-                    if (nSide == PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_GROKRO:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "GrO Front / KrO Back";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.BOTH;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     else
                     {
                         RibbonCombination = "GrO Front";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.FRONT;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Front;
                     }
                     break;
                 // K, BLACK_WAX and MONOCHROME_BLACK share one mapping: only K optimization is set,
                 // on FRONT or BOTH.
-                case MediaType.K:
-                case MediaType.BLACK_WAX:
-                case MediaType.MONOCHROME_BLACK:
-                    if (nSide == PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_K:
+                case MediaType.DMMEDIA_BLACK_WAX:
+                case MediaType.DMMEDIA_MONOBLACK:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "K Front / K Back";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.BOTH;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.Both;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     else
                     {
                         RibbonCombination = "K Front";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.FRONT;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.Front;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     break;
                 /* KdO */
-                case MediaType.KdO:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_KDO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "KdO Front";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.FRONT;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Front;
                     }
                     else
                     {
                         RibbonCombination = "KdO Front / KdO Back";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.BOTH;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     break;
                 /* KrO */
-                case MediaType.KrO:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_KRO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "KrO Front";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.FRONT;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Front;
                     }
                     else
                     {
                         RibbonCombination = "KrO Front / KrO Back";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.BOTH;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     break;
                 // The coloured monochrome ribbons use the same mapping as black K ribbons. Only
                 // the label changes, not the colour.
-                case MediaType.MONOCHROME_WHITE:
-                case MediaType.MONOCHROME_RED:
-                case MediaType.MONOCHROME_GREEN:
-                case MediaType.MONOCHROME_BLUE:
-                case MediaType.MONOCHROME_GOLD:
-                case MediaType.MONOCHROME_SILVER:
-                case MediaType.MONOCHROME_GREY:
-                case MediaType.MONOCHROME_CUSTOM:
-                    if (nSide == PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_MONOWHITE:
+                case MediaType.DMMEDIA_MONORED:
+                case MediaType.DMMEDIA_MONOGREEN:
+                case MediaType.DMMEDIA_MONOBLUE:
+                case MediaType.DMMEDIA_MONOGOLD:
+                case MediaType.DMMEDIA_MONOSILVER:
+                case MediaType.DMMEDIA_MONOGRAY:
+                case MediaType.DMMEDIA_MONOCHROME:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "K Front / K Back";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.BOTH;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.Both;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     else
                     {
                         RibbonCombination = "K Front";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.FRONT;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.Front;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     break;
-                case MediaType.OVERLAY:
-                case MediaType.HOLOGRAM:
-                    if (nSide == PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_OVERLAY:
+                case MediaType.DMMEDIA_HOLOGRAM:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "O Front / O Back";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.BOTH;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     else
                     {
                         RibbonCombination = "O Front";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.FRONT;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Front;
                     }
                     break;
                 // WR media sets no optimization side in either mode. Only the label differs.
-                case MediaType.WR:
-                    if (nSide == PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_WRKR:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "Wr Front / Kr Back";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     else
                     {
                         RibbonCombination = "Wr Front";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     break;
                 // Scratch-off media is reported as K, with the same sides as the K ribbons.
-                case MediaType.SCRATCH:
-                    if (nSide == PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_SCRATCH_OFF:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "K Front / K Back";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.BOTH;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.Both;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     else
                     {
                         RibbonCombination = "K Front";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.FRONT;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.Front;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     break;
                 // Media types not listed above land here, among them UCYMCK, YMCK, YMCKI, YMCKKI,
                 // YMCKH and YMCUVK. They get the YMCK front layout. When two-sided, both sides
                 // must be PRINT_ID for the YMCK pair; otherwise it is YMC / K.
                 default:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCK Front";
-                        ColorOptimization = OptimizationSide.FRONT;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.FRONT;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.Front;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.Front;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     else
                     {
-                        if (frontColor == Print_Type.PRINT_ID && backColor == Print_Type.PRINT_ID)
+                        if (frontColor == Print_Type.PRINT_TYPE_YMCK && backColor == Print_Type.PRINT_TYPE_YMCK)
                         {
                             RibbonCombination = "YMCK Front / YMCK Back";
-                            ColorOptimization = OptimizationSide.BOTH;
-                            KOptimization = OptimizationSide.NONE;
-                            BlackExtraction = OptimizationSide.BOTH;
-                            OverlayPanel = OptimizationSide.NONE;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.None;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.None;
                         }
                         else
                         {
                             RibbonCombination = "YMC Front / K Back";
-                            ColorOptimization = OptimizationSide.FRONT;
-                            KOptimization = OptimizationSide.BACK;
-                            BlackExtraction = OptimizationSide.NONE;
-                            OverlayPanel = OptimizationSide.NONE;
+                            ColorOptimization = OptimizationSide.Front;
+                            KOptimization = OptimizationSide.Back;
+                            BlackExtraction = OptimizationSide.None;
+                            OverlayPanel = OptimizationSide.None;
                         }
                     }
                     break;
@@ -893,243 +892,243 @@ namespace AdvancedSettings
 
             switch (mediaType)
             {
-                case MediaType.YMCPKO:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_YMCOVIKO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCPKO Back";
-                        ColorOptimization = OptimizationSide.BACK;
-                        KOptimization = OptimizationSide.BACK;
-                        BlackExtraction = OptimizationSide.BACK;
-                        OverlayPanel = OptimizationSide.BACK;
+                        ColorOptimization = OptimizationSide.Back;
+                        KOptimization = OptimizationSide.Back;
+                        BlackExtraction = OptimizationSide.Back;
+                        OverlayPanel = OptimizationSide.Back;
                     }
                     else
                     {
                         if ((int)frontColor == 267 && (int)backColor == 267)
                         {
                             RibbonCombination = "YMCPKO Back / YMCPKO Front";
-                            ColorOptimization = OptimizationSide.BOTH;
-                            KOptimization = OptimizationSide.BOTH;
-                            BlackExtraction = OptimizationSide.BOTH;
-                            OverlayPanel = OptimizationSide.BOTH;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.Both;
                         }
                         else
                         {
                             RibbonCombination = "YMCPO Back / K Front";
-                            ColorOptimization = OptimizationSide.BACK;
-                            KOptimization = OptimizationSide.FRONT;
-                            BlackExtraction = OptimizationSide.NONE;
-                            OverlayPanel = OptimizationSide.BACK;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Front;
+                            BlackExtraction = OptimizationSide.None;
+                            OverlayPanel = OptimizationSide.Back;
                         }
                     }
                     break;
-                case MediaType.SDYMCKO:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_SRDYMCKO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "SDYMCKO Back";
-                        ColorOptimization = OptimizationSide.BACK;
-                        KOptimization = OptimizationSide.BACK;
-                        BlackExtraction = OptimizationSide.BACK;
-                        OverlayPanel = OptimizationSide.BACK;
+                        ColorOptimization = OptimizationSide.Back;
+                        KOptimization = OptimizationSide.Back;
+                        BlackExtraction = OptimizationSide.Back;
+                        OverlayPanel = OptimizationSide.Back;
                     }
                     else
                     {
-                        if (frontColor == Print_Type.SDYMCKO && backColor == Print_Type.SDYMCKO)
+                        if (frontColor == Print_Type.PRINT_TYPE_SDYMCKO && backColor == Print_Type.PRINT_TYPE_SDYMCKO)
                         {
                             RibbonCombination = "SDYMCKO Back / SDYMCKO Front";
-                            ColorOptimization = OptimizationSide.BOTH;
-                            KOptimization = OptimizationSide.BOTH;
-                            BlackExtraction = OptimizationSide.BOTH;
-                            OverlayPanel = OptimizationSide.BOTH;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.Both;
                         }
                         else
                         {
                             RibbonCombination = "SDYMCO Back / K Front";
-                            ColorOptimization = OptimizationSide.BACK;
-                            KOptimization = OptimizationSide.BACK;
-                            BlackExtraction = OptimizationSide.NONE;
-                            OverlayPanel = OptimizationSide.FRONT;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Back;
+                            BlackExtraction = OptimizationSide.None;
+                            OverlayPanel = OptimizationSide.Front;
                         }
                     }
                     break;
-                case MediaType.YMCKLL:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_YMCKLL:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCKLL Back";
-                        ColorOptimization = OptimizationSide.BACK;
-                        KOptimization = OptimizationSide.BACK;
-                        BlackExtraction = OptimizationSide.BACK;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.Back;
+                        KOptimization = OptimizationSide.Back;
+                        BlackExtraction = OptimizationSide.Back;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     else
                     {
                         if ((int)frontColor == 1539 && (int)backColor == 1539)
                         {
                             RibbonCombination = "YMCKLL Back / YMCKLL Front";
-                            ColorOptimization = OptimizationSide.BOTH;
-                            KOptimization = OptimizationSide.BOTH;
-                            BlackExtraction = OptimizationSide.BOTH;
-                            OverlayPanel = OptimizationSide.NONE;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.None;
                         }
                         else
                         {
                             RibbonCombination = "YMCLL Back / K Front";
-                            ColorOptimization = OptimizationSide.BACK;
-                            KOptimization = OptimizationSide.FRONT;
-                            BlackExtraction = OptimizationSide.NONE;
-                            OverlayPanel = OptimizationSide.NONE;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Front;
+                            BlackExtraction = OptimizationSide.None;
+                            OverlayPanel = OptimizationSide.None;
                         }
                     }
                     break;
-                case MediaType.YMC:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_YMC:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMC Back";
-                        ColorOptimization = OptimizationSide.BACK;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.Back;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     else
                     {
                         RibbonCombination = "YMC Back / YMC Front";
-                        ColorOptimization = OptimizationSide.BOTH;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.Both;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     break;
-                case MediaType.YMCKO:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_YMCKO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCKO Back";
                     }
                     else
                     {
-                        if (backColor == Print_Type.FULLOVERLAY) //YMCKO combination
+                        if (backColor == Print_Type.PRINT_TYPE_YMCKO) //YMCKO combination
                         {
-                            if (frontColor == Print_Type.FULLOVERLAY) //YMCKO / YMCKO combination
+                            if (frontColor == Print_Type.PRINT_TYPE_YMCKO) //YMCKO / YMCKO combination
                             {
                                 RibbonCombination = "YMCKO Back / YMCKO Front";
-                                ColorOptimization = OptimizationSide.BOTH;
-                                KOptimization = OptimizationSide.NONE;
-                                BlackExtraction = OptimizationSide.BOTH;
-                                OverlayPanel = OptimizationSide.BOTH;
+                                ColorOptimization = OptimizationSide.Both;
+                                KOptimization = OptimizationSide.None;
+                                BlackExtraction = OptimizationSide.Both;
+                                OverlayPanel = OptimizationSide.Both;
                             }
                             else
                             {
                                 RibbonCombination = "YMCO Back / K Front";
-                                ColorOptimization = OptimizationSide.BACK;
-                                KOptimization = OptimizationSide.FRONT;
-                                BlackExtraction = OptimizationSide.NONE;
-                                OverlayPanel = OptimizationSide.BACK;
+                                ColorOptimization = OptimizationSide.Back;
+                                KOptimization = OptimizationSide.Front;
+                                BlackExtraction = OptimizationSide.None;
+                                OverlayPanel = OptimizationSide.Back;
                             }
                         }
-                        else if (backColor == Print_Type.PANEL && (int)frontColor == 1) //YMCO/K combination
+                        else if (backColor == Print_Type.PRINT_TYPE_YMCO && (int)frontColor == 1) //YMCO/K combination
                         {
                             RibbonCombination = "YMCO Back / K Front";
-                            ColorOptimization = OptimizationSide.BACK;
-                            KOptimization = OptimizationSide.FRONT;
-                            BlackExtraction = OptimizationSide.NONE;
-                            OverlayPanel = OptimizationSide.BACK;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Front;
+                            BlackExtraction = OptimizationSide.None;
+                            OverlayPanel = OptimizationSide.Back;
                         }
                         else
                         {
                             RibbonCombination = "YMCO Back / K Front";
-                            ColorOptimization = OptimizationSide.FRONT;
-                            KOptimization = OptimizationSide.FRONT;
-                            BlackExtraction = OptimizationSide.NONE;
-                            OverlayPanel = OptimizationSide.BACK;
+                            ColorOptimization = OptimizationSide.Front;
+                            KOptimization = OptimizationSide.Front;
+                            BlackExtraction = OptimizationSide.None;
+                            OverlayPanel = OptimizationSide.Back;
                         }
                     }
                     break;
-                case MediaType.YMCKO_HALF:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_HALF_YMCKO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCKO Back";
                     }
                     else
                     {
                         RibbonCombination = "YMCKO Back / YMCKO Front";
-                        ColorOptimization = OptimizationSide.BOTH;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.BOTH;
-                        OverlayPanel = OptimizationSide.BOTH;
+                        ColorOptimization = OptimizationSide.Both;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.Both;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     break;
-                case MediaType.YMCKK:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_YMCKK:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCK Back";
-                        ColorOptimization = OptimizationSide.BACK;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.BACK;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.Back;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.Back;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     else
                     {
                         // Unlike InitRibbonCombination, this first test reads the swapped
                         // frontColor, which holds the devmode back colour. A PRINT_ID back with
                         // any other front gives "K Back / YMCK Front".
-                        if (frontColor == Print_Type.PRINT_ID)
+                        if (frontColor == Print_Type.PRINT_TYPE_YMCK)
                         {
-                            if (backColor == Print_Type.PRINT_ID) //YMCK / YMCK combination
+                            if (backColor == Print_Type.PRINT_TYPE_YMCK) //YMCK / YMCK combination
                             {
                                 RibbonCombination = "YMCK Back / YMCK Front";
-                                ColorOptimization = OptimizationSide.BOTH;
-                                KOptimization = OptimizationSide.NONE;
-                                BlackExtraction = OptimizationSide.BOTH;
-                                OverlayPanel = OptimizationSide.NONE;
+                                ColorOptimization = OptimizationSide.Both;
+                                KOptimization = OptimizationSide.None;
+                                BlackExtraction = OptimizationSide.Both;
+                                OverlayPanel = OptimizationSide.None;
                             }
                             else //YMCK / K combination
                             {
                                 RibbonCombination = "K Back / YMCK Front";
-                                ColorOptimization = OptimizationSide.FRONT;
-                                KOptimization = OptimizationSide.BACK;
-                                BlackExtraction = OptimizationSide.FRONT;
-                                OverlayPanel = OptimizationSide.NONE;
+                                ColorOptimization = OptimizationSide.Front;
+                                KOptimization = OptimizationSide.Back;
+                                BlackExtraction = OptimizationSide.Front;
+                                OverlayPanel = OptimizationSide.None;
                             }
                         }
                         else //K/YMCK
                         {
                             RibbonCombination = "YMCK Back / K Front";
-                            ColorOptimization = OptimizationSide.BACK;
-                            KOptimization = OptimizationSide.FRONT;
-                            BlackExtraction = OptimizationSide.BACK;
-                            OverlayPanel = OptimizationSide.NONE;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Front;
+                            BlackExtraction = OptimizationSide.Back;
+                            OverlayPanel = OptimizationSide.None;
                         }
                     }
                     break;
-                case MediaType.YMCKOK:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_YMCKOK:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCKO Back";
-                        ColorOptimization = OptimizationSide.BACK;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.BACK;
-                        OverlayPanel = OptimizationSide.BACK;
+                        ColorOptimization = OptimizationSide.Back;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.Back;
+                        OverlayPanel = OptimizationSide.Back;
                     }
                     else
                     {
-                        if (frontColor == Print_Type.FULLOVERLAY && backColor == Print_Type.FULLOVERLAY)
+                        if (frontColor == Print_Type.PRINT_TYPE_YMCKO && backColor == Print_Type.PRINT_TYPE_YMCKO)
                         {
                             RibbonCombination = "YMCKO Back / YMCKO Front";
-                            ColorOptimization = OptimizationSide.BOTH;
-                            KOptimization = OptimizationSide.BOTH;
-                            BlackExtraction = OptimizationSide.NONE;
-                            OverlayPanel = OptimizationSide.BOTH;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.None;
+                            OverlayPanel = OptimizationSide.Both;
                         }
                         else
                         {
                             RibbonCombination = "YMCKO Back / K Front";
-                            ColorOptimization = OptimizationSide.BACK;
-                            KOptimization = OptimizationSide.FRONT;
-                            BlackExtraction = OptimizationSide.BACK;
-                            OverlayPanel = OptimizationSide.BACK;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Front;
+                            BlackExtraction = OptimizationSide.Back;
+                            OverlayPanel = OptimizationSide.Back;
                         }
                     }
                     break;
-                case MediaType.UCYMCK:
-                    if (nSide == PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_UCYMCK:
+                    if (nSide == PrintSide.Both)
                     {
                         // The raw value 2 is tested before the UCYMCK pair, so a swapped
                         // frontColor of 2 always gives the UcYMC / K layout, whatever the other
@@ -1137,290 +1136,290 @@ namespace AdvancedSettings
                         if ((int)frontColor == 2)
                         {
                             RibbonCombination = "UcYMC Back / K Front";
-                            ColorOptimization = OptimizationSide.BACK;
-                            KOptimization = OptimizationSide.FRONT;
-                            BlackExtraction = OptimizationSide.NONE;
-                            OverlayPanel = OptimizationSide.NONE;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Front;
+                            BlackExtraction = OptimizationSide.None;
+                            OverlayPanel = OptimizationSide.None;
                         }
-                        else if (backColor == Print_Type.UCYMCK && frontColor == Print_Type.UCYMCK)
+                        else if (backColor == Print_Type.PRINT_TYPE_YMCK && frontColor == Print_Type.PRINT_TYPE_YMCK)
                         {
                             RibbonCombination = "UcYMCK Back / UcYMCK Front";
-                            ColorOptimization = OptimizationSide.BOTH;
-                            KOptimization = OptimizationSide.NONE;
-                            BlackExtraction = OptimizationSide.BOTH;
-                            OverlayPanel = OptimizationSide.NONE;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.None;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.None;
                         }
                         else
                         {
                             RibbonCombination = "UcYMC Back / K Front";
-                            ColorOptimization = OptimizationSide.BACK;
-                            KOptimization = OptimizationSide.FRONT;
-                            BlackExtraction = OptimizationSide.NONE;
-                            OverlayPanel = OptimizationSide.NONE;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Front;
+                            BlackExtraction = OptimizationSide.None;
+                            OverlayPanel = OptimizationSide.None;
                         }
                     }
                     else
                     {
                         RibbonCombination = "UcYMCK Back";
-                        ColorOptimization = OptimizationSide.BACK;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.BACK;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.Back;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.Back;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     break;
                 // K media has no side test in this table. The label is "K Back" for every value of
                 // nSide.
-                case MediaType.K:
+                case MediaType.DMMEDIA_K:
                     RibbonCombination = "K Back";
-                    ColorOptimization = OptimizationSide.NONE;
-                    KOptimization = OptimizationSide.BACK;
-                    BlackExtraction = OptimizationSide.NONE;
-                    OverlayPanel = OptimizationSide.NONE;
+                    ColorOptimization = OptimizationSide.None;
+                    KOptimization = OptimizationSide.Back;
+                    BlackExtraction = OptimizationSide.None;
+                    OverlayPanel = OptimizationSide.None;
                     break;
                 /* KdO */
-                case MediaType.KdO:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_KDO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "KdO Back";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.BACK;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.BACK;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.Back;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Back;
                     }
                     else
                     {
                         RibbonCombination = "KdO Back / KdO Front";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.BOTH;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     break;
                 /* KrO */
-                case MediaType.KrO:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_KRO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "KrO Back";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.BACK;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Back;
                     }
                     else
                     {
                         RibbonCombination = "KrO Back / KrO Front";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.BOTH;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     break;
                 // In this table black extraction, not K optimization, carries the side for
                 // monochrome and black-wax ribbons.
-                case MediaType.MONOCHROME_BLACK:
-                case MediaType.MONOCHROME_WHITE:
-                case MediaType.MONOCHROME_RED:
-                case MediaType.MONOCHROME_GREEN:
-                case MediaType.MONOCHROME_BLUE:
-                case MediaType.MONOCHROME_GOLD:
-                case MediaType.MONOCHROME_SILVER:
-                case MediaType.MONOCHROME_GREY:
-                case MediaType.MONOCHROME_CUSTOM:
-                case MediaType.BLACK_WAX:
-                    if (nSide == PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_MONOBLACK:
+                case MediaType.DMMEDIA_MONOWHITE:
+                case MediaType.DMMEDIA_MONORED:
+                case MediaType.DMMEDIA_MONOGREEN:
+                case MediaType.DMMEDIA_MONOBLUE:
+                case MediaType.DMMEDIA_MONOGOLD:
+                case MediaType.DMMEDIA_MONOSILVER:
+                case MediaType.DMMEDIA_MONOGRAY:
+                case MediaType.DMMEDIA_MONOCHROME:
+                case MediaType.DMMEDIA_BLACK_WAX:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "K Back / K Front";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.BOTH;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.Both;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     else
                     {
                         RibbonCombination = "K Back";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.BACK;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.Back;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     break;
-                case MediaType.OVERLAY:
-                case MediaType.HOLOGRAM:
-                    if (nSide == PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_OVERLAY:
+                case MediaType.DMMEDIA_HOLOGRAM:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "O Back / O Front";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.BOTH;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     else
                     {
                         RibbonCombination = "O Back";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.BACK;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Back;
                     }
                     break;
-                case MediaType.WR:
-                    if (nSide == PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_WRKR:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "Wr Back / Kr Front";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     else
                     {
                         RibbonCombination = "Wr Back";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     break;
-                case MediaType.SCRATCH:
-                    if (nSide == PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_SCRATCH_OFF:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "K Back / K Front";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.BOTH;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.Both;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     else
                     {
                         RibbonCombination = "K Back";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.BACK;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.Back;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     break;
-                case MediaType.YMCKOKO_HALF:
-                    if (nSide == PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_HALF_YMCKOKO:
+                    if (nSide == PrintSide.Both)
                     {
-                        if (frontColor == Print_Type.FULLOVERLAY && backColor == Print_Type.FULLOVERLAY)
+                        if (frontColor == Print_Type.PRINT_TYPE_YMCKO && backColor == Print_Type.PRINT_TYPE_YMCKO)
                         {
                             RibbonCombination = "YMCKO Back / YMCKO Front";
-                            ColorOptimization = OptimizationSide.BOTH;
-                            KOptimization = OptimizationSide.NONE;
-                            BlackExtraction = OptimizationSide.BOTH;
-                            OverlayPanel = OptimizationSide.NONE;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.None;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.None;
                         }
                         else
                         {
                             RibbonCombination = "YMCKO Back / K Front";
-                            ColorOptimization = OptimizationSide.BACK;
-                            KOptimization = OptimizationSide.FRONT;
-                            BlackExtraction = OptimizationSide.BACK;
-                            OverlayPanel = OptimizationSide.BOTH;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Front;
+                            BlackExtraction = OptimizationSide.Back;
+                            OverlayPanel = OptimizationSide.Both;
                         }
                     }
                     else
                     {
                         RibbonCombination = "YMCKO Back";
-                        ColorOptimization = OptimizationSide.BACK;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.BACK;
-                        OverlayPanel = OptimizationSide.BACK;
+                        ColorOptimization = OptimizationSide.Back;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.Back;
+                        OverlayPanel = OptimizationSide.Back;
                     }
                     break;
-                case MediaType.YMCKOO:
-                    if (nSide == PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_YMCKOO:
+                    if (nSide == PrintSide.Both)
                     {
                         // 139 on both sides is symmetric, so the swap does not affect this test.
                         if ((int)frontColor == 139 && (int)backColor == 139)
                         {
                             RibbonCombination = "YMCKOO Back / YMCKOO Front";
-                            ColorOptimization = OptimizationSide.BOTH;
-                            KOptimization = OptimizationSide.BOTH;
-                            BlackExtraction = OptimizationSide.NONE;
-                            OverlayPanel = OptimizationSide.BOTH;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.None;
+                            OverlayPanel = OptimizationSide.Both;
                         }
                         else if ((int)backColor == 138 && (int)frontColor == 1)
                         {
                             RibbonCombination = "YMCOO Back / K Front";
-                            ColorOptimization = OptimizationSide.BACK;
-                            KOptimization = OptimizationSide.FRONT;
-                            BlackExtraction = OptimizationSide.BACK;
-                            OverlayPanel = OptimizationSide.BACK;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Front;
+                            BlackExtraction = OptimizationSide.Back;
+                            OverlayPanel = OptimizationSide.Back;
                         }
                         else
                         {
                             RibbonCombination = "YMCO Back / KO Front";
-                            ColorOptimization = OptimizationSide.BACK;
-                            KOptimization = OptimizationSide.FRONT;
-                            BlackExtraction = OptimizationSide.FRONT;
-                            OverlayPanel = OptimizationSide.FRONT;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Front;
+                            BlackExtraction = OptimizationSide.Front;
+                            OverlayPanel = OptimizationSide.Front;
                         }
                     }
                     else
                     {
                         RibbonCombination = "YMCKOO Back";
-                        ColorOptimization = OptimizationSide.BACK;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.BACK;
-                        OverlayPanel = OptimizationSide.BACK;
+                        ColorOptimization = OptimizationSide.Back;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.Back;
+                        OverlayPanel = OptimizationSide.Back;
                     }
                     break;
                 /* WrO */
-                case MediaType.WrO:
-                    if (nSide == PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_WROKRO:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "WrO Back / KrO Front";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.BOTH;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     else
                     {
                         RibbonCombination = "WrO Back";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.BACK;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Back;
                     }
                     break;
                 /* SrO */
-                case MediaType.SrO:
-                    if (nSide == PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_SROKRO:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "SrO Back / KrO Front";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.BOTH;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     else
                     {
                         RibbonCombination = "SrO Back";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.BACK;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Back;
                     }
                     break;
                 /* GrO */
-                case MediaType.GrO:
-                    if (nSide == PrintSide.PRINT_TWOSIDE)
+                case MediaType.DMMEDIA_GROKRO:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "GrO Back / KrO Front";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.BOTH;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     else
                     {
                         RibbonCombination = "GrO Back";
-                        ColorOptimization = OptimizationSide.NONE;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.NONE;
-                        OverlayPanel = OptimizationSide.BACK;
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Back;
                     }
                     break;
 
@@ -1428,41 +1427,41 @@ namespace AdvancedSettings
                 // Unlisted media types default to YMCK on the back, the same set that reaches the
                 // default in InitRibbonCombination, plus any type only that table lists.
                 default:
-                    if (nSide != PrintSide.PRINT_TWOSIDE)
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCK Back";
-                        ColorOptimization = OptimizationSide.BACK;
-                        KOptimization = OptimizationSide.NONE;
-                        BlackExtraction = OptimizationSide.BACK;
-                        OverlayPanel = OptimizationSide.NONE;
+                        ColorOptimization = OptimizationSide.Back;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.Back;
+                        OverlayPanel = OptimizationSide.None;
                     }
                     else
                     {
                         // Both sides must be PRINT_ID for the YMCK pair. Every other two-sided
                         // pairing ends in "YMCK Back / K Front" with the same sides.
-                        if (backColor == Print_Type.PRINT_ID && frontColor == Print_Type.PRINT_ID)
+                        if (backColor == Print_Type.PRINT_TYPE_YMCK && frontColor == Print_Type.PRINT_TYPE_YMCK)
                         {
                             RibbonCombination = "YMCK Back / YMCK Front";
-                            ColorOptimization = OptimizationSide.BOTH;
-                            KOptimization = OptimizationSide.NONE;
-                            BlackExtraction = OptimizationSide.BOTH;
-                            OverlayPanel = OptimizationSide.NONE;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.None;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.None;
                         }
                         else if ((int)frontColor == 2)
                         {
                             RibbonCombination = "YMCK Back / K Front";
-                            ColorOptimization = OptimizationSide.BACK;
-                            KOptimization = OptimizationSide.FRONT;
-                            BlackExtraction = OptimizationSide.BACK;
-                            OverlayPanel = OptimizationSide.NONE;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Front;
+                            BlackExtraction = OptimizationSide.Back;
+                            OverlayPanel = OptimizationSide.None;
                         }
                         else
                         {
                             RibbonCombination = "YMCK Back / K Front";
-                            ColorOptimization = OptimizationSide.BACK;
-                            KOptimization = OptimizationSide.FRONT;
-                            BlackExtraction = OptimizationSide.BACK;
-                            OverlayPanel = OptimizationSide.NONE;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Front;
+                            BlackExtraction = OptimizationSide.Back;
+                            OverlayPanel = OptimizationSide.None;
                         }
                     }
                     break;
@@ -1706,7 +1705,7 @@ namespace AdvancedSettings
             }
             // Any encoder type other than MAG_ENCODER_NONE counts as magnetic encoding being
             // available.
-            if (ctx.magEncoderType == MagEncoderType.MAG_ENCODER_NONE)
+            if (ctx.magEncoderType == MagEncoderType.None)
                 m_bMagEncodingAvail = false;
             else
                 m_bMagEncodingAvail = true;

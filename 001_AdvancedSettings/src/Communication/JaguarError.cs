@@ -677,7 +677,7 @@ namespace AdvancedSettings.Communication
                     strError = Resources.IDS_ERROR35;
                     break;
                 case ErrorCodes.ERR_ZMC_END_ACTION:
-                    strError = Resources.IDS_ERROR35;
+                    strError = Resources.IDS_ERROR36;
                     break;
                 case ErrorCodes.ERR_ZMC_CANCEL_ACTION:
                     strError = Resources.IDS_ERROR37;

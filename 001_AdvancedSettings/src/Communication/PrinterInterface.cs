@@ -171,7 +171,7 @@ namespace AdvancedSettings.Communication
 
                 // check for dual side printing
 
-                if (_caps.printerSide == PrinterSides.Dual)
+                if (_caps.printerSide == PrinterSides.Double)
                 {
                     argInformation.DualSide = true;
                 } // dual side printing
@@ -228,7 +228,7 @@ namespace AdvancedSettings.Communication
                     argInformation.ContactSmartcard = "No";
                 }
                 // Check for the Mag encoders 
-                if (_caps.magEncoderType == MagEncoderType.MagEncoder_None)
+                if (_caps.magEncoderType == MagEncoderType.None)
                 {
                     argInformation.MagneticEncoder = false;
                 }
@@ -397,7 +397,7 @@ namespace AdvancedSettings.Communication
 
                 ConfigXMLWriter oConfigurationWriter = new ConfigXMLWriter(false);
 
-                oConfigurationWriter.ComposeSetConfigXML(_config, ConfigXMLWriter.ConfigType.CONFIG_WIRED, ref strXmlBuffer, ref _printermodel);
+                oConfigurationWriter.ComposeSetConfigXML(_config, ConfigXMLWriter.ConfigType.SC_ethernet, ref strXmlBuffer, ref _printermodel);
 
                 if (JaguarInvoke.SetXML(PrinterName, "Set Config", strXmlBuffer, strXmlBuffer.Length) == 0)
                     return false;
@@ -439,7 +439,7 @@ namespace AdvancedSettings.Communication
 
                 ConfigXMLWriter oConfigurationWriter = new ConfigXMLWriter(false);
 
-                oConfigurationWriter.ComposeSetConfigXML(_config, ConfigXMLWriter.ConfigType.CONFIG_COMMUNITY_NAME, ref strXmlBuffer, ref _printermodel);
+                oConfigurationWriter.ComposeSetConfigXML(_config, ConfigXMLWriter.ConfigType.SC_ethernet | ConfigXMLWriter.ConfigType.SC_SNMP_CommunityName, ref strXmlBuffer, ref _printermodel);
 
                 if (JaguarInvoke.SetXML(PrinterName, "Set Config", strXmlBuffer, strXmlBuffer.Length) == 0)
                     return false;
@@ -476,7 +476,7 @@ namespace AdvancedSettings.Communication
 
                 ConfigXMLWriter oConfigurationWriter = new ConfigXMLWriter(false);
 
-                oConfigurationWriter.ComposeSetConfigXML(_config, ConfigXMLWriter.ConfigType.CONFIG_ELEMENT_SNMP, ref strXmlBuffer, ref _printermodel);
+                oConfigurationWriter.ComposeSetConfigXML(_config, ConfigXMLWriter.ConfigType.SC_ethernet | ConfigXMLWriter.ConfigType.SC_SNMP_Security, ref strXmlBuffer, ref _printermodel);
 
                 if (JaguarInvoke.SetXML(PrinterName, "Set Config", strXmlBuffer, strXmlBuffer.Length) == 0)
                     return false;
@@ -553,12 +553,12 @@ namespace AdvancedSettings.Communication
         {
             switch (security)
             {
-                case WirelessSecurityTypeEnum.WirelessSecurity_None: return "None";
-                case WirelessSecurityTypeEnum.WirelessSecurity_WEP40: return "WEP40";
-                case WirelessSecurityTypeEnum.WirelessSecurity_WEP104: return "WEP104";
-                case WirelessSecurityTypeEnum.WirelessSecurity_WPA_PSK: return "WPA-PSK";
-                case WirelessSecurityTypeEnum.WirelessSecurity_WPA2_PSK: return "WPA2-PSK";
-                case WirelessSecurityTypeEnum.WirelessSecurity_WPA_EAP: return "WPA-EAP";
+                case WirelessSecurityTypeEnum.Open: return "None";
+                case WirelessSecurityTypeEnum.WEP40: return "WEP40";
+                case WirelessSecurityTypeEnum.WEP104: return "WEP104";
+                case WirelessSecurityTypeEnum.WPA: return "WPA-PSK";
+                case WirelessSecurityTypeEnum.WPA2: return "WPA2-PSK";
+                case WirelessSecurityTypeEnum.EAP: return "WPA-EAP";
             }
             return "None";
         }
@@ -570,12 +570,12 @@ namespace AdvancedSettings.Communication
         {
             switch (security)
             {
-                case "None": return WirelessSecurityTypeEnum.WirelessSecurity_None;
-                case "WPA-PSK": return WirelessSecurityTypeEnum.WirelessSecurity_WPA_PSK;
-                case "WPA2-PSK": return WirelessSecurityTypeEnum.WirelessSecurity_WPA2_PSK;
-                case "WPA-EAP": return WirelessSecurityTypeEnum.WirelessSecurity_WPA_EAP;
+                case "None": return WirelessSecurityTypeEnum.Open;
+                case "WPA-PSK": return WirelessSecurityTypeEnum.WPA;
+                case "WPA2-PSK": return WirelessSecurityTypeEnum.WPA2;
+                case "WPA-EAP": return WirelessSecurityTypeEnum.EAP;
             }
-            return WirelessSecurityTypeEnum.WirelessSecurity_None;
+            return WirelessSecurityTypeEnum.Open;
         }
         /// <summary>
         /// Unlike the wired setter, the SetXML result is ignored, so the wait and reset always
@@ -627,7 +627,7 @@ namespace AdvancedSettings.Communication
                 else
                     _config.wireless.countryCode = "";
 
-                oConfigurationWriter.ComposeSetConfigXML(_config, ConfigXMLWriter.ConfigType.CONFIG_WIRELESS, ref strXmlBuffer, ref _printermodel);
+                oConfigurationWriter.ComposeSetConfigXML(_config, ConfigXMLWriter.ConfigType.SC_wireless, ref strXmlBuffer, ref _printermodel);
 
                 JaguarInvoke.SetXML(PrinterName, "Set Config", strXmlBuffer, strXmlBuffer.Length);
 
@@ -692,7 +692,7 @@ namespace AdvancedSettings.Communication
 
                 ConfigXMLWriter oConfigurationWriter = new ConfigXMLWriter(false);
 
-                oConfigurationWriter.ComposeSetConfigXML(_config, ConfigXMLWriter.ConfigType.CONFIG_WIRELESS, ref strXmlBuffer, ref _printermodel);
+                oConfigurationWriter.ComposeSetConfigXML(_config, ConfigXMLWriter.ConfigType.SC_wireless, ref strXmlBuffer, ref _printermodel);
 
                 JaguarInvoke.OutputDebugString("Access point configuration composed");
 
@@ -759,7 +759,7 @@ namespace AdvancedSettings.Communication
                 bDecrementSyncPowerUp = _config.bDecrementSyncEnable;
 
                 nEncoder = _config.internalEncoder.commsChannel;
-                bErrorControl = (ErrorControl.PrinterPause == _config.controlValue) ? true : false;
+                bErrorControl = (ErrorControl.Med == _config.controlValue) ? true : false;
             }
             catch (Exception e)
             {
@@ -791,11 +791,11 @@ namespace AdvancedSettings.Communication
                 _config.ocpLanguage.type = nIndex;
                 if (bErrorControl == true)
                 {
-                    _config.controlValue = ErrorControl.PrinterPause;
+                    _config.controlValue = ErrorControl.Med;
                 }
                 else
                 {
-                    _config.controlValue = ErrorControl.PrinterAbort;
+                    _config.controlValue = ErrorControl.None;
                 }
 
                 _config.KioskMode = bKioskMode;
@@ -808,11 +808,11 @@ namespace AdvancedSettings.Communication
                 // comms channel. A value of 0 or below composes without it.
                 if (nEncoder > 0)
                 { // External Encoder selected
-                    _oConfigurationWriter.ComposeSetConfigXML(_config, ConfigXMLWriter.ConfigType.CONFIG_OCP_SETINGS_CHANNEL, ref strXmlBuffer, ref _printermodel);
+                    _oConfigurationWriter.ComposeSetConfigXML(_config, ConfigXMLWriter.ConfigType.SC_OCP_language | ConfigXMLWriter.ConfigType.SC_error_control | ConfigXMLWriter.ConfigType.SC_internal_encoder, ref strXmlBuffer, ref _printermodel);
                 }
                 else
                 {
-                    _oConfigurationWriter.ComposeSetConfigXML(_config, ConfigXMLWriter.ConfigType.CONFIG_OCP_SETINGS, ref strXmlBuffer, ref _printermodel);
+                    _oConfigurationWriter.ComposeSetConfigXML(_config, ConfigXMLWriter.ConfigType.SC_OCP_language | ConfigXMLWriter.ConfigType.SC_error_control, ref strXmlBuffer, ref _printermodel);
                 }
 
 
@@ -953,7 +953,7 @@ namespace AdvancedSettings.Communication
             }
             catch (Exception e)
             {
-                generalStatus.status = ZMPrinterStatus.OFFLINE;
+                generalStatus.status = ZMPrinterStatus.PRINTER_STATE_OFFLINE;
                 return false;
             }
             return true;
@@ -977,11 +977,11 @@ namespace AdvancedSettings.Communication
             bError = false;
             switch ((ZMPrinterStatus)nErrorCode)
             {
-                case ZMPrinterStatus.INIT:
+                case ZMPrinterStatus.PRINTER_STATE_INITIALIZING:
                     {
                         return "Initializing";
                     }
-                case ZMPrinterStatus.READY:
+                case ZMPrinterStatus.PRINTER_STATE_IDLE:
                     {
                         if (Warning != 0)
                         {
@@ -991,11 +991,11 @@ namespace AdvancedSettings.Communication
                         else
                             return "Ready";
                     }
-                case ZMPrinterStatus.PRECONDITIONING:
+                case ZMPrinterStatus.PRINTER_STATE_HEATING:
                     {
                         return "Printer heating";
                     }
-                case ZMPrinterStatus.STANDBY:
+                case ZMPrinterStatus.PRINTER_STATE_STANDBY:
                     {
                         if (Warning != 0)
                         {
@@ -1005,58 +1005,58 @@ namespace AdvancedSettings.Communication
                         else
                             return "Standby";
                     }
-                case ZMPrinterStatus.PRINTING:
+                case ZMPrinterStatus.PRINTER_STATE_PRINTING:
                     {
                         return "Printing";
                     }
     
-                case ZMPrinterStatus.OFFLINE:
+                case ZMPrinterStatus.PRINTER_STATE_OFFLINE:
                     {
                         bError = true;
                         return "Offline";
                     }
-                case ZMPrinterStatus.CANCELLING:
+                case ZMPrinterStatus.PRINTER_STATE_CANCELING:
                     {
                         return "Canceling";
                     }
-                case ZMPrinterStatus.TEMPERATURE_OUT_OF_RANGE:
+                case ZMPrinterStatus.PRINTER_STATE_TEMP_OUT_OF_RANGE:
                     {
                         bError = true;
                         return "Temperature out of range";
                     }
-                case ZMPrinterStatus.OP_MAGNETIC:
+                case ZMPrinterStatus.PRINTER_STATE_MAG_OPS:
                     {
                         return "Mag operation";
                     }
-                case ZMPrinterStatus.OP_CONTACT:
+                case ZMPrinterStatus.PRINTER_STATE_CONTACT_OPS:
                     {
                         return "Contact operation";
                     }
-                case ZMPrinterStatus.OP_CONTACTLESS:
+                case ZMPrinterStatus.PRINTER_STATE_CONTACTLESS_OPS:
                     {
                         return "Contactless operation";
                     }
-                case ZMPrinterStatus.DIAG_OP_INPROGRESS:
+                case ZMPrinterStatus.PRINTER_STATE_DIAGNOSTIC_MODE:
                     {
                         return "Diagnostic progress";
                     }
-                case ZMPrinterStatus.INSERT_CARD:
+                case ZMPrinterStatus.PRINTER_STATE_INSERT_CARD:
                     {
                         return "Insert card";
                     }
-                case ZMPrinterStatus.PAUSING:
+                case ZMPrinterStatus.PRINTER_STATE_PAUSING:
                     {
                         return "Pausing";
                     }
-                case ZMPrinterStatus.PAUSED:
+                case ZMPrinterStatus.PRINTER_STATE_PAUSED:
                     {
                         return "Paused";
                     }
-                case ZMPrinterStatus.ERROR:
+                case ZMPrinterStatus.PRINTER_STATE_ALARM_HANDLING:
                     {
                         return "Printer error";
                     }
-                case ZMPrinterStatus.READY_FOR_ENCODING:
+                case ZMPrinterStatus.PRINTER_STATE_CARD_READY:
                     {
                         if (Warning != 0)
                         {
@@ -1066,11 +1066,11 @@ namespace AdvancedSettings.Communication
                         else
                             return "Card ready";
                     }
-                case ZMPrinterStatus.CLEANING:
+                case ZMPrinterStatus.PRINTER_STATE_CLEANING:
                     {
                         return "Cleaning";
                     }
-                case ZMPrinterStatus.UPGRADING:
+                case ZMPrinterStatus.PRINTER_STATE_UPGRADING_FIRMWARE:
                     {
                         return "Firmware upgrading";
                     }
@@ -1125,7 +1125,7 @@ namespace AdvancedSettings.Communication
                 if (_config.wireless.countryCode != null && _config.wireless.countryCode.Length > 0)
                     _config.wireless.countryCode = "";
 
-                _ConfigurationWriter.ComposeSetConfigXML(_config, ConfigXMLWriter.ConfigType.CONFIG_WIRELESS, ref strXmlBuffer, ref _printermodel);
+                _ConfigurationWriter.ComposeSetConfigXML(_config, ConfigXMLWriter.ConfigType.SC_wireless, ref strXmlBuffer, ref _printermodel);
 
                 JaguarInvoke.OutputDebugString("Access point configuration composed");
 

@@ -5,7 +5,6 @@ using System.Windows.Input;
 
 
 using AdvancedSettings.Library;
-using AdvancedSettings.Pages_Advanced;
 
 
 

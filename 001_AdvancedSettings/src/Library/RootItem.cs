@@ -81,7 +81,7 @@ namespace AdvancedSettings.Library
         {
             XMLParser.XmlFields xmlfields;
             xmlfields = new XMLParser.XmlFields();
-            XMLParser.DevModeParser.ParseXML(out xmlfields);
+            XMLParser.DevModeParser.ParseXML(ref xmlfields);
             // Without a SecurityValue all eight low bits are set, so every gated node is shown.
             // int.Parse throws on non-numeric text. For example, 44 (0x2C) sets 0x4, 0x8 and 0x20,
             // which keeps the printer settings, job log and calibration nodes but drops
@@ -96,7 +96,7 @@ namespace AdvancedSettings.Library
             #region Information
             // Information, Security and Help have no child nodes and are created with Show set to
             // Hidden.
-            RootItem name = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_INFORMATION"), "../Images/Information.png", Visibility.Hidden, false);
+            RootItem name = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_INFORMATION"), "/Images/Information.png", Visibility.Hidden, false);
             category.Add(name);
             #endregion
 
@@ -105,7 +105,7 @@ namespace AdvancedSettings.Library
             // empty.
             if ((((MainWindow)Application.Current.MainWindow).m_bEthernetEnabled == true) || (((MainWindow)Application.Current.MainWindow).m_bWireless == true))
             {
-                RootItem name1 = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_CONNECTIVITY"), "../Images/Connectivity.png", Visibility.Visible, false);
+                RootItem name1 = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_CONNECTIVITY"), "/Images/Connectivity.png", Visibility.Visible, false);
                 if (((MainWindow)Application.Current.MainWindow).m_bEthernetEnabled == true)
                 {
                     name1.Nodes.Add(new NodeItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_WIREDNETWORK"), false));
@@ -126,12 +126,12 @@ namespace AdvancedSettings.Library
                 // child preselected.
                 if (((App)Application.Current).NavigateMenu.CompareTo(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_SETTINGS")) == 0)
                 {
-                    name2 = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDR_STR_MAGENCODING"), "../Images/Encoding.png", Visibility.Visible, true);
+                    name2 = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDR_STR_MAGENCODING"), "/Images/Encoding.png", Visibility.Visible, true);
                     name2.Nodes.Add(new NodeItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_SETTINGS"), true));
                 }
                 else
                 {
-                    name2 = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDR_STR_MAGENCODING"), "../Images/Encoding.png", Visibility.Visible, false);
+                    name2 = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDR_STR_MAGENCODING"), "/Images/Encoding.png", Visibility.Visible, false);
                     name2.Nodes.Add(new NodeItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_SETTINGS"), false));
                 }
                 if ((nSecurityValue & 0x2) == 0x2)
@@ -148,11 +148,11 @@ namespace AdvancedSettings.Library
             // leaves out the printer settings node.
             if (((App)Application.Current).NavigateMenu.CompareTo(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_PRINTERSETTINGS")) == 0)
             {
-                name3 = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_CONFIGURATION"), "../Images/Configuration.png", Visibility.Visible, true); ;
+                name3 = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_CONFIGURATION"), "/Images/Configuration.png", Visibility.Visible, true); ;
             }
             else
             {
-                name3 = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_CONFIGURATION"), "../Images/Configuration.png", Visibility.Visible, false);
+                name3 = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_CONFIGURATION"), "/Images/Configuration.png", Visibility.Visible, false);
             }
             if ((nSecurityValue & 0x4) == 0x4)
             {
@@ -178,14 +178,14 @@ namespace AdvancedSettings.Library
             #region Security
             if ((nSecurityValue & 0x10) == 0x10)
             {
-                RootItem name4 = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_SECURITY"), "../Images/Security.png", Visibility.Hidden, false);
+                RootItem name4 = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_SECURITY"), "/Images/Security.png", Visibility.Hidden, false);
                 category.Add(name4);
             }
             #endregion
 
             #region SensorAndCalibration
             // Sensors is always listed; calibration needs bit 0x20.
-            RootItem name5 = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_SENSORCALIB"), "../Images/Diagnostics.png", Visibility.Visible, false);
+            RootItem name5 = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_SENSORCALIB"), "/Images/Diagnostics.png", Visibility.Visible, false);
             name5.Nodes.Add(new NodeItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_SENSORS"), false));
             if ((nSecurityValue & 0x20) == 0x20)
             {
@@ -199,7 +199,7 @@ namespace AdvancedSettings.Library
             // Without bit 0x40 the whole section is left out rather than shown empty.
             if ((nSecurityValue & 0x40) == 0x40)
             {
-                name6 = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_ADVFEATURES"), "../Images/Diagnostics.png", Visibility.Visible, false);
+                name6 = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_ADVFEATURES"), "/Images/Diagnostics.png", Visibility.Visible, false);
                 name6.Nodes.Add(new NodeItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_DIAGNOSTICS"), false));
                 name6.Nodes.Add(new NodeItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_CONFIGREQ"), false));
                 category.Add(name6);
@@ -210,11 +210,11 @@ namespace AdvancedSettings.Library
             RootItem name7;
             if (((App)Application.Current).NavigateMenu.CompareTo(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_HELPSUPPORT")) == 0)
             {
-                name7 = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_HELPSUPPORT"), "../Images/HelpAndSupport.png", Visibility.Hidden, true);
+                name7 = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_HELPSUPPORT"), "/Images/HelpAndSupport.png", Visibility.Hidden, true);
             }
             else
             {
-                name7 = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_HELPSUPPORT"), "../Images/HelpAndSupport.png", Visibility.Hidden, false);
+                name7 = new RootItem(AdvancedSettings.Properties.Resources.ResourceManager.GetString("IDS_STR_HELPSUPPORT"), "/Images/HelpAndSupport.png", Visibility.Hidden, false);
             }
             category.Add(name7);
             #endregion

@@ -179,7 +179,7 @@ namespace AdvancedSettings.Pages
             }
 
             //Capability based on maggnetic encoding device
-            if (stAppCaps.magEncoderType == MagEncoderType.NONE)
+            if (stAppCaps.magEncoderType == MagEncoderType.None)
             {
                 // Without an encoder the settings group, the track tabs and Restore Defaults are
                 // disabled, but every control is still filled below.
@@ -244,7 +244,7 @@ namespace AdvancedSettings.Pages
                 mainWindow.m_Devmode.magData.trackAttributes1.charSize = "7";
                 mainWindow.m_Devmode.magData.trackAttributes1.TrackType = MagEncodingTypeEnum.ISO;
                 mainWindow.m_Devmode.magData.trackAttributes1.parity = 0;
-                mainWindow.m_Devmode.magData.trackAttributes1.trackDataFormat = MagDataFormatEnum.eASCII;
+                mainWindow.m_Devmode.magData.trackAttributes1.trackDataFormat = MagDataFormatEnum.Ascii;
                 mainWindow.m_Devmode.magData.trackAttributes1.trackNum = 1;
                 mainWindow.m_Devmode.magData.trackAttributes1.sentinelStart = '%';
                 mainWindow.m_Devmode.magData.trackAttributes1.sentinelEnd = '?';
@@ -254,7 +254,7 @@ namespace AdvancedSettings.Pages
                 mainWindow.m_Devmode.magData.trackAttributes2.charSize = "5";
                 mainWindow.m_Devmode.magData.trackAttributes2.TrackType = MagEncodingTypeEnum.ISO;
                 mainWindow.m_Devmode.magData.trackAttributes2.parity = 0;
-                mainWindow.m_Devmode.magData.trackAttributes2.trackDataFormat = MagDataFormatEnum.eASCII;
+                mainWindow.m_Devmode.magData.trackAttributes2.trackDataFormat = MagDataFormatEnum.Ascii;
                 mainWindow.m_Devmode.magData.trackAttributes2.trackNum = 2;
                 mainWindow.m_Devmode.magData.trackAttributes2.sentinelStart = ';';
                 mainWindow.m_Devmode.magData.trackAttributes2.sentinelEnd = '?';
@@ -264,7 +264,7 @@ namespace AdvancedSettings.Pages
                 mainWindow.m_Devmode.magData.trackAttributes3.charSize = "5";
                 mainWindow.m_Devmode.magData.trackAttributes3.TrackType = MagEncodingTypeEnum.ISO;
                 mainWindow.m_Devmode.magData.trackAttributes3.parity = 0;
-                mainWindow.m_Devmode.magData.trackAttributes3.trackDataFormat = MagDataFormatEnum.eASCII;
+                mainWindow.m_Devmode.magData.trackAttributes3.trackDataFormat = MagDataFormatEnum.Ascii;
                 mainWindow.m_Devmode.magData.trackAttributes3.trackNum = 3;
                 mainWindow.m_Devmode.magData.trackAttributes3.sentinelStart = ';';
                 mainWindow.m_Devmode.magData.trackAttributes3.sentinelEnd = '?';
@@ -282,7 +282,7 @@ namespace AdvancedSettings.Pages
             cmbCoercivity.Items.Add("Low");
             cmbCoercivity.Items.Add("High");
 
-            if (mainWindow.m_Devmode.magData.magEncodeCoercivity == MagCoercivityEnum.eHIGH)
+            if (mainWindow.m_Devmode.magData.magEncodeCoercivity == MagCoercivityEnum.HighCo)
             {
                 cmbCoercivity.SelectedIndex = 0;
             }
@@ -300,7 +300,7 @@ namespace AdvancedSettings.Pages
             // The BINARY and CUSTOM branches apply only when the encoding type is CUSTOM. For ISO,
             // AAMVA and BINARY encoding the else branch therefore runs, and it leaves two-item
             // density, size and parity lists for the presets below to index.
-            if (mainWindow.m_Devmode.magData.trackAttributes1.TrackType == MagEncodingTypeEnum.BINARY && mainWindow.m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.CUSTOM)
+            if (mainWindow.m_Devmode.magData.trackAttributes1.TrackType == MagEncodingTypeEnum.Binary && mainWindow.m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.Custom)
             {
                 T1Density.Items.Clear();
                 // Density items are the strings "75" and "210", so index 0 is 75 and index 1 is
@@ -314,7 +314,7 @@ namespace AdvancedSettings.Pages
                 T1Char.Items.Clear();
                 T1Char.IsEnabled = false;
             }
-            else if (mainWindow.m_Devmode.magData.trackAttributes1.TrackType == MagEncodingTypeEnum.CUSTOM && mainWindow.m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.CUSTOM)
+            else if (mainWindow.m_Devmode.magData.trackAttributes1.TrackType == MagEncodingTypeEnum.Custom && mainWindow.m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.Custom)
             {
                 T1Density.Items.Clear();
                 T1Density.Items.Add("75");
@@ -352,7 +352,7 @@ namespace AdvancedSettings.Pages
             cmbType2.Items.Add("BINARY");
             cmbType2.Items.Add("CUSTOM");
 
-            if (mainWindow.m_Devmode.magData.trackAttributes2.TrackType == MagEncodingTypeEnum.BINARY && mainWindow.m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.CUSTOM)
+            if (mainWindow.m_Devmode.magData.trackAttributes2.TrackType == MagEncodingTypeEnum.Binary && mainWindow.m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.Custom)
             {
                 T2Density.Items.Clear();
                 T2Density.Items.Add("75");
@@ -367,7 +367,7 @@ namespace AdvancedSettings.Pages
                 T2Char.Items.Add("7");
                 T2Char.IsEnabled = false;
             }
-            else if (mainWindow.m_Devmode.magData.trackAttributes2.TrackType == MagEncodingTypeEnum.CUSTOM && mainWindow.m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.CUSTOM)
+            else if (mainWindow.m_Devmode.magData.trackAttributes2.TrackType == MagEncodingTypeEnum.Custom && mainWindow.m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.Custom)
             {
                 T2Density.Items.Clear();
                 T2Density.Items.Add("75");
@@ -403,7 +403,7 @@ namespace AdvancedSettings.Pages
             cmbType3.Items.Add("BINARY");
             cmbType3.Items.Add("CUSTOM");
 
-            if (mainWindow.m_Devmode.magData.trackAttributes3.TrackType == MagEncodingTypeEnum.BINARY && mainWindow.m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.CUSTOM)
+            if (mainWindow.m_Devmode.magData.trackAttributes3.TrackType == MagEncodingTypeEnum.Binary && mainWindow.m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.Custom)
             {
                 T3Density.Items.Clear();
                 T3Density.Items.Add("75");
@@ -418,7 +418,7 @@ namespace AdvancedSettings.Pages
                 T3Char.Items.Add("7");
                 T3Char.IsEnabled = false;
             }
-            else if (mainWindow.m_Devmode.magData.trackAttributes3.TrackType == MagEncodingTypeEnum.CUSTOM && mainWindow.m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.CUSTOM)
+            else if (mainWindow.m_Devmode.magData.trackAttributes3.TrackType == MagEncodingTypeEnum.Custom && mainWindow.m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.Custom)
             {
                 T3Density.Items.Clear();
                 T3Density.Items.Add("75");
@@ -450,9 +450,9 @@ namespace AdvancedSettings.Pages
             }
             #endregion
 
-            if (mainWindow.m_Devmode.magData.trackAttributes1.trackDataFormat == MagDataFormatEnum.eREVERSE_ASCII &&
-                mainWindow.m_Devmode.magData.trackAttributes1.trackDataFormat == MagDataFormatEnum.eREVERSE_ASCII &&
-                mainWindow.m_Devmode.magData.trackAttributes2.trackDataFormat == MagDataFormatEnum.eREVERSE_ASCII)
+            if (mainWindow.m_Devmode.magData.trackAttributes1.trackDataFormat == MagDataFormatEnum.Hex &&
+                mainWindow.m_Devmode.magData.trackAttributes1.trackDataFormat == MagDataFormatEnum.Hex &&
+                mainWindow.m_Devmode.magData.trackAttributes2.trackDataFormat == MagDataFormatEnum.Hex)
             {
                 btnHex.IsChecked = true;
             }
@@ -534,7 +534,7 @@ namespace AdvancedSettings.Pages
                 T2EndOffset.Text = "?";
                 T3EndOffset.Text = "?";
             }
-            else if (mainWindow.m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.CUSTOM)
+            else if (mainWindow.m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.Custom)
             {
                 // CUSTOM takes each track's values from the devmode. With plain string items,
                 // SelectedValue selects the item equal to the given text, so these literals must
@@ -556,7 +556,7 @@ namespace AdvancedSettings.Pages
                         T1Char.Items.Clear();
                         T1Char.IsEnabled = false;
                         break;
-                    case MagEncodingTypeEnum.BINARY:
+                    case MagEncodingTypeEnum.Binary:
                         cmbType1.SelectedValue = "BINARY";
                         T1Parity.IsEnabled = true;
                         T1StartSentinel.IsEnabled = true;
@@ -571,7 +571,7 @@ namespace AdvancedSettings.Pages
                         T1Char.Items.Add("7");
                         T1Char.Text = mainWindow.m_Devmode.magData.trackAttributes1.charSize.ToString();
                         break;
-                    case MagEncodingTypeEnum.CUSTOM:
+                    case MagEncodingTypeEnum.Custom:
                         cmbType1.SelectedValue = "CUSTOM";
                         T1Density.Text = mainWindow.m_Devmode.magData.trackAttributes1.trackDensity.ToString();
                         T1Char.Items.Clear();
@@ -601,7 +601,7 @@ namespace AdvancedSettings.Pages
                         T2Char.Items.Clear();
                         T2Char.IsEnabled = false;
                         break;
-                    case MagEncodingTypeEnum.BINARY:
+                    case MagEncodingTypeEnum.Binary:
                         cmbType2.SelectedValue = "BINARY";
                         T2Density.IsEnabled = true;
                         T2Parity.IsEnabled = true;
@@ -617,7 +617,7 @@ namespace AdvancedSettings.Pages
                         T2Char.IsEnabled = true;
                         T2Char.Text = mainWindow.m_Devmode.magData.trackAttributes2.charSize.ToString();
                         break;
-                    case MagEncodingTypeEnum.CUSTOM:
+                    case MagEncodingTypeEnum.Custom:
                         cmbType2.SelectedValue = "CUSTOM";
                         T2Density.Text = mainWindow.m_Devmode.magData.trackAttributes2.trackDensity.ToString();
                         T2Char.Items.Clear();
@@ -646,7 +646,7 @@ namespace AdvancedSettings.Pages
                         T3Char.Items.Clear();
                         T3Char.IsEnabled = false;
                         break;
-                    case MagEncodingTypeEnum.BINARY:
+                    case MagEncodingTypeEnum.Binary:
                         cmbType3.SelectedValue = "BINARY";
                         T3Density.IsEnabled = true;
                         T3Parity.IsEnabled = true;
@@ -662,7 +662,7 @@ namespace AdvancedSettings.Pages
                         T3Char.IsEnabled = true;
                         T3Char.Text = mainWindow.m_Devmode.magData.trackAttributes3.charSize.ToString();
                         break;
-                    case MagEncodingTypeEnum.CUSTOM:
+                    case MagEncodingTypeEnum.Custom:
                         cmbType3.SelectedValue = "CUSTOM";
                         T3Density.Text = mainWindow.m_Devmode.magData.trackAttributes3.trackDensity.ToString();
                         T3Char.Items.Clear();
@@ -676,7 +676,7 @@ namespace AdvancedSettings.Pages
                         break;
                 }
             }
-            else if (mainWindow.m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.BINARY)
+            else if (mainWindow.m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.Binary)
             {
                 // These are the same presets as ISO. BINARY differs in that the block below leaves
                 // the density combos editable.
@@ -713,9 +713,9 @@ namespace AdvancedSettings.Pages
             // This repeats the locking that cmbEncodeType_SelectionChanged applies when the index
             // is set below: every per-track field is locked, with density left editable for BINARY
             // only.
-            if (mainWindow.m_Devmode.magData.magEncodeType != MagEncodingTypeEnum.CUSTOM)
+            if (mainWindow.m_Devmode.magData.magEncodeType != MagEncodingTypeEnum.Custom)
             {
-                if (mainWindow.m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.BINARY)
+                if (mainWindow.m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.Binary)
                 {
                     T1Density.IsEnabled = true;
                     T2Density.IsEnabled = true;
@@ -777,10 +777,10 @@ namespace AdvancedSettings.Pages
                     case MagEncodingTypeEnum.AAMVA:
                         cmbEncodeType.SelectedIndex = 1;
                         break;
-                    case MagEncodingTypeEnum.BINARY:
+                    case MagEncodingTypeEnum.Binary:
                         cmbEncodeType.SelectedIndex = 2;
                         break;
-                    case MagEncodingTypeEnum.CUSTOM:
+                    case MagEncodingTypeEnum.Custom:
                         cmbEncodeType.SelectedIndex = 3;
                         break;
                 }
@@ -839,7 +839,7 @@ namespace AdvancedSettings.Pages
             btnVerification.IsChecked = mainWindow.m_Devmode.magData.MagVerifyRequired;
             btnEraseBeforeEncode.IsChecked = mainWindow.m_Devmode.magData.magEraseEncode;
 
-            cmbCoercivity.SelectedIndex = (mainWindow.m_Devmode.magData.magEncodeCoercivity == MagCoercivityEnum.eLOW) ? 1 : 0;
+            cmbCoercivity.SelectedIndex = (mainWindow.m_Devmode.magData.magEncodeCoercivity == MagCoercivityEnum.LowCo) ? 1 : 0;
             // The raw enum value remains the index only for values the switch below does not name.
             // The switch replaces it for the four known types.
             cmbEncodeType.SelectedIndex = (int)mainWindow.m_Devmode.magData.magEncodeType;
@@ -852,16 +852,16 @@ namespace AdvancedSettings.Pages
                 case MagEncodingTypeEnum.AAMVA:
                     cmbEncodeType.SelectedIndex = 1;
                     break;
-                case MagEncodingTypeEnum.BINARY:
+                case MagEncodingTypeEnum.Binary:
                     cmbEncodeType.SelectedIndex = 2;
                     break;
-                case MagEncodingTypeEnum.CUSTOM:
+                case MagEncodingTypeEnum.Custom:
                     cmbEncodeType.SelectedIndex = 3;
                     break;
             }
 
             // Only track 1's data format decides the Hex checkbox.
-            btnHex.IsChecked = (mainWindow.m_Devmode.magData.trackAttributes1.trackDataFormat == MagDataFormatEnum.eREVERSE_ASCII) ? true : false;
+            btnHex.IsChecked = (mainWindow.m_Devmode.magData.trackAttributes1.trackDataFormat == MagDataFormatEnum.Hex) ? true : false;
 
             // This runs before the type selections below. Their handlers rebuild each track's
             // combos again, so they decide the final state.
@@ -902,7 +902,7 @@ namespace AdvancedSettings.Pages
             // off.
             EnableControls(0, false);
 
-            if (mainWindow.m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.CUSTOM)
+            if (mainWindow.m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.Custom)
             {
                 switch (mainWindow.m_Devmode.magData.trackAttributes1.TrackType)
                 {
@@ -912,10 +912,10 @@ namespace AdvancedSettings.Pages
                     case MagEncodingTypeEnum.AAMVA:
                         cmbType1.SelectedIndex = 1;
                         break;
-                    case MagEncodingTypeEnum.BINARY:
+                    case MagEncodingTypeEnum.Binary:
                         cmbType1.SelectedIndex = 2;
                         break;
-                    case MagEncodingTypeEnum.CUSTOM:
+                    case MagEncodingTypeEnum.Custom:
                         cmbType1.SelectedIndex = 3;
                         break;
                 }
@@ -927,10 +927,10 @@ namespace AdvancedSettings.Pages
                     case MagEncodingTypeEnum.AAMVA:
                         cmbType2.SelectedIndex = 1;
                         break;
-                    case MagEncodingTypeEnum.BINARY:
+                    case MagEncodingTypeEnum.Binary:
                         cmbType2.SelectedIndex = 2;
                         break;
-                    case MagEncodingTypeEnum.CUSTOM:
+                    case MagEncodingTypeEnum.Custom:
                         cmbType2.SelectedIndex = 3;
                         break;
                 }
@@ -942,10 +942,10 @@ namespace AdvancedSettings.Pages
                     case MagEncodingTypeEnum.AAMVA:
                         cmbType3.SelectedIndex = 1;
                         break;
-                    case MagEncodingTypeEnum.BINARY:
+                    case MagEncodingTypeEnum.Binary:
                         cmbType3.SelectedIndex = 2;
                         break;
-                    case MagEncodingTypeEnum.CUSTOM:
+                    case MagEncodingTypeEnum.Custom:
                         cmbType3.SelectedIndex = 3;
                         break;
                 }
@@ -1090,13 +1090,13 @@ namespace AdvancedSettings.Pages
             mainWindow.m_Devmode.magData.magEraseEncode       = (btnEraseBeforeEncode.IsChecked == true);
             // The single Hex checkbox sets the data format of all three tracks: reverse ASCII when
             // checked, ASCII otherwise.
-            mainWindow.m_Devmode.magData.trackAttributes1.trackDataFormat = (btnHex.IsChecked == true)?MagDataFormatEnum.eREVERSE_ASCII:MagDataFormatEnum.eASCII;
-            mainWindow.m_Devmode.magData.trackAttributes2.trackDataFormat = (btnHex.IsChecked == true) ? MagDataFormatEnum.eREVERSE_ASCII : MagDataFormatEnum.eASCII;
-            mainWindow.m_Devmode.magData.trackAttributes3.trackDataFormat = (btnHex.IsChecked == true) ? MagDataFormatEnum.eREVERSE_ASCII : MagDataFormatEnum.eASCII;
+            mainWindow.m_Devmode.magData.trackAttributes1.trackDataFormat = (btnHex.IsChecked == true)?MagDataFormatEnum.Hex:MagDataFormatEnum.Ascii;
+            mainWindow.m_Devmode.magData.trackAttributes2.trackDataFormat = (btnHex.IsChecked == true) ? MagDataFormatEnum.Hex : MagDataFormatEnum.Ascii;
+            mainWindow.m_Devmode.magData.trackAttributes3.trackDataFormat = (btnHex.IsChecked == true) ? MagDataFormatEnum.Hex : MagDataFormatEnum.Ascii;
             // Index 0 is saved as eHIGH and index 1 as eLOW. Fill_AdvancedSettings and
             // Fill_MagneticEncode use the same mapping when loading, so all three must change
             // together.
-            mainWindow.m_Devmode.magData.magEncodeCoercivity = (cmbCoercivity.SelectedIndex == 0) ? MagCoercivityEnum.eHIGH : MagCoercivityEnum.eLOW;
+            mainWindow.m_Devmode.magData.magEncodeCoercivity = (cmbCoercivity.SelectedIndex == 0) ? MagCoercivityEnum.HighCo : MagCoercivityEnum.LowCo;
             // The indexes follow the order in which the fill methods add the items: ISO, AAMVA,
             // BINARY, CUSTOM. With no selection (-1), magEncodeType keeps its previous value.
             switch (cmbEncodeType.SelectedIndex)
@@ -1108,10 +1108,10 @@ namespace AdvancedSettings.Pages
                     mainWindow.m_Devmode.magData.magEncodeType = MagEncodingTypeEnum.AAMVA;
                     break;
                 case 2:
-                    mainWindow.m_Devmode.magData.magEncodeType = MagEncodingTypeEnum.BINARY;
+                    mainWindow.m_Devmode.magData.magEncodeType = MagEncodingTypeEnum.Binary;
                     break;
                 case 3:
-                    mainWindow.m_Devmode.magData.magEncodeType = MagEncodingTypeEnum.CUSTOM;
+                    mainWindow.m_Devmode.magData.magEncodeType = MagEncodingTypeEnum.Custom;
                     break;
             }
             // Per-track types are saved only for CUSTOM; any other encoding type stores ISO on all
@@ -1125,10 +1125,10 @@ namespace AdvancedSettings.Pages
                         mainWindow.m_Devmode.magData.trackAttributes1.TrackType = MagEncodingTypeEnum.ISO;
                         break;
                     case 1:
-                        mainWindow.m_Devmode.magData.trackAttributes1.TrackType = MagEncodingTypeEnum.BINARY;
+                        mainWindow.m_Devmode.magData.trackAttributes1.TrackType = MagEncodingTypeEnum.Binary;
                         break;
                     case 2:
-                        mainWindow.m_Devmode.magData.trackAttributes1.TrackType = MagEncodingTypeEnum.CUSTOM;
+                        mainWindow.m_Devmode.magData.trackAttributes1.TrackType = MagEncodingTypeEnum.Custom;
                         break;
                 }
                 switch (cmbType2.SelectedIndex)
@@ -1137,10 +1137,10 @@ namespace AdvancedSettings.Pages
                         mainWindow.m_Devmode.magData.trackAttributes2.TrackType = MagEncodingTypeEnum.ISO;
                         break;
                     case 1:
-                        mainWindow.m_Devmode.magData.trackAttributes2.TrackType = MagEncodingTypeEnum.BINARY;
+                        mainWindow.m_Devmode.magData.trackAttributes2.TrackType = MagEncodingTypeEnum.Binary;
                         break;
                     case 2:
-                        mainWindow.m_Devmode.magData.trackAttributes2.TrackType = MagEncodingTypeEnum.CUSTOM;
+                        mainWindow.m_Devmode.magData.trackAttributes2.TrackType = MagEncodingTypeEnum.Custom;
                         break;
                 }
                 switch (cmbType3.SelectedIndex)
@@ -1149,10 +1149,10 @@ namespace AdvancedSettings.Pages
                         mainWindow.m_Devmode.magData.trackAttributes3.TrackType = MagEncodingTypeEnum.ISO;
                         break;
                     case 1:
-                        mainWindow.m_Devmode.magData.trackAttributes3.TrackType = MagEncodingTypeEnum.BINARY;
+                        mainWindow.m_Devmode.magData.trackAttributes3.TrackType = MagEncodingTypeEnum.Binary;
                         break;
                     case 2:
-                        mainWindow.m_Devmode.magData.trackAttributes3.TrackType = MagEncodingTypeEnum.CUSTOM;
+                        mainWindow.m_Devmode.magData.trackAttributes3.TrackType = MagEncodingTypeEnum.Custom;
                         break;
                 }
             }
@@ -1215,7 +1215,7 @@ namespace AdvancedSettings.Pages
             // and IP address joined by underscores, with an .xml extension. A change in any of
             // those three values points to a different file.
             String configName = Environment.GetEnvironmentVariable("ALLUSERSPROFILE")
-                               + "\\CYBEREL Printer Drivers"
+                               + "\\ZC Printer Drivers"
                                + "\\Config"
                                + "\\"
                                + ((App)Application.Current).PrinterFullname + "_"

@@ -5,13 +5,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Security.Permissions;
 using System.Security.Principal;
-using AdvancedSettings.courier;
 using System.Threading;
 
 using AdvancedSettings.Pages;
 using AdvancedSettings.Communication;
 using AdvancedSettings.Properties;
-using ZXPUpgrade;
 
 using XMLParser;
 using System.Windows.Threading;
@@ -75,7 +73,7 @@ namespace AdvancedSettings.Pages
                 // bExit and relabel the button; every other status keeps polling.
                 switch (oStatus)
                 {
-                    case CleanStatus.clUndefined:
+                    case CleanStatus.cleaning:
                         {
                             TxtHeading.Text = string.Concat(Properties.Resources.ResourceManager.GetString("IDS_CLEANING"), ".");
                             lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PROGRESS");
@@ -83,13 +81,13 @@ namespace AdvancedSettings.Pages
                             bCleanStarted = true;
                         }
                         break;
-                    case CleanStatus.clNotStarted:
+                    case CleanStatus.prepare_cleaning:
                         {
                             TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPAREWITDOT");
                             lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPAREWITDOT");
                         }
                         break;
-                    case CleanStatus.clFailed:
+                    case CleanStatus.cleaning_not_in_progress:
                         if (!bCleanStarted)
                         {
                             TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPAREWITDOT");
@@ -112,37 +110,37 @@ namespace AdvancedSettings.Pages
                             }
                         }
                         break;
-                    case CleanStatus.clUserCancel:
+                    case CleanStatus.cleaning_aborted_early:
                         TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_CANCELED");
                         lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_RELOAD_RIBBONCARD");
                         bExit = true;
                         btnCancel.Content = Properties.Resources.ResourceManager.GetString("IDS_CLOSE");
                         break;
-                    case CleanStatus.clErrotCancel:
+                    case CleanStatus.cleaning_aborted:
                         TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_CANCELED");
                         lblText.Text = "";
                         bExit = true;
                         btnCancel.Content = Properties.Resources.ResourceManager.GetString("IDS_CLOSE");
                         break;
-                    case CleanStatus.clWaitingForCard:
+                    case CleanStatus.insert_cleaning_card:
                         TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_READY");
                         lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_INSERTCARD");
                         break;
-                    case CleanStatus.clCompleted:
+                    case CleanStatus.reload_ribbon_and_cards:
                         TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_COMPLETED");
                         lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_RELOADRIBBONCARD");
                         bExit = true;
                         btnCancel.Content = Properties.Resources.ResourceManager.GetString("IDS_CLOSE");
                         break;
-                    case CleanStatus.clPrintCard:
+                    case CleanStatus.remove_cards:
                         TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPARE");
                         lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_REMOVECARDS");
                         break;
-                    case CleanStatus.clPrintRibbonPanel:
+                    case CleanStatus.remove_ribbon:
                         TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPARE");
                         lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_REMOVE_RIBBON");
                         break;
-                    case CleanStatus.clRemoveForceRibbon:
+                    case CleanStatus.remove_ribbon_and_cards:
                         TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPARE");
                         lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_REMOVE_RIBBONCARD");
                         break;
@@ -198,7 +196,7 @@ namespace AdvancedSettings.Pages
             }
             catch (Exception)
             {
-                generalStatus.status = XMLParser.ZMPrinterStatus.ZMSTAT_CTRLERR;
+                generalStatus.status = XMLParser.ZMPrinterStatus.PRINTER_STATE_UNKNOWN;
                 return false;
             }
             return true;
@@ -222,10 +220,10 @@ namespace AdvancedSettings.Pages
             // counts here even when the polling loop kept going.
             switch (oStatus)
             {
-                case CleanStatus.clUserCancel:
-                case CleanStatus.clErrotCancel:
-                case CleanStatus.clCompleted:
-                case CleanStatus.clFailed:
+                case CleanStatus.cleaning_aborted_early:
+                case CleanStatus.cleaning_aborted:
+                case CleanStatus.reload_ribbon_and_cards:
+                case CleanStatus.cleaning_not_in_progress:
                     // Ends the polling loop at its next check.
                     bExit = true;
                     if (threadWatch.ThreadState == ThreadState.Running)
@@ -257,12 +255,12 @@ namespace AdvancedSettings.Pages
             // clUserCancel or clErrotCancel closes it.
             switch (oStatus)
             {
-                case CleanStatus.clUserCancel:
+                case CleanStatus.cleaning_aborted_early:
                     TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_CANCELED");
                     lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_RELOADRIBBONCARD");
                     bExit = true;
                     break;
-                case CleanStatus.clErrotCancel:
+                case CleanStatus.cleaning_aborted:
                     TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_CANCELED");
                     lblText.Text = "";
                     bExit = true;

@@ -326,7 +326,7 @@ namespace AdvancedSettings.Pages
             ConfigXMLWriter configXMLWriter = new ConfigXMLWriter(false);
             // Only the media security and image sections are composed, which are the parts this
             // page edits.
-            configXMLWriter.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.MEDIA_SECURITY_SETTINGS | ConfigXMLWriter.ConfigType.IMAGE_SETTINGS, ref result, ref error);
+            configXMLWriter.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.SC_mechanical_adjustment | ConfigXMLWriter.ConfigType.SC_imaging_parameters, ref result, ref error);
 
             JaguarInvoke.OutputDebugString(result);
 

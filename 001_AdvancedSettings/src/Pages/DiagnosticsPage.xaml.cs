@@ -254,7 +254,7 @@ namespace AdvancedSettings.Pages
             
             ConfigXMLWriter oWriter = new ConfigXMLWriter(false);
             // Only the network section is composed and sent.
-            oWriter.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.Network, ref xmlOut, ref fileStr);
+            oWriter.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.SC_ethernet, ref xmlOut, ref fileStr);
             JaguarInvoke.OutputDebugString(xmlOut);
             // SetXML returns 0 on failure.
             if (JaguarInvoke.SetXML(((App)Application.Current).PrinterName, "Set Config", xmlOut, xmlOut.Length) == 0)

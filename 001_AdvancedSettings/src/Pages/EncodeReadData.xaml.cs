@@ -49,8 +49,8 @@ namespace AdvancedSettings.Pages
             }
             OutputDebugString("AdvancedSettings - EncodeReadData - Fill_EncodeReadData - Enter");
             {
-                // Any coercivity other than zmwHiCo is shown as "Low".
-                if ((Application.Current.MainWindow as MainWindow).m_Devmode.magData.magEncodeCoercivity == MagCoercivityEnum.zmwHiCo)  
+                // Any coercivity other than HighCo is shown as "Low".
+                if ((Application.Current.MainWindow as MainWindow).m_Devmode.magData.magEncodeCoercivity == MagCoercivityEnum.HighCo)  
                 {
                     TxtCoercivity.Text = "High";
                 }
@@ -62,14 +62,12 @@ namespace AdvancedSettings.Pages
                 TxtEncodeType.Text = (Application.Current.MainWindow as MainWindow).m_Devmode.magData.magEncodeType.ToString();
                 // Only track 1's data format is read. It also selects the limits and the filters
                 // for all three tracks.
-                TxtHex.Text = (Application.Current.MainWindow as MainWindow).m_Devmode.magData.trackAttributes1.trackDataFormat == MagDataFormatEnum.zmwSixBit ? "On" : "Off";
+                TxtHex.Text = (Application.Current.MainWindow as MainWindow).m_Devmode.magData.trackAttributes1.trackDataFormat == MagDataFormatEnum.Hex ? "On" : "Off";
 
                 switch ((Application.Current.MainWindow as MainWindow).m_Devmode.magData.magEncodeType)
                 {
-                    case MagEncodingTypeEnum.zmwAAMVA:
-                    case MagEncodingTypeEnum.zmwCADL:
-                    case MagEncodingTypeEnum.zmwNV:
-                        if ((Application.Current.MainWindow as MainWindow).m_Devmode.magData.trackAttributes1.trackDataFormat == MagDataFormatEnum.zmwSevenBit)
+                    case MagEncodingTypeEnum.AAMVA:
+                        if ((Application.Current.MainWindow as MainWindow).m_Devmode.magData.trackAttributes1.trackDataFormat == MagDataFormatEnum.Ascii)
                         {
                             txtTrack1.MaxLength = 76;
                             txtTrack2.MaxLength = 37;
@@ -82,8 +80,8 @@ namespace AdvancedSettings.Pages
                             txtTrack3.MaxLength = 208;
                         }
                         break;
-                    case MagEncodingTypeEnum.zmwISO:
-                        if ((Application.Current.MainWindow as MainWindow).m_Devmode.magData.trackAttributes1.trackDataFormat == MagDataFormatEnum.zmwSevenBit)
+                    case MagEncodingTypeEnum.ISO:
+                        if ((Application.Current.MainWindow as MainWindow).m_Devmode.magData.trackAttributes1.trackDataFormat == MagDataFormatEnum.Ascii)
                         {
                             txtTrack1.MaxLength = 76;
                             txtTrack2.MaxLength = 37;
@@ -368,20 +366,10 @@ namespace AdvancedSettings.Pages
         private void txtTrack1_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             OutputDebugString("AdvancedSettings - EncodeReadData - txtTrack1_PreviewTextInput - Enter");
-            // NV and CADL skip all character filtering, so any typed text is accepted for these
-            // types.
-            if ((Application.Current.MainWindow as MainWindow).m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.zmwNV ||
-                (Application.Current.MainWindow as MainWindow).m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.zmwCADL)
-            {
-                OutputDebugString("AdvancedSettings - EncodeReadData - txtTrack1_PreviewTextInput - Exit");
-                e.Handled = false;
-                return;
-            }
-       
             if (string.IsNullOrEmpty(e.Text))
                 return;
             Char[] c = e.Text.ToCharArray();
-            if((Application.Current.MainWindow as MainWindow).m_Devmode.magData.trackAttributes1.trackDataFormat == MagDataFormatEnum.zmwSevenBit)
+            if((Application.Current.MainWindow as MainWindow).m_Devmode.magData.trackAttributes1.trackDataFormat == MagDataFormatEnum.Ascii)
             {
                 // Only the first character of the composition is checked. The range tests admit
                 // backspace (8), '!' through '.', '0' through '@', and 'A' through ']'.
@@ -442,18 +430,10 @@ namespace AdvancedSettings.Pages
         private void txtTrack2_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             OutputDebugString("AdvancedSettings - EncodeReadData - txtTrack2_PreviewTextInput - Enter");
-            if((Application.Current.MainWindow as MainWindow).m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.zmwNV ||
-                (Application.Current.MainWindow as MainWindow).m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.zmwCADL)
-            {
-                OutputDebugString("AdvancedSettings - EncodeReadData - txtTrack2_PreviewTextInput - Exit");
-                e.Handled = false;
-                return;
-            }
-
             if (string.IsNullOrEmpty(e.Text))
                 return;
             Char[] c = e.Text.ToCharArray();
-            if ((Application.Current.MainWindow as MainWindow).m_Devmode.magData.trackAttributes1.trackDataFormat == MagDataFormatEnum.zmwSevenBit)
+            if ((Application.Current.MainWindow as MainWindow).m_Devmode.magData.trackAttributes1.trackDataFormat == MagDataFormatEnum.Ascii)
             {
                 // Backspace and '=' are rejected. Everything else passes only if it is numeric or
                 // lies in ':' through '?'.
@@ -487,20 +467,12 @@ namespace AdvancedSettings.Pages
         private void txtTrack3_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             OutputDebugString("AdvancedSettings - EncodeReadData - txtTrack3_PreviewTextInput - Enter");
-            if ((Application.Current.MainWindow as MainWindow).m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.zmwNV ||
-                (Application.Current.MainWindow as MainWindow).m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.zmwCADL)
-            {
-                OutputDebugString("AdvancedSettings - EncodeReadData - txtTrack3_PreviewTextInput - Exit");
-                e.Handled = false;
-                return;
-            }
-
             if (string.IsNullOrEmpty(e.Text))
                 return;
             Char[] c = e.Text.ToCharArray();
-            if ((Application.Current.MainWindow as MainWindow).m_Devmode.magData.trackAttributes1.trackDataFormat == MagDataFormatEnum.zmwSevenBit)
+            if ((Application.Current.MainWindow as MainWindow).m_Devmode.magData.trackAttributes1.trackDataFormat == MagDataFormatEnum.Ascii)
             {
-                if ((Application.Current.MainWindow as MainWindow).m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.zmwISO)
+                if ((Application.Current.MainWindow as MainWindow).m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.ISO)
                 {
                     // For ISO track 3, accepted: backspace, '0' through '?', and 'A' through 'Z'.
                     // '@' is not in these ranges.
@@ -573,22 +545,13 @@ namespace AdvancedSettings.Pages
         private void txtTrack3_Pasting(object sender, DataObjectPastingEventArgs e)
         {
             OutputDebugString("AdvancedSettings - EncodeReadData - txtTrack3_Pasting - Enter");
-            // NV and CADL pastes are never checked.
-            if ((Application.Current.MainWindow as MainWindow).m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.zmwNV ||
-                (Application.Current.MainWindow as MainWindow).m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.zmwCADL)
-            {
-                OutputDebugString("AdvancedSettings - EncodeReadData - txtTrack3_Pasting - Exit");
-                e.Handled = false;
-                return;
-            }
-
             string strText = e.DataObject.GetData(DataFormats.Text).ToString();
             
             Char[] ch = strText.ToCharArray();
             bool bRes = false;
             for (int i=0;i<strText.Length;i++)
             {
-                if ((Application.Current.MainWindow as MainWindow).m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.zmwISO)
+                if ((Application.Current.MainWindow as MainWindow).m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.ISO)
                 {
                     // Same character set as the ISO branch of txtTrack3_PreviewTextInput, applied
                     // to every pasted character.
@@ -647,14 +610,6 @@ namespace AdvancedSettings.Pages
         private void txtTrack1_Pasting(object sender, DataObjectPastingEventArgs e)
         {
             OutputDebugString("AdvancedSettings - EncodeReadData - txtTrack1_Pasting - Enter");
-            if ((Application.Current.MainWindow as MainWindow).m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.zmwNV ||
-                (Application.Current.MainWindow as MainWindow).m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.zmwCADL)
-            {
-                OutputDebugString("AdvancedSettings - EncodeReadData - txtTrack1_Pasting - Exit");
-                e.Handled = false;
-                return;
-            }
-
             bool isText = false;
             string strText = e.DataObject.GetData(DataFormats.Text).ToString();
           
@@ -709,14 +664,6 @@ namespace AdvancedSettings.Pages
         private void txtTrack2_Pasting(object sender, DataObjectPastingEventArgs e)
         {
             OutputDebugString("AdvancedSettings - EncodeReadData - txtTrack2_Pasting - Enter");
-
-            if ((Application.Current.MainWindow as MainWindow).m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.zmwNV ||
-                (Application.Current.MainWindow as MainWindow).m_Devmode.magData.magEncodeType == MagEncodingTypeEnum.zmwCADL)
-            {
-                OutputDebugString("AdvancedSettings - EncodeReadData - txtTrack2_Pasting - Exit");
-                e.Handled = false;
-                return;
-            }
 
             string strText = e.DataObject.GetData(DataFormats.Text).ToString();
             Char[] ch = strText.ToCharArray();

@@ -362,7 +362,7 @@ namespace AdvancedSettings.Pages
                         break;
                 }
                 ConfigXMLWriter writer = new ConfigXMLWriter(false);
-                writer.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.configSend, ref strData, ref strAck);
+                writer.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.SC_cleaning_thresholds, ref strData, ref strAck);
                 JaguarInvoke.OutputDebugString(strData);
 
                 // A nonzero result means the config was accepted; only then is the warning

@@ -137,26 +137,7 @@ namespace AdvancedSettings.Pages
                 imgStatus.Source = ((MainWindow)System.Windows.Application.Current.MainWindow).ErrorBmp;
                 TxtStatus.Foreground = Brushes.Red;
             }
-            MediaType media = (MediaType)((MainWindow)System.Windows.Application.Current.MainWindow).m_Devmode.dm.dmMediaType;
-            // For these ribbon types the images-remaining row is hidden. Hidden, unlike Collapsed,
-            // keeps its space in the layout.
-            if ((media == MediaType.Media_YMCK) || 
-                (media == MediaType.Media_YMCKO) || 
-                (media == MediaType.Media_YMCKH) || 
-                (media == MediaType.Media_YMCKHO) || 
-                (media == MediaType.Media_YMCKK) || 
-                (media == MediaType.Media_YMCKKO) || 
-                (media == MediaType.Media_YMCKI) || 
-                (media == MediaType.Media_YMCKIO) || 
-                (media == MediaType.Media_YMCFK) || 
-                (media == MediaType.Media_YMCKT) || 
-                (media == MediaType.Media_YMCKTO) || 
-                (media == MediaType.Media_YMCKU4))
-            {
-                PanelImagesRemaining.Visibility = Visibility.Hidden;
-            }
-            else
-                PanelImagesRemaining.Visibility = Visibility.Visible;
+            PanelImagesRemaining.Visibility = Visibility.Visible;
             
             // When offline, or on return codes 5, 7, 10, 11 or 12, the bar and text keep their
             // previous values.
@@ -247,24 +228,7 @@ namespace AdvancedSettings.Pages
             TxtInterface.Text = sInformation.Interface;
             TxtNetwork.Text = sInformation.Network;
             TxtZebraPartNo.Text = sInformation.ZebraPartNo;
-            MediaType media = (MediaType)((MainWindow)System.Windows.Application.Current.MainWindow).m_Devmode.dm.dmMediaType;
-            if ((media == MediaType.Media_YMCK) || 
-                (media == MediaType.Media_YMCKO) || 
-                (media == MediaType.Media_YMCKH) || 
-                (media == MediaType.Media_YMCKHO) || 
-                (media == MediaType.Media_YMCKK) || 
-                (media == MediaType.Media_YMCKKO) || 
-                (media == MediaType.Media_YMCKI) || 
-                (media == MediaType.Media_YMCKIO) || 
-                (media == MediaType.Media_YMCFK) || 
-                (media == MediaType.Media_YMCKT) || 
-                (media == MediaType.Media_YMCKTO) || 
-                (media == MediaType.Media_YMCKU4))
-            {
-                PanelImagesRemaining.Visibility = Visibility.Hidden;
-            }
-            else
-                PanelImagesRemaining.Visibility = Visibility.Visible;
+            PanelImagesRemaining.Visibility = Visibility.Visible;
             if (PanelImagesRemaining.Visibility.ToString() == "Visible")
             {
                 pbarImagesRemaining.Minimum = 0;

@@ -535,34 +535,11 @@ namespace AdvancedSettings.Pages
         }
 
         /// <summary>
-        /// Reads the media type from the devmode. Any of these listed media types counts as
-        /// monochrome; every other value counts as colour.
+        /// The monochrome media this list was written for are none of the media types the
+        /// driver reports (XMLParser.MediaType), so every media type counts as colour.
         /// </summary>
         public bool isMonochrome()
         {
-            MediaType currentMedia = (MediaType)((MainWindow)Application.Current.MainWindow).m_Devmode.dm.dmMediaType;
-
-            if (currentMedia == MediaType.CR80_0_76_MONO_PREPRINTED || 
-                currentMedia == MediaType.CR80_BLACK_LOGO_PROBLEM_SOLVED || 
-                currentMedia == MediaType.CR80_SINGLE_BLOCK_PRINTING    || 
-                currentMedia == MediaType.CR80_SINGLE_BLOCK_VOID_PRINTING || 
-                currentMedia == MediaType.CR900_SINGLE_BLOCK_VOID_PRINTING || 
-                currentMedia == MediaType.CR900_MONO_0_5_MODE_PRINTING || 
-                currentMedia == MediaType.CR900_MONO_0_5_REVERSE_PRINTING || 
-                currentMedia == MediaType.CR900_MONO_FULL_MODE_PRINTING || 
-                currentMedia == MediaType.CR900_MONO_PREPRINTED || 
-                currentMedia == MediaType.CR900_MONO_PREPRINTED_VOID_PRINTING || 
-                currentMedia == MediaType.CR900_MONO_SINGLE_BLOCK_PRINTING || 
-                currentMedia == MediaType.CR900_MONO_VOID_HALF || 
-                currentMedia == MediaType.PP600_BLACK_LADDER || 
-                currentMedia == MediaType.PP600_MONO_BAR || 
-                currentMedia == MediaType.PP600_MONO_BLACK_CHANGE_DETECTION || 
-                currentMedia == MediaType.PP600_MONO_BLACK_CHANGE_DETECTION_PATTERN || 
-                currentMedia == MediaType.PP600_MONO_BLACK_CHANGE_DETECTION_WITH_BLANKING || 
-                currentMedia == MediaType.PP600_MONO_BLACK_LOGO_ERROR)
-
-                return true;
-
             return false;
 
         }

@@ -140,7 +140,7 @@ namespace AdvancedSettings.Pages
 			// The config file name joins the printer's full name, serial number and IP address, so
 			// each printer keeps its own file:
 			// <ALLUSERSPROFILE>\...\Config\<PrinterFullname>_<PrinterSerialNo>_<PrinterIPAddress>.xml.
-			string dslname = System.Environment.GetEnvironmentVariable("ALLUSERSPROFILE") + @"\CYBEREL Printer Drivers\Config\" + (Application.Current as App).PrinterFullname + "_" + (Application.Current as App).PrinterSerialNo + "_" + (Application.Current as App).PrinterIPAddress + ".xml";
+			string dslname = System.Environment.GetEnvironmentVariable("ALLUSERSPROFILE") + @"\ZC Printer Drivers\Config\" + (Application.Current as App).PrinterFullname + "_" + (Application.Current as App).PrinterSerialNo + "_" + (Application.Current as App).PrinterIPAddress + ".xml";
 			if (parser.SaveDevmodeXML(dslname, ref (Application.Current.MainWindow as MainWindow).m_Devmode) == true)
             {
                 MessageBox.Show("Security settings have been saved successfully", (Application.Current as App).PrinterName, MessageBoxButton.OK, MessageBoxImage.Information);

@@ -32,7 +32,7 @@ namespace AdvancedSettings.Pages
 
             // The Config folder lies under the all-users profile. This text also sets the starting
             // folder of the save and restore dialogs.
-            TxtFolderPath.Text = Environment.GetEnvironmentVariable("ALLUSERSPROFILE") + "\\CYBEREL Printer Drivers\\Config\\";
+            TxtFolderPath.Text = Environment.GetEnvironmentVariable("ALLUSERSPROFILE") + "\\ZC Printer Drivers\\Config\\";
             ((MainWindow)Application.Current.MainWindow).oInterface.GetFirmwareDetail(ref strCurrentFw);
             txtCurrentFirmareVersion.Text = strCurrentFw;
             Communication.JaguarInvoke.OutputDebugString("AdvancedSettings - UpdateFirmware - Fill_UpdateFirmware - Exit");
@@ -301,7 +301,7 @@ namespace AdvancedSettings.Pages
             ofd.Filter = "Upg Files (*.upg)|*.upg|Bin Files (*.bin)|*.bin";
             // This builds the same Config folder path as Fill_UpdateFirmware, but it does not read
             // TxtFolderPath.
-            ofd.InitialDirectory = Environment.GetEnvironmentVariable("ALLUSERSPROFILE") + "\\CYBEREL Printer Drivers\\Config\\";
+            ofd.InitialDirectory = Environment.GetEnvironmentVariable("ALLUSERSPROFILE") + "\\ZC Printer Drivers\\Config\\";
             // On cancel, TxtLocation keeps its previous path and the exit trace is not written.
             if (ofd.ShowDialog() == false)
             {

@@ -1222,11 +1222,11 @@ namespace AdvancedSettings.Pages
 
 
             bool radioFromWireless = false;
-            // While the printer is offline, disconnected or starting up, no wireless query is
+            // While the printer is offline or starting up, no wireless query is
             // made. The status fields are reset and the method returns before the live-status
             // request.
-            if ((argStGeneralStatus.status == ZMPrinterStatus.Offline) || (argStGeneralStatus.status == ZMPrinterStatus.Disconnected)
-                || (argStGeneralStatus.status == ZMPrinterStatus.Startup))
+            if ((argStGeneralStatus.status == ZMPrinterStatus.PRINTER_STATE_OFFLINE)
+                || (argStGeneralStatus.status == ZMPrinterStatus.PRINTER_STATE_BOOTING))
             {
                 if (bWirelessRadio == false)
                     TxtStatus.Text = "Radio Off";
