@@ -20,6 +20,7 @@ using System.Runtime.InteropServices;
 using Microsoft.Win32;
 
 using System.Xml.Serialization;
+using AdvancedSettings.Communication;
 
 
 namespace ImageQuality
@@ -615,117 +616,117 @@ namespace ImageQuality
             switch (MediaType)
             {
                 // PearlescentPanel is set only in this case.
-                case MediaType.PRINT_MEDIA_YMCPKO:
-                    if (nSide != PrintSide.DualSide)
+                case MediaType.DMMEDIA_YMCOVIKO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCPKO Front";
-                        ColorOptimization = OptimizationSide.Front_Side;
-                        KOptimization = OptimizationSide.Front_Side;
-                        BlackExtraction = OptimizationSide.Front_Side;
-                        OverlayPanel = OptimizationSide.Front_Side;
-                        PearlescentPanel = OptimizationSide.Front_Side;
+                        ColorOptimization = OptimizationSide.Front;
+                        KOptimization = OptimizationSide.Front;
+                        BlackExtraction = OptimizationSide.Front;
+                        OverlayPanel = OptimizationSide.Front;
+                        PearlescentPanel = OptimizationSide.Front;
                     }
                     else
                     {
-                        if (FrontColor == Print_Type.PRINT_YMCPKO && BackColor == Print_Type.PRINT_YMCPKO)
+                        if (FrontColor == Print_Type.PRINT_TYPE_YMCPKO && BackColor == Print_Type.PRINT_TYPE_YMCPKO)
                         {
                             RibbonCombination = "YMCPKO Front / YMCPKO Back";
-                            ColorOptimization = OptimizationSide.Both_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Both_Side;
-                            OverlayPanel = OptimizationSide.Both_Side;
-                            PearlescentPanel = OptimizationSide.Both_Side;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.Both;
+                            PearlescentPanel = OptimizationSide.Both;
                         }
                         else
                         {
                             // In the mixed dual case the front ribbon string has no K, so black
                             // extraction is None and K adjustments apply to the back only.
                             RibbonCombination = "YMCPO Front / K Back";
-                            ColorOptimization = OptimizationSide.Front_Side;
-                            KOptimization = OptimizationSide.Back_Side;
+                            ColorOptimization = OptimizationSide.Front;
+                            KOptimization = OptimizationSide.Back;
                             BlackExtraction = OptimizationSide.None;
-                            OverlayPanel = OptimizationSide.Front_Side;
-                            PearlescentPanel = OptimizationSide.Front_Side;
+                            OverlayPanel = OptimizationSide.Front;
+                            PearlescentPanel = OptimizationSide.Front;
                         }
                     }
                     break;
 
                 // SilverPanel is set only in this case.
-                case MediaType.PRINT_MEDIA_SDYMCKO:
-                    if (nSide != PrintSide.DualSide)
+                case MediaType.DMMEDIA_SRDYMCKO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "SDYMCKO Front";
-                        ColorOptimization = OptimizationSide.Front_Side;
-                        KOptimization = OptimizationSide.Front_Side;
-                        BlackExtraction = OptimizationSide.Front_Side;
-                        OverlayPanel = OptimizationSide.Front_Side;
-                        SilverPanel = OptimizationSide.Front_Side;
+                        ColorOptimization = OptimizationSide.Front;
+                        KOptimization = OptimizationSide.Front;
+                        BlackExtraction = OptimizationSide.Front;
+                        OverlayPanel = OptimizationSide.Front;
+                        SilverPanel = OptimizationSide.Front;
                     }
                     else
                     {
-                        if (FrontColor == Print_Type.PRINT_SDYMCKO && BackColor == Print_Type.PRINT_SDYMCKO)
+                        if (FrontColor == Print_Type.PRINT_TYPE_SDYMCKO && BackColor == Print_Type.PRINT_TYPE_SDYMCKO)
                         {
                             RibbonCombination = "SDYMCKO Front / SDYMCKO Back";
-                            ColorOptimization = OptimizationSide.Both_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Both_Side;
-                            OverlayPanel = OptimizationSide.Both_Side;
-                            SilverPanel = OptimizationSide.Both_Side;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.Both;
+                            SilverPanel = OptimizationSide.Both;
                         }
                         else
                         {
                             RibbonCombination = "SDYMCO Front / K Back";
-                            ColorOptimization = OptimizationSide.Front_Side;
-                            KOptimization = OptimizationSide.Back_Side;
+                            ColorOptimization = OptimizationSide.Front;
+                            KOptimization = OptimizationSide.Back;
                             BlackExtraction = OptimizationSide.None;
-                            OverlayPanel = OptimizationSide.Front_Side;
-                            SilverPanel = OptimizationSide.Front_Side;
+                            OverlayPanel = OptimizationSide.Front;
+                            SilverPanel = OptimizationSide.Front;
                         }
                     }
                     break;
 
                 // Overlay never applies to YMCKLL. LPanel is set only in this case.
-                case MediaType.PRINT_MEDIA_YMCKLL:
-                    if (nSide != PrintSide.DualSide)
+                case MediaType.DMMEDIA_YMCKLL:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCKLL Front";
-                        ColorOptimization = OptimizationSide.Front_Side;
-                        KOptimization = OptimizationSide.Front_Side;
-                        BlackExtraction = OptimizationSide.Front_Side;
+                        ColorOptimization = OptimizationSide.Front;
+                        KOptimization = OptimizationSide.Front;
+                        BlackExtraction = OptimizationSide.Front;
                         OverlayPanel = OptimizationSide.None;
-                        LPanel = OptimizationSide.Front_Side;
+                        LPanel = OptimizationSide.Front;
 
                     }
                     else
                     {
-                        if (FrontColor == Print_Type.PRINT_YMCKLL && BackColor == Print_Type.PRINT_YMCKLL)
+                        if (FrontColor == Print_Type.PRINT_TYPE_YMCKLL && BackColor == Print_Type.PRINT_TYPE_YMCKLL)
                         {
                             RibbonCombination = "YMCKLL Front / YMCKLL Back";
-                            ColorOptimization = OptimizationSide.Both_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Both_Side;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
                             OverlayPanel = OptimizationSide.None;
-                            LPanel = OptimizationSide.Both_Side;
+                            LPanel = OptimizationSide.Both;
                         }
                         else
                         {
                             RibbonCombination = "YMCLL Front / K Back";
-                            ColorOptimization = OptimizationSide.Front_Side;
-                            KOptimization = OptimizationSide.Back_Side;
+                            ColorOptimization = OptimizationSide.Front;
+                            KOptimization = OptimizationSide.Back;
                             BlackExtraction = OptimizationSide.None;
                             OverlayPanel = OptimizationSide.None;
-                            LPanel = OptimizationSide.Front_Side;
+                            LPanel = OptimizationSide.Front;
                         }
                     }
                     break;
 
                 // YMC has no K panel, so K optimisation and black extraction are None on every
                 // path.
-                case MediaType.PRINT_MEDIA_YMC:
-                    if (nSide != PrintSide.DualSide)
+                case MediaType.DMMEDIA_YMC:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMC Front";
-                        ColorOptimization = OptimizationSide.Front_Side;
+                        ColorOptimization = OptimizationSide.Front;
                         KOptimization = OptimizationSide.None;
                         BlackExtraction = OptimizationSide.None;
                         OverlayPanel = OptimizationSide.None;
@@ -733,293 +734,217 @@ namespace ImageQuality
                     else
                     {
                         RibbonCombination = "YMC Front / YMC Back";
-                        ColorOptimization = OptimizationSide.Both_Side;
+                        ColorOptimization = OptimizationSide.Both;
                         KOptimization = OptimizationSide.None;
                         BlackExtraction = OptimizationSide.None;
                         OverlayPanel = OptimizationSide.None;
                     }
                     break;
 
-                case MediaType.PRINT_MEDIA_YMCKO:
-                    if (nSide != PrintSide.DualSide)
+                case MediaType.DMMEDIA_YMCKO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCKO Front";
-                        ColorOptimization = OptimizationSide.Front_Side;
-                        KOptimization = OptimizationSide.Front_Side;
-                        BlackExtraction = OptimizationSide.Front_Side;
-                        OverlayPanel = OptimizationSide.Front_Side;
+                        ColorOptimization = OptimizationSide.Front;
+                        KOptimization = OptimizationSide.Front;
+                        BlackExtraction = OptimizationSide.Front;
+                        OverlayPanel = OptimizationSide.Front;
                     }
                     else
                     {
-                        if (FrontColor == Print_Type.PRINT_YMCKO && BackColor == Print_Type.PRINT_YMCKO)
+                        if (FrontColor == Print_Type.PRINT_TYPE_YMCKO && BackColor == Print_Type.PRINT_TYPE_YMCKO)
                         {
                             RibbonCombination = "YMCKO Front / YMCKO Back";
-                            ColorOptimization = OptimizationSide.Both_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Both_Side;
-                            OverlayPanel = OptimizationSide.Both_Side;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.Both;
                         }
-                        else if (FrontColor == Print_Type.PRINT_YMCKO)
+                        else if (FrontColor == Print_Type.PRINT_TYPE_YMCKO)
                         {
                             RibbonCombination = "YMCKO Front / YMCKO Back";
-                            ColorOptimization = OptimizationSide.Both_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Both_Side;
-                            OverlayPanel = OptimizationSide.Both_Side;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.Both;
                         }
-                        else if (FrontColor == Print_Type.PRINT_YMCO && BackColor == Print_Type.PRINT_K)
+                        else if (FrontColor == Print_Type.PRINT_TYPE_YMCO && BackColor == Print_Type.PRINT_TYPE_MONO_K)
                         {
                             RibbonCombination = "YMCO Front / K Back";
-                            ColorOptimization = OptimizationSide.Front_Side;
-                            KOptimization = OptimizationSide.Back_Side;
+                            ColorOptimization = OptimizationSide.Front;
+                            KOptimization = OptimizationSide.Back;
                             BlackExtraction = OptimizationSide.None;
-                            OverlayPanel = OptimizationSide.Front_Side;
+                            OverlayPanel = OptimizationSide.Front;
                         }
                         else
                         {
                             RibbonCombination = "YMCO Front / K Back";
-                            ColorOptimization = OptimizationSide.Front_Side;
-                            KOptimization = OptimizationSide.Back_Side;
+                            ColorOptimization = OptimizationSide.Front;
+                            KOptimization = OptimizationSide.Back;
                             BlackExtraction = OptimizationSide.None;
-                            OverlayPanel = OptimizationSide.Front_Side;
+                            OverlayPanel = OptimizationSide.Front;
                         }
                     }
                     break;
 
                 // YMCKOO dual side is always both-sided whatever the colors, and its strings read
                 // YMCKO.
-                case MediaType.PRINT_MEDIA_YMCKOO:
-                    if (nSide != PrintSide.DualSide)
+                case MediaType.DMMEDIA_YMCKOO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCKO Front";
-                        ColorOptimization = OptimizationSide.Front_Side;
-                        KOptimization = OptimizationSide.Front_Side;
-                        BlackExtraction = OptimizationSide.Front_Side;
-                        OverlayPanel = OptimizationSide.Front_Side;
+                        ColorOptimization = OptimizationSide.Front;
+                        KOptimization = OptimizationSide.Front;
+                        BlackExtraction = OptimizationSide.Front;
+                        OverlayPanel = OptimizationSide.Front;
                     }
                     else
                     {
                         RibbonCombination = "YMCKO Front / YMCKO Back";
-                        ColorOptimization = OptimizationSide.Both_Side;
-                        KOptimization = OptimizationSide.Both_Side;
-                        BlackExtraction = OptimizationSide.Both_Side;
-                        OverlayPanel = OptimizationSide.Both_Side;
+                        ColorOptimization = OptimizationSide.Both;
+                        KOptimization = OptimizationSide.Both;
+                        BlackExtraction = OptimizationSide.Both;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     break;
 
-                case MediaType.PRINT_MEDIA_YMCK:
-                    if (nSide != PrintSide.DualSide)
+                case MediaType.DMMEDIA_YMCK:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCK Front";
-                        ColorOptimization = OptimizationSide.Front_Side;
-                        KOptimization = OptimizationSide.Front_Side;
-                        BlackExtraction = OptimizationSide.Front_Side;
+                        ColorOptimization = OptimizationSide.Front;
+                        KOptimization = OptimizationSide.Front;
+                        BlackExtraction = OptimizationSide.Front;
                         OverlayPanel = OptimizationSide.None;
                     }
                     else
                     {
-                        if (FrontColor == Print_Type.PRINT_YMCK && BackColor == Print_Type.PRINT_YMCK)
+                        if (FrontColor == Print_Type.PRINT_TYPE_YMCK && BackColor == Print_Type.PRINT_TYPE_YMCK)
                         {
                             RibbonCombination = "YMCK Front / YMCK Back";
-                            ColorOptimization = OptimizationSide.Both_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Both_Side;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
                             OverlayPanel = OptimizationSide.None;
                         }
-                        else if (FrontColor != Print_Type.PRINT_YMCK)
+                        else if (FrontColor != Print_Type.PRINT_TYPE_YMCK)
                         {
                             RibbonCombination = "K Front / YMCK Back";
-                            ColorOptimization = OptimizationSide.Back_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Back_Side;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Back;
                             OverlayPanel = OptimizationSide.None;
                         }
                         else
                         {
                             RibbonCombination = "YMCK Front / K Back";
-                            ColorOptimization = OptimizationSide.Front_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Front_Side;
+                            ColorOptimization = OptimizationSide.Front;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Front;
                             OverlayPanel = OptimizationSide.None;
                         }
                     }
                     break;
                 // In the mixed dual case of the half panel ribbon, YMCKO stays on the front, K
                 // applies to both sides and extraction to the front.
-                case MediaType.PRINT_MEDIA_YMCKO_HALF_PANEL:
-                    if (nSide == PrintSide.DualSide)
+                case MediaType.DMMEDIA_HALF_YMCKO:
+                    if (nSide == PrintSide.Both)
                     {
-                        if (FrontColor == Print_Type.PRINT_YMCKO && BackColor == Print_Type.PRINT_YMCKO)
+                        if (FrontColor == Print_Type.PRINT_TYPE_YMCKO && BackColor == Print_Type.PRINT_TYPE_YMCKO)
                         {
                             RibbonCombination = "YMCKO Front / YMCKO Back";
-                            ColorOptimization = OptimizationSide.Both_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Both_Side;
-                            OverlayPanel = OptimizationSide.Both_Side;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.Both;
                         }
                         else
                         {
                             RibbonCombination = "YMCKO Front / K Back";
-                            ColorOptimization = OptimizationSide.Front_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Front_Side;
-                            OverlayPanel = OptimizationSide.Front_Side;
+                            ColorOptimization = OptimizationSide.Front;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Front;
+                            OverlayPanel = OptimizationSide.Front;
                         }
                     }
                     else
                     {
                         RibbonCombination = "YMCKO Front";
-                        ColorOptimization = OptimizationSide.Front_Side;
-                        KOptimization = OptimizationSide.Front_Side;
-                        BlackExtraction = OptimizationSide.Front_Side;
-                        OverlayPanel = OptimizationSide.Front_Side;
+                        ColorOptimization = OptimizationSide.Front;
+                        KOptimization = OptimizationSide.Front;
+                        BlackExtraction = OptimizationSide.Front;
+                        OverlayPanel = OptimizationSide.Front;
                     }
 
                     break;
 
-                // EMCKOO uses YMCKO strings. In the mixed dual case the back is KO, with overlay
-                // on both sides.
-                case MediaType.PRINT_MEDIA_EMCKOO:
-                    if (nSide == PrintSide.DualSide)
-                    {
-                        if (FrontColor == Print_Type.PRINT_YMCKO && BackColor == Print_Type.PRINT_YMCKO)
-                        {
-                            RibbonCombination = "YMCKO Front / YMCKO Back";
-                            ColorOptimization = OptimizationSide.Both_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Both_Side;
-                            OverlayPanel = OptimizationSide.Both_Side;
-                        }
-                        else
-                        {
-                            RibbonCombination = "YMCKO Front / KO Back";
-                            ColorOptimization = OptimizationSide.Front_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Front_Side;
-                            OverlayPanel = OptimizationSide.Both_Side;
-                        }
-                    }
-                    else
-                    {
-                        RibbonCombination = "YMCKO Front";
-                        ColorOptimization = OptimizationSide.Front_Side;
-                        KOptimization = OptimizationSide.Front_Side;
-                        BlackExtraction = OptimizationSide.Front_Side;
-                        OverlayPanel = OptimizationSide.Front_Side;
-                    }
 
-                    break;
-
-                // A YMCOO front with a K back gives "YMCOO Front / K Back". Any other mix gives
-                // "YMCO Front / KO Back", with overlay on both sides.
-                case MediaType.PRINT_MEDIA_YMCKOO_FULL_PANEL:
-                    if (nSide == PrintSide.DualSide)
-                    {
-                        if (FrontColor == Print_Type.PRINT_YMCKOO && BackColor == Print_Type.PRINT_YMCKOO)
-                        {
-                            RibbonCombination = "YMCKOO Front / YMCKOO Back";
-                            ColorOptimization = OptimizationSide.Both_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Both_Side;
-                            OverlayPanel = OptimizationSide.Both_Side;
-                        }
-                        else
-                        {
-                            if (FrontColor == Print_Type.PRINT_YMCOO && BackColor == Print_Type.PRINT_K)
-                            {
-                                RibbonCombination = "YMCOO Front / K Back";
-                                ColorOptimization = OptimizationSide.Front_Side;
-                                KOptimization = OptimizationSide.Back_Side;
-                                BlackExtraction = OptimizationSide.None;
-                                OverlayPanel = OptimizationSide.Front_Side;
-                            }
-                            else
-                            {
-                                RibbonCombination = "YMCO Front / KO Back";
-                                ColorOptimization = OptimizationSide.Front_Side;
-                                KOptimization = OptimizationSide.Back_Side;
-                                BlackExtraction = OptimizationSide.None;
-                                OverlayPanel = OptimizationSide.Both_Side;
-                            }
-                        }
-                    }
-                    else
-                    {
-                        RibbonCombination = "YMCKOO Front";
-                        ColorOptimization = OptimizationSide.Front_Side;
-                        KOptimization = OptimizationSide.Front_Side;
-                        BlackExtraction = OptimizationSide.Front_Side;
-                        OverlayPanel = OptimizationSide.Front_Side;
-                    }
-
-                    break;
 
                 // WrO, SrO and GrO never enable color adjustments or extraction. K and overlay
                 // follow the print side, and the dual back is shown as KrO.
-                case MediaType.PRINT_MEDIA_WrO:
-                    if (nSide == PrintSide.DualSide)
+                case MediaType.DMMEDIA_WROKRO:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "WrO Front / KrO Back";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Both_Side;
+                        KOptimization = OptimizationSide.Both;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Both_Side;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     else
                     {
                         RibbonCombination = "WrO Front";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Front_Side;
+                        KOptimization = OptimizationSide.Front;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Front_Side;
+                        OverlayPanel = OptimizationSide.Front;
                     }
                     break;
-                case MediaType.PRINT_MEDIA_SrO:
-                    if (nSide == PrintSide.DualSide)
+                case MediaType.DMMEDIA_SROKRO:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "SrO Front / KrO Back";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Both_Side;
+                        KOptimization = OptimizationSide.Both;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Both_Side;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     else
                     {
                         RibbonCombination = "SrO Front";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Front_Side;
+                        KOptimization = OptimizationSide.Front;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Front_Side;
+                        OverlayPanel = OptimizationSide.Front;
                     }
                     break;
-                case MediaType.PRINT_MEDIA_GrO:
-                    if (nSide == PrintSide.DualSide)
+                case MediaType.DMMEDIA_GROKRO:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "GrO Front / KrO Back";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Both_Side;
+                        KOptimization = OptimizationSide.Both;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Both_Side;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     else
                     {
                         RibbonCombination = "GrO Front";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Front_Side;
+                        KOptimization = OptimizationSide.Front;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Front_Side;
+                        OverlayPanel = OptimizationSide.Front;
                     }
                     break;
 
                 // These K ribbons enable only K optimisation.
-                case MediaType.PRINT_MEDIA_K_MONO:
-                case MediaType.PRINT_MEDIA_K:
-                case MediaType.PRINT_MEDIA_KM_MONO:
-                    if (nSide == PrintSide.DualSide)
+                case MediaType.DMMEDIA_MONOBLACK:
+                case MediaType.DMMEDIA_K:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "K Front / K Back";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Both_Side;
+                        KOptimization = OptimizationSide.Both;
                         BlackExtraction = OptimizationSide.None;
                         OverlayPanel = OptimizationSide.None;
                     }
@@ -1027,62 +952,59 @@ namespace ImageQuality
                     {
                         RibbonCombination = "K Front";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Front_Side;
+                        KOptimization = OptimizationSide.Front;
                         BlackExtraction = OptimizationSide.None;
                         OverlayPanel = OptimizationSide.None;
                     }
                     break;
                 // KdO enables color optimisation and overlay, not K optimisation.
-                case MediaType.PRINT_MEDIA_KdO_MONO:
-                    if (nSide != PrintSide.DualSide)
+                case MediaType.DMMEDIA_KDO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "KdO Front";
-                        ColorOptimization = OptimizationSide.Front_Side;
+                        ColorOptimization = OptimizationSide.Front;
                         KOptimization = OptimizationSide.None;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Front_Side;
+                        OverlayPanel = OptimizationSide.Front;
                     }
                     else
                     {
                         RibbonCombination = "KdO Front / KdO Back";
-                        ColorOptimization = OptimizationSide.Both_Side;
+                        ColorOptimization = OptimizationSide.Both;
                         KOptimization = OptimizationSide.None;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Both_Side;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     break;
-                case MediaType.PRINT_MEDIA_KrO_MONO:
-                    if (nSide != PrintSide.DualSide)
+                case MediaType.DMMEDIA_KRO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "KrO Front";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Front_Side;
+                        KOptimization = OptimizationSide.Front;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Front_Side;
+                        OverlayPanel = OptimizationSide.Front;
                     }
                     else
                     {
                         RibbonCombination = "KrO Front / KrO Back";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Both_Side;
+                        KOptimization = OptimizationSide.Both;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Both_Side;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     break;
                 // These colored and metallic mono ribbons are handled exactly like K.
-                case MediaType.PRINT_MEDIA_KDO_MONO:
-                case MediaType.PRINT_MEDIA_KRO_MONO:
-                case MediaType.PRINT_MEDIA_KGO_MONO:
-                case MediaType.PRINT_MEDIA_SILVER:
-                case MediaType.PRINT_MEDIA_RED_MONO:
-                case MediaType.PRINT_MEDIA_BLUE_MONO:
-                case MediaType.PRINT_MEDIA_GREEN_MONO:
-                case MediaType.PRINT_MEDIA_GOLD_MONO:
-                    if (nSide == PrintSide.DualSide)
+                case MediaType.DMMEDIA_MONOSILVER:
+                case MediaType.DMMEDIA_MONORED:
+                case MediaType.DMMEDIA_MONOBLUE:
+                case MediaType.DMMEDIA_MONOGREEN:
+                case MediaType.DMMEDIA_MONOGOLD:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "K Front / K Back";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Both_Side;
+                        KOptimization = OptimizationSide.Both;
                         BlackExtraction = OptimizationSide.None;
                         OverlayPanel = OptimizationSide.None;
                     }
@@ -1090,21 +1012,20 @@ namespace ImageQuality
                     {
                         RibbonCombination = "K Front";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Front_Side;
+                        KOptimization = OptimizationSide.Front;
                         BlackExtraction = OptimizationSide.None;
                         OverlayPanel = OptimizationSide.None;
                     }
                     break;
                 // O ribbons enable only the overlay page.
-                case MediaType.PRINT_MEDIA_OMONO:
-                case MediaType.PRINT_MEDIA_O_MONO:
-                    if (nSide == PrintSide.DualSide)
+                case MediaType.DMMEDIA_OVERLAY:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "O Front / O Back";
                         ColorOptimization = OptimizationSide.None;
                         KOptimization = OptimizationSide.None;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Both_Side;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     else
                     {
@@ -1112,36 +1033,17 @@ namespace ImageQuality
                         ColorOptimization = OptimizationSide.None;
                         KOptimization = OptimizationSide.None;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Front_Side;
-                    }
-                    break;
-                // No adjustment page applies to this ribbon on either side.
-                case MediaType.PRINT_MEDIA_W_K_O_MONO:
-                    if (nSide == PrintSide.DualSide)
-                    {
-                        RibbonCombination = "Wr Front / Kr Back";
-                        ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.None;
-                        BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.None;
-                    }
-                    else
-                    {
-                        RibbonCombination = "Wr Front";
-                        ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.None;
-                        BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.Front;
                     }
                     break;
 
                 // W_MONO is handled like K.
-                case MediaType.PRINT_MEDIA_W_MONO:
-                    if (nSide == PrintSide.DualSide)
+                case MediaType.DMMEDIA_MONOWHITE:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "K Front / K Back";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Both_Side;
+                        KOptimization = OptimizationSide.Both;
                         BlackExtraction = OptimizationSide.None;
                         OverlayPanel = OptimizationSide.None;
                     }
@@ -1149,7 +1051,7 @@ namespace ImageQuality
                     {
                         RibbonCombination = "K Front";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Front_Side;
+                        KOptimization = OptimizationSide.Front;
                         BlackExtraction = OptimizationSide.None;
                         OverlayPanel = OptimizationSide.None;
                     }
@@ -1158,29 +1060,29 @@ namespace ImageQuality
                 // job that is not YMCK on both sides becomes "YMC Front / K Back".
                 default:
                     //wrong media
-                    if (nSide != PrintSide.DualSide)
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCK Front";
-                        ColorOptimization = OptimizationSide.Front_Side;
-                        KOptimization = OptimizationSide.Front_Side;
-                        BlackExtraction = OptimizationSide.Front_Side;
+                        ColorOptimization = OptimizationSide.Front;
+                        KOptimization = OptimizationSide.Front;
+                        BlackExtraction = OptimizationSide.Front;
                         OverlayPanel = OptimizationSide.None; ;
                     }
                     else
                     {
-                        if (FrontColor == Print_Type.PRINT_YMCK && BackColor == Print_Type.PRINT_YMCK)
+                        if (FrontColor == Print_Type.PRINT_TYPE_YMCK && BackColor == Print_Type.PRINT_TYPE_YMCK)
                         {
                             RibbonCombination = "YMCK Front / YMCK Back";
-                            ColorOptimization = OptimizationSide.Both_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Both_Side;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
                             OverlayPanel = OptimizationSide.None;
                         }
                         else
                         {
                             RibbonCombination = "YMC Front / K Back";
-                            ColorOptimization = OptimizationSide.Front_Side;
-                            KOptimization = OptimizationSide.Back_Side;
+                            ColorOptimization = OptimizationSide.Front;
+                            KOptimization = OptimizationSide.Back;
                             BlackExtraction = OptimizationSide.None;
                             OverlayPanel = OptimizationSide.None;
                         }
@@ -1212,111 +1114,111 @@ namespace ImageQuality
             {
                 // This table mirrors InitRibbonCombination, with Front_Side and Back_Side
                 // exchanged and the back side named first.
-                case MediaType.PRINT_MEDIA_YMCPKO:
-                    if (nSide != PrintSide.DualSide)
+                case MediaType.DMMEDIA_YMCOVIKO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCPKO Back";
-                        ColorOptimization = OptimizationSide.Back_Side;
-                        KOptimization = OptimizationSide.Back_Side;
-                        BlackExtraction = OptimizationSide.Back_Side;
-                        OverlayPanel = OptimizationSide.Back_Side;
-                        PearlescentPanel = OptimizationSide.Back_Side;
+                        ColorOptimization = OptimizationSide.Back;
+                        KOptimization = OptimizationSide.Back;
+                        BlackExtraction = OptimizationSide.Back;
+                        OverlayPanel = OptimizationSide.Back;
+                        PearlescentPanel = OptimizationSide.Back;
                     }
                     else
                     {
-                        if (FrontColor == Print_Type.PRINT_YMCPKO && BackColor == Print_Type.PRINT_YMCPKO)
+                        if (FrontColor == Print_Type.PRINT_TYPE_YMCPKO && BackColor == Print_Type.PRINT_TYPE_YMCPKO)
                         {
                             RibbonCombination = "YMCPKO Back / YMCPKO Front";
-                            ColorOptimization = OptimizationSide.Both_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Both_Side;
-                            OverlayPanel = OptimizationSide.Both_Side;
-                            PearlescentPanel = OptimizationSide.Both_Side;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.Both;
+                            PearlescentPanel = OptimizationSide.Both;
                         }
                         else
                         {
                             RibbonCombination = "YMCPO Back / K Front";
-                            ColorOptimization = OptimizationSide.Back_Side;
-                            KOptimization = OptimizationSide.Front_Side;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Front;
                             BlackExtraction = OptimizationSide.None;                            
-                            OverlayPanel = OptimizationSide.Back_Side;
-                            PearlescentPanel = OptimizationSide.Back_Side;
+                            OverlayPanel = OptimizationSide.Back;
+                            PearlescentPanel = OptimizationSide.Back;
                         }
                     }
                     break;
 
-                case MediaType.PRINT_MEDIA_SDYMCKO:
-                    if (nSide != PrintSide.DualSide)
+                case MediaType.DMMEDIA_SRDYMCKO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "SDYMCKO Back";
-                        ColorOptimization = OptimizationSide.Back_Side;
-                        KOptimization = OptimizationSide.Back_Side;
-                        BlackExtraction = OptimizationSide.Back_Side;
-                        OverlayPanel = OptimizationSide.Back_Side;
-                        SilverPanel = OptimizationSide.Back_Side;
+                        ColorOptimization = OptimizationSide.Back;
+                        KOptimization = OptimizationSide.Back;
+                        BlackExtraction = OptimizationSide.Back;
+                        OverlayPanel = OptimizationSide.Back;
+                        SilverPanel = OptimizationSide.Back;
                     }
                     else
                     {
-                        if (FrontColor == Print_Type.PRINT_SDYMCKO && BackColor == Print_Type.PRINT_SDYMCKO)
+                        if (FrontColor == Print_Type.PRINT_TYPE_SDYMCKO && BackColor == Print_Type.PRINT_TYPE_SDYMCKO)
                         {
                             RibbonCombination = "SDYMCKO Back / SDYMCKO Front";
-                            ColorOptimization = OptimizationSide.Both_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Both_Side;
-                            OverlayPanel = OptimizationSide.Both_Side;
-                            SilverPanel = OptimizationSide.Both_Side;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.Both;
+                            SilverPanel = OptimizationSide.Both;
                         }
                         else
                         {
                             RibbonCombination = "SDYMCO Back / K Front";
-                            ColorOptimization = OptimizationSide.Back_Side;
-                            KOptimization = OptimizationSide.Front_Side;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Front;
                             BlackExtraction = OptimizationSide.None;
-                            OverlayPanel = OptimizationSide.Back_Side;
-                            SilverPanel = OptimizationSide.Back_Side;
+                            OverlayPanel = OptimizationSide.Back;
+                            SilverPanel = OptimizationSide.Back;
                         }
                     }
                     break;
 
-                case MediaType.PRINT_MEDIA_YMCKLL:
-                    if (nSide != PrintSide.DualSide)
+                case MediaType.DMMEDIA_YMCKLL:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCKLL Back";
-                        ColorOptimization = OptimizationSide.Back_Side;
-                        KOptimization = OptimizationSide.Back_Side;
-                        BlackExtraction = OptimizationSide.Back_Side;
+                        ColorOptimization = OptimizationSide.Back;
+                        KOptimization = OptimizationSide.Back;
+                        BlackExtraction = OptimizationSide.Back;
                         OverlayPanel = OptimizationSide.None;
-                        LPanel = OptimizationSide.Back_Side;
+                        LPanel = OptimizationSide.Back;
 
                     }
                     else
                     {
-                        if (FrontColor == Print_Type.PRINT_YMCKLL && BackColor == Print_Type.PRINT_YMCKLL)
+                        if (FrontColor == Print_Type.PRINT_TYPE_YMCKLL && BackColor == Print_Type.PRINT_TYPE_YMCKLL)
                         {
                             RibbonCombination = "YMCKLL Back / YMCKLL Front";
-                            ColorOptimization = OptimizationSide.Both_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Both_Side;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
                             OverlayPanel = OptimizationSide.None;
-                            LPanel = OptimizationSide.Both_Side;
+                            LPanel = OptimizationSide.Both;
                         }
                         else
                         {
                             RibbonCombination = "YMCLL Back / K Front";
-                            ColorOptimization = OptimizationSide.Back_Side;
-                            KOptimization = OptimizationSide.Front_Side;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Front;
                             BlackExtraction = OptimizationSide.None;
                             OverlayPanel = OptimizationSide.None;
-                            LPanel = OptimizationSide.Back_Side;
+                            LPanel = OptimizationSide.Back;
                         }
                     }
                     break;
 
-                case MediaType.PRINT_MEDIA_YMC:
-                    if (nSide != PrintSide.DualSide)
+                case MediaType.DMMEDIA_YMC:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMC Back";
-                        ColorOptimization = OptimizationSide.Back_Side;
+                        ColorOptimization = OptimizationSide.Back;
                         KOptimization = OptimizationSide.None;
                         BlackExtraction = OptimizationSide.None;
                         OverlayPanel = OptimizationSide.None;
@@ -1324,299 +1226,224 @@ namespace ImageQuality
                     else
                     {
                         RibbonCombination = "YMC Back / YMC Front";
-                        ColorOptimization = OptimizationSide.Both_Side;
+                        ColorOptimization = OptimizationSide.Both;
                         KOptimization = OptimizationSide.None;
                         BlackExtraction = OptimizationSide.None;
                         OverlayPanel = OptimizationSide.None;
                     }
                     break;
 
-                case MediaType.PRINT_MEDIA_YMCKO:
-                    if (nSide != PrintSide.DualSide)
+                case MediaType.DMMEDIA_YMCKO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCKO Back";
-                        ColorOptimization = OptimizationSide.Back_Side;
-                        KOptimization = OptimizationSide.Back_Side;
-                        BlackExtraction = OptimizationSide.Back_Side;
-                        OverlayPanel = OptimizationSide.Back_Side;
+                        ColorOptimization = OptimizationSide.Back;
+                        KOptimization = OptimizationSide.Back;
+                        BlackExtraction = OptimizationSide.Back;
+                        OverlayPanel = OptimizationSide.Back;
                     }
                     else
                     {
-                        if (FrontColor == Print_Type.PRINT_YMCKO && BackColor == Print_Type.PRINT_YMCKO)
+                        if (FrontColor == Print_Type.PRINT_TYPE_YMCKO && BackColor == Print_Type.PRINT_TYPE_YMCKO)
                         {
                             RibbonCombination = "YMCKO Back / YMCKO Front";
-                            ColorOptimization = OptimizationSide.Both_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Both_Side;
-                            OverlayPanel = OptimizationSide.Both_Side;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.Both;
                         }
-                        else if (BackColor == Print_Type.PRINT_YMCKO)
+                        else if (BackColor == Print_Type.PRINT_TYPE_YMCKO)
                         {
                             RibbonCombination = "YMCKO Back / YMCKO Front";
-                            ColorOptimization = OptimizationSide.Both_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Both_Side;
-                            OverlayPanel = OptimizationSide.Both_Side;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.Both;
                         }
-                        else if (BackColor == Print_Type.PRINT_YMCO && FrontColor == Print_Type.PRINT_K)
+                        else if (BackColor == Print_Type.PRINT_TYPE_YMCO && FrontColor == Print_Type.PRINT_TYPE_MONO_K)
                         {
                             RibbonCombination = "YMCO Back / K Front";
-                            ColorOptimization = OptimizationSide.Back_Side;
-                            KOptimization = OptimizationSide.Front_Side;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Front;
                             BlackExtraction = OptimizationSide.None;
-                            OverlayPanel = OptimizationSide.Back_Side;
+                            OverlayPanel = OptimizationSide.Back;
                         }
                         else
                         {
                             RibbonCombination = "YMCO Back / K Front";
-                            ColorOptimization = OptimizationSide.Back_Side;
-                            KOptimization = OptimizationSide.Front_Side;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Front;
                             BlackExtraction = OptimizationSide.None;
-                            OverlayPanel = OptimizationSide.Back_Side;
+                            OverlayPanel = OptimizationSide.Back;
                         }
                     }
                     break;
 
-                case MediaType.PRINT_MEDIA_YMCKOO:
-                    if (nSide != PrintSide.DualSide)
+                case MediaType.DMMEDIA_YMCKOO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCKO Back";
-                        ColorOptimization = OptimizationSide.Back_Side;
-                        KOptimization = OptimizationSide.Back_Side;
-                        BlackExtraction = OptimizationSide.Back_Side;
-                        OverlayPanel = OptimizationSide.Back_Side;
+                        ColorOptimization = OptimizationSide.Back;
+                        KOptimization = OptimizationSide.Back;
+                        BlackExtraction = OptimizationSide.Back;
+                        OverlayPanel = OptimizationSide.Back;
                     }
                     else
                     {
                         RibbonCombination = "YMCKO Back / YMCKO Front";
-                        ColorOptimization = OptimizationSide.Both_Side;
-                        KOptimization = OptimizationSide.Both_Side;
-                        BlackExtraction = OptimizationSide.Both_Side;
-                        OverlayPanel = OptimizationSide.Both_Side;
+                        ColorOptimization = OptimizationSide.Both;
+                        KOptimization = OptimizationSide.Both;
+                        BlackExtraction = OptimizationSide.Both;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     break;
 
-                case MediaType.PRINT_MEDIA_YMCK:
-                    if (nSide != PrintSide.DualSide)
+                case MediaType.DMMEDIA_YMCK:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCK Back";
-                        ColorOptimization = OptimizationSide.Back_Side;
-                        KOptimization = OptimizationSide.Back_Side;
-                        BlackExtraction = OptimizationSide.Back_Side;
+                        ColorOptimization = OptimizationSide.Back;
+                        KOptimization = OptimizationSide.Back;
+                        BlackExtraction = OptimizationSide.Back;
                         OverlayPanel = OptimizationSide.None;
                     }
                     else
                     {
-                        if (FrontColor == Print_Type.PRINT_YMCK && BackColor == Print_Type.PRINT_YMCK)
+                        if (FrontColor == Print_Type.PRINT_TYPE_YMCK && BackColor == Print_Type.PRINT_TYPE_YMCK)
                         {
                             RibbonCombination = "YMCK Back / YMCK Front";
-                            ColorOptimization = OptimizationSide.Both_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Both_Side;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
                             OverlayPanel = OptimizationSide.None;
                         }
-                        else if (FrontColor == Print_Type.PRINT_YMCK)
+                        else if (FrontColor == Print_Type.PRINT_TYPE_YMCK)
                         {
                             RibbonCombination = "K Back / YMCK Front";
-                            ColorOptimization = OptimizationSide.Front_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Front_Side;
+                            ColorOptimization = OptimizationSide.Front;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Front;
                             OverlayPanel = OptimizationSide.None;
                         }
                         else
                         {
                             RibbonCombination = "YMCK Back / K Front";
-                            ColorOptimization = OptimizationSide.Back_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Back_Side;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Back;
                             OverlayPanel = OptimizationSide.None;
                         }
                     }
                     break;
-                case MediaType.PRINT_MEDIA_YMCKO_HALF_PANEL:
-                    if (nSide == PrintSide.DualSide)
+                case MediaType.DMMEDIA_HALF_YMCKO:
+                    if (nSide == PrintSide.Both)
                     {
-                        if (FrontColor == Print_Type.PRINT_YMCKO && BackColor == Print_Type.PRINT_YMCKO)
+                        if (FrontColor == Print_Type.PRINT_TYPE_YMCKO && BackColor == Print_Type.PRINT_TYPE_YMCKO)
                         {
                             RibbonCombination = "YMCKO Back / YMCKO Front";
-                            ColorOptimization = OptimizationSide.Both_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Both_Side;
-                            OverlayPanel = OptimizationSide.Both_Side;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
+                            OverlayPanel = OptimizationSide.Both;
                         }
                         else
                         {
                             RibbonCombination = "YMCKO Back / K Front";
-                            ColorOptimization = OptimizationSide.Back_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Back_Side;
-                            OverlayPanel = OptimizationSide.Back_Side;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Back;
+                            OverlayPanel = OptimizationSide.Back;
                         }
                     }
                     else
                     {
                         RibbonCombination = "YMCKO Back";
-                        ColorOptimization = OptimizationSide.Back_Side;
-                        KOptimization = OptimizationSide.Back_Side;
-                        BlackExtraction = OptimizationSide.Back_Side;
-                        OverlayPanel = OptimizationSide.Back_Side;
+                        ColorOptimization = OptimizationSide.Back;
+                        KOptimization = OptimizationSide.Back;
+                        BlackExtraction = OptimizationSide.Back;
+                        OverlayPanel = OptimizationSide.Back;
                     }
 
                     break;
 
-                case MediaType.PRINT_MEDIA_EMCKOO:
-                    if (nSide == PrintSide.DualSide)
-                    {
-                        if (FrontColor == Print_Type.PRINT_YMCKO && BackColor == Print_Type.PRINT_YMCKO)
-                        {
-                            RibbonCombination = "YMCKO Back / YMCKO Front";
-                            ColorOptimization = OptimizationSide.Both_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Both_Side;
-                            OverlayPanel = OptimizationSide.Both_Side;
-                        }
-                        else
-                        {
-                            RibbonCombination = "YMCKO Back / K Front";
-                            ColorOptimization = OptimizationSide.Back_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Back_Side;
-                            OverlayPanel = OptimizationSide.Back_Side;
-                        }
-                    }
-                    else
-                    {
-                        RibbonCombination = "YMCKO Back";
-                        ColorOptimization = OptimizationSide.Back_Side;
-                        KOptimization = OptimizationSide.Back_Side;
-                        BlackExtraction = OptimizationSide.Back_Side;
-                        OverlayPanel = OptimizationSide.Back_Side;
-                    }
 
-                    break;
 
-                case MediaType.PRINT_MEDIA_YMCKOO_FULL_PANEL:
-                    if (nSide == PrintSide.DualSide)
-                    {
-                        if (FrontColor == Print_Type.PRINT_YMCKOO && BackColor == Print_Type.PRINT_YMCKOO)
-                        {
-                            RibbonCombination = "YMCKOO Back / YMCKOO Front";
-                            ColorOptimization = OptimizationSide.Both_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Both_Side;
-                            OverlayPanel = OptimizationSide.Both_Side;
-                        }
-                        else
-                        {
-                            if (BackColor == Print_Type.PRINT_YMCOO && FrontColor == Print_Type.PRINT_K)
-                            {
-                                RibbonCombination = "YMCOO Back / K Front";
-                                ColorOptimization = OptimizationSide.Back_Side;
-                                KOptimization = OptimizationSide.Front_Side;
-                                BlackExtraction = OptimizationSide.None;
-                                OverlayPanel = OptimizationSide.Back_Side;
-                            }
-                            else
-                            {
-                                RibbonCombination = "YMCO Back / KO Front";
-                                ColorOptimization = OptimizationSide.Back_Side;
-                                KOptimization = OptimizationSide.Front_Side;
-                                BlackExtraction = OptimizationSide.None;
-                                OverlayPanel = OptimizationSide.Both_Side;
-                            }
-                        }
-                    }
-                    else
-                    {
-                        RibbonCombination = "YMCKOO Back";
-                        ColorOptimization = OptimizationSide.Back_Side;
-                        KOptimization = OptimizationSide.Back_Side;
-                        BlackExtraction = OptimizationSide.Back_Side;
-                        OverlayPanel = OptimizationSide.Back_Side;
-                    }
-
-                    break;
-
-                case MediaType.PRINT_MEDIA_WrO:
-                    if (nSide == PrintSide.DualSide)
+                case MediaType.DMMEDIA_WROKRO:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "WrO Back / KrO Front";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Both_Side;
+                        KOptimization = OptimizationSide.Both;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Both_Side;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     else
                     {
                         RibbonCombination = "WrO Back";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Back_Side;
+                        KOptimization = OptimizationSide.Back;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Back_Side;
+                        OverlayPanel = OptimizationSide.Back;
                     }
                     break;
-                case MediaType.PRINT_MEDIA_SrO:
-                    if (nSide == PrintSide.DualSide)
+                case MediaType.DMMEDIA_SROKRO:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "SrO Back / KrO Front";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Both_Side;
+                        KOptimization = OptimizationSide.Both;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Both_Side;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     else
                     {
                         RibbonCombination = "SrO Back";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Back_Side;
+                        KOptimization = OptimizationSide.Back;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Back_Side;
+                        OverlayPanel = OptimizationSide.Back;
                     }
                     break;
-                case MediaType.PRINT_MEDIA_GrO:
-                    if (nSide == PrintSide.DualSide)
+                case MediaType.DMMEDIA_GROKRO:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "GrO Back / KrO Front";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Both_Side;
+                        KOptimization = OptimizationSide.Both;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Both_Side;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     else
                     {
                         RibbonCombination = "GrO Back";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Back_Side;
+                        KOptimization = OptimizationSide.Back;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Back_Side;
+                        OverlayPanel = OptimizationSide.Back;
                     }
                     break;
 
                 // K_MONO always gives "K Back" whatever the print side, unlike the K ribbons in
                 // the next case.
-                case MediaType.PRINT_MEDIA_K_MONO:
+                case MediaType.DMMEDIA_MONOBLACK:
                     RibbonCombination = "K Back";
                     ColorOptimization = OptimizationSide.None;
-                    KOptimization = OptimizationSide.Back_Side;
+                    KOptimization = OptimizationSide.Back;
                     BlackExtraction = OptimizationSide.None;
                     OverlayPanel = OptimizationSide.None;
                     break;
 
-                case MediaType.PRINT_MEDIA_K:
-                case MediaType.PRINT_MEDIA_KM_MONO:
-                case MediaType.PRINT_MEDIA_KDO_MONO:
-                case MediaType.PRINT_MEDIA_KRO_MONO:
-                case MediaType.PRINT_MEDIA_KGO_MONO:
-                case MediaType.PRINT_MEDIA_SILVER:
-                case MediaType.PRINT_MEDIA_RED_MONO:
-                case MediaType.PRINT_MEDIA_BLUE_MONO:
-                case MediaType.PRINT_MEDIA_GREEN_MONO:
-                case MediaType.PRINT_MEDIA_GOLD_MONO:
-                    if (nSide == PrintSide.DualSide)
+                case MediaType.DMMEDIA_K:
+                case MediaType.DMMEDIA_MONOSILVER:
+                case MediaType.DMMEDIA_MONORED:
+                case MediaType.DMMEDIA_MONOBLUE:
+                case MediaType.DMMEDIA_MONOGREEN:
+                case MediaType.DMMEDIA_MONOGOLD:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "K Back / K Front";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Both_Side;
+                        KOptimization = OptimizationSide.Both;
                         BlackExtraction = OptimizationSide.None;
                         OverlayPanel = OptimizationSide.None;
                     }
@@ -1624,59 +1451,58 @@ namespace ImageQuality
                     {
                         RibbonCombination = "K Back";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Back_Side;
+                        KOptimization = OptimizationSide.Back;
                         BlackExtraction = OptimizationSide.None;
                         OverlayPanel = OptimizationSide.None;
                     }
                     break;
 
-                case MediaType.PRINT_MEDIA_KdO_MONO:
-                    if (nSide != PrintSide.DualSide)
+                case MediaType.DMMEDIA_KDO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "KdO Back";
-                        ColorOptimization = OptimizationSide.Back_Side;
+                        ColorOptimization = OptimizationSide.Back;
                         KOptimization = OptimizationSide.None;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Back_Side;
+                        OverlayPanel = OptimizationSide.Back;
                     }
                     else
                     {
                         RibbonCombination = "KdO Back / KdO Front";
-                        ColorOptimization = OptimizationSide.Both_Side;
+                        ColorOptimization = OptimizationSide.Both;
                         KOptimization = OptimizationSide.None;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Both_Side;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     break;
 
-                case MediaType.PRINT_MEDIA_KrO_MONO:
-                    if (nSide != PrintSide.DualSide)
+                case MediaType.DMMEDIA_KRO:
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "KrO Back";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Back_Side;
+                        KOptimization = OptimizationSide.Back;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Back_Side;
+                        OverlayPanel = OptimizationSide.Back;
                     }
                     else
                     {
                         RibbonCombination = "KrO Back / KrO Front";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Both_Side;
+                        KOptimization = OptimizationSide.Both;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Both_Side;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     break;
 
-                case MediaType.PRINT_MEDIA_OMONO:
-                case MediaType.PRINT_MEDIA_O_MONO:
-                    if (nSide == PrintSide.DualSide)
+                case MediaType.DMMEDIA_OVERLAY:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "O Back / O Front";
                         ColorOptimization = OptimizationSide.None;
                         KOptimization = OptimizationSide.None;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Both_Side;
+                        OverlayPanel = OptimizationSide.Both;
                     }
                     else
                     {
@@ -1684,35 +1510,17 @@ namespace ImageQuality
                         ColorOptimization = OptimizationSide.None;
                         KOptimization = OptimizationSide.None;
                         BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.Back_Side;
+                        OverlayPanel = OptimizationSide.Back;
                     }
                     break;
 
-                case MediaType.PRINT_MEDIA_W_K_O_MONO:
-                    if (nSide == PrintSide.DualSide)
-                    {
-                        RibbonCombination = "Wr Back / Kr Front";
-                        ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.None;
-                        BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.None;
-                    }
-                    else
-                    {
-                        RibbonCombination = "Wr Back";
-                        ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.None;
-                        BlackExtraction = OptimizationSide.None;
-                        OverlayPanel = OptimizationSide.None;
-                    }
-                    break;
 
-                case MediaType.PRINT_MEDIA_W_MONO:
-                    if (nSide == PrintSide.DualSide)
+                case MediaType.DMMEDIA_MONOWHITE:
+                    if (nSide == PrintSide.Both)
                     {
                         RibbonCombination = "K Back / K Front";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Both_Side;
+                        KOptimization = OptimizationSide.Both;
                         BlackExtraction = OptimizationSide.None;
                         OverlayPanel = OptimizationSide.None;
                     }
@@ -1720,47 +1528,47 @@ namespace ImageQuality
                     {
                         RibbonCombination = "K Back";
                         ColorOptimization = OptimizationSide.None;
-                        KOptimization = OptimizationSide.Back_Side;
+                        KOptimization = OptimizationSide.Back;
                         BlackExtraction = OptimizationSide.None;
                         OverlayPanel = OptimizationSide.None;
                     }
                     break;
                 // UcYMCK_OPTICAL appears only in this table. A YMC front and the final mismatch
                 // branch both give "UcYMC Back / K Front", with extraction on the front.
-                case MediaType.PRINT_MEDIA_UcYMCK_OPTICAL:
-                    if (nSide == PrintSide.DualSide)
+                case MediaType.DMMEDIA_UCYMCK:
+                    if (nSide == PrintSide.Both)
                     {
-                        if (FrontColor == Print_Type.PRINT_YMC)
+                        if (FrontColor == Print_Type.PRINT_TYPE_COLOR)
                         {
                             RibbonCombination = "UcYMC Back / K Front";
-                            ColorOptimization = OptimizationSide.Back_Side;
-                            KOptimization = OptimizationSide.Front_Side;
-                            BlackExtraction = OptimizationSide.Front_Side;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Front;
+                            BlackExtraction = OptimizationSide.Front;
                             OverlayPanel = OptimizationSide.None;
                         }
-                        else if (FrontColor == Print_Type.PRINT_UcYMCK && BackColor == Print_Type.PRINT_UcYMCK)
+                        else if (FrontColor == Print_Type.PRINT_TYPE_YMCK && BackColor == Print_Type.PRINT_TYPE_YMCK)
                         {
                             RibbonCombination = "UcYMCK Back / UcYMCK Front";
-                            ColorOptimization = OptimizationSide.Both_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Both_Side;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
                             OverlayPanel = OptimizationSide.None;
                         }
                         else
                         {
                             RibbonCombination = "UcYMC Back / K Front";
-                            ColorOptimization = OptimizationSide.Back_Side;
-                            KOptimization = OptimizationSide.Front_Side;
-                            BlackExtraction = OptimizationSide.Front_Side;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Front;
+                            BlackExtraction = OptimizationSide.Front;
                             OverlayPanel = OptimizationSide.None;
                         }
                     }
                     else
                     {
                         RibbonCombination = "UcYMCK Back";
-                        ColorOptimization = OptimizationSide.Back_Side;
-                        KOptimization = OptimizationSide.Back_Side;
-                        BlackExtraction = OptimizationSide.Back_Side;
+                        ColorOptimization = OptimizationSide.Back;
+                        KOptimization = OptimizationSide.Back;
+                        BlackExtraction = OptimizationSide.Back;
                         OverlayPanel = OptimizationSide.None;
                     }
                     break;
@@ -1768,38 +1576,38 @@ namespace ImageQuality
                 // branch give the same result.
                 default:
                     //wrong media
-                    if (nSide != PrintSide.DualSide)
+                    if (nSide != PrintSide.Both)
                     {
                         RibbonCombination = "YMCK Back";
-                        ColorOptimization = OptimizationSide.Back_Side;
-                        KOptimization = OptimizationSide.Back_Side;
-                        BlackExtraction = OptimizationSide.Back_Side;
+                        ColorOptimization = OptimizationSide.Back;
+                        KOptimization = OptimizationSide.Back;
+                        BlackExtraction = OptimizationSide.Back;
                         OverlayPanel = OptimizationSide.None;
                     }
                     else
                     {
-                        if(FrontColor == Print_Type.PRINT_YMC)
+                        if(FrontColor == Print_Type.PRINT_TYPE_COLOR)
                         {
                             RibbonCombination = "YMCK Back / K Front";
-                            ColorOptimization = OptimizationSide.Back_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Back_Side;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Back;
                             OverlayPanel = OptimizationSide.None;
                         }
-                        else if (FrontColor == Print_Type.PRINT_YMCK && BackColor == Print_Type.PRINT_YMCK)
+                        else if (FrontColor == Print_Type.PRINT_TYPE_YMCK && BackColor == Print_Type.PRINT_TYPE_YMCK)
                         {
                             RibbonCombination = "YMCK Back / YMCK Front";
-                            ColorOptimization = OptimizationSide.Both_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Both_Side;
+                            ColorOptimization = OptimizationSide.Both;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Both;
                             OverlayPanel = OptimizationSide.None;
                         }
                         else
                         {
                             RibbonCombination = "YMCK Back / K Front";
-                            ColorOptimization = OptimizationSide.Back_Side;
-                            KOptimization = OptimizationSide.Both_Side;
-                            BlackExtraction = OptimizationSide.Back_Side;
+                            ColorOptimization = OptimizationSide.Back;
+                            KOptimization = OptimizationSide.Both;
+                            BlackExtraction = OptimizationSide.Back;
                             OverlayPanel = OptimizationSide.None;
                         }
                     }
@@ -1889,14 +1697,14 @@ namespace ImageQuality
                         GetRibbonCombinationForCardView(this.RibbonCombination);
                         // A single-side job uses only the front view, loaded with whichever side
                         // prints. A dual-side job shows both views.
-                        if (m_Devmode.printSide == PrintSide.Front_Side)
+                        if (m_Devmode.printSide == PrintSide.Front)
                         {
                             CardCtrlViewFront.ribbonCombination.RibbonValue = strCardViewRibbonValueFront;
                             CardCtrlViewFront.ribbonCombination.Side = strCardViewSideFront;
                             CardCtrlViewFront.FrontCardView = true;
                             CardCtrlViewBack.Visibility = System.Windows.Visibility.Hidden;
                         }
-                        else if (m_Devmode.printSide == PrintSide.Back_Side)
+                        else if (m_Devmode.printSide == PrintSide.Back)
                         {
                             CardCtrlViewFront.ribbonCombination.RibbonValue = strCardViewRibbonValueBack;
                             CardCtrlViewFront.ribbonCombination.Side = strCardViewSideBack;
@@ -1967,13 +1775,13 @@ namespace ImageQuality
                         CardCtrlViewFront.Opacity = 1;
                         CardCtrlViewFront.SelectedPage = strSelection;
                         GetRibbonCombinationForCardView(this.RibbonCombination);
-                        if (m_Devmode.printSide == PrintSide.Front_Side)
+                        if (m_Devmode.printSide == PrintSide.Front)
                         {
                             CardCtrlViewFront.ribbonCombination.RibbonValue = strCardViewRibbonValueFront;
                             CardCtrlViewFront.ribbonCombination.Side = strCardViewSideFront;
                             CardCtrlViewFront.FrontCardView = true;
                         }
-                        else if (m_Devmode.printSide == PrintSide.Back_Side)
+                        else if (m_Devmode.printSide == PrintSide.Back)
                         {
                             CardCtrlViewFront.ribbonCombination.RibbonValue = strCardViewRibbonValueBack;
                             CardCtrlViewFront.ribbonCombination.Side = strCardViewSideBack;
@@ -2175,14 +1983,14 @@ namespace ImageQuality
                         CardCtrlViewFront.SelectedPage = strSelection;
                         CardCtrlViewFront.Opacity = 1;
                         GetRibbonCombinationForCardView(this.RibbonCombination);
-                        if (m_Devmode.printSide == PrintSide.Front_Side)
+                        if (m_Devmode.printSide == PrintSide.Front)
                         {
                             CardCtrlViewFront.ribbonCombination.RibbonValue = strCardViewRibbonValueFront;
                             CardCtrlViewFront.ribbonCombination.Side = strCardViewSideFront;
                             CardCtrlViewFront.FrontCardView = true;
                             CardCtrlViewBack.Visibility = System.Windows.Visibility.Hidden;
                         }
-                        else if (m_Devmode.printSide == PrintSide.Back_Side)
+                        else if (m_Devmode.printSide == PrintSide.Back)
                         {
                             CardCtrlViewFront.ribbonCombination.RibbonValue = strCardViewRibbonValueBack;
                             CardCtrlViewFront.ribbonCombination.Side = strCardViewSideBack;
@@ -2274,19 +2082,17 @@ namespace ImageQuality
 
             switch (selected)
             {
-                case MediaType.PRINT_MEDIA_YMCKO: /* YMCKO */
-                case MediaType.PRINT_MEDIA_YMCKOO: /* YMCKOO */
-                case MediaType.PRINT_MEDIA_YMCKO_HALF_PANEL:
-                case MediaType.PRINT_MEDIA_WrO:
-                case MediaType.PRINT_MEDIA_SrO:
-                case MediaType.PRINT_MEDIA_YMCKLL:
-                case MediaType.PRINT_MEDIA_KdO_MONO:
-                case MediaType.PRINT_MEDIA_KrO_MONO:
-                case MediaType.PRINT_MEDIA_O_MONO:
-                case MediaType.PRINT_MEDIA_EMCKOO:
-                case MediaType.PRINT_MEDIA_YMCKOO_FULL_PANEL:
-                case MediaType.PRINT_MEDIA_YMCPKO:
-                case MediaType.PRINT_MEDIA_SDYMCKO:
+                case MediaType.DMMEDIA_YMCKO: /* YMCKO */
+                case MediaType.DMMEDIA_YMCKOO: /* YMCKOO */
+                case MediaType.DMMEDIA_HALF_YMCKO:
+                case MediaType.DMMEDIA_WROKRO:
+                case MediaType.DMMEDIA_SROKRO:
+                case MediaType.DMMEDIA_YMCKLL:
+                case MediaType.DMMEDIA_KDO:
+                case MediaType.DMMEDIA_KRO:
+                case MediaType.DMMEDIA_OVERLAY:
+                case MediaType.DMMEDIA_YMCOVIKO:
+                case MediaType.DMMEDIA_SRDYMCKO:
                     return true;
                 default:
                     break;
@@ -2303,26 +2109,20 @@ namespace ImageQuality
             MediaType Selected = (MediaType)m_Devmode.dm.dmMediaType;
             switch (Selected)
             {
-                case MediaType.PRINT_MEDIA_WrO: /* WrO */
-                case MediaType.PRINT_MEDIA_SrO: /* SrO */
-                // KDO_MONO and KRO_MONO are members separate from KdO_MONO and KrO_MONO. KdO_MONO
-                // is counted as color, not monochrome.
-                case MediaType.PRINT_MEDIA_KDO_MONO: /* KdO */
-                case MediaType.PRINT_MEDIA_O_MONO: /*O*/
-                case MediaType.PRINT_MEDIA_K_MONO: /* K */
-                case MediaType.PRINT_MEDIA_W_MONO: /* W */
-                case MediaType.PRINT_MEDIA_KM_MONO: /* KM */
-                case MediaType.PRINT_MEDIA_KRO_MONO: /* KrO */
-                case MediaType.PRINT_MEDIA_GrO:
-                case MediaType.PRINT_MEDIA_K:
-                case MediaType.PRINT_MEDIA_KrO_MONO:
-                case MediaType.PRINT_MEDIA_KGO_MONO:
-                case MediaType.PRINT_MEDIA_OMONO:
-                case MediaType.PRINT_MEDIA_SILVER:
-                case MediaType.PRINT_MEDIA_RED_MONO:
-                case MediaType.PRINT_MEDIA_BLUE_MONO:
-                case MediaType.PRINT_MEDIA_GREEN_MONO:
-                case MediaType.PRINT_MEDIA_GOLD_MONO:
+                case MediaType.DMMEDIA_WROKRO: /* WrO */
+                case MediaType.DMMEDIA_SROKRO: /* SrO */
+                // KdO is counted as color, not monochrome.
+                case MediaType.DMMEDIA_OVERLAY: /*O*/
+                case MediaType.DMMEDIA_MONOBLACK: /* K */
+                case MediaType.DMMEDIA_MONOWHITE: /* W */
+                case MediaType.DMMEDIA_GROKRO:
+                case MediaType.DMMEDIA_K:
+                case MediaType.DMMEDIA_KRO:
+                case MediaType.DMMEDIA_MONOSILVER:
+                case MediaType.DMMEDIA_MONORED:
+                case MediaType.DMMEDIA_MONOBLUE:
+                case MediaType.DMMEDIA_MONOGREEN:
+                case MediaType.DMMEDIA_MONOGOLD:
                     return true;
             }
             return false;
@@ -2338,25 +2138,20 @@ namespace ImageQuality
             MediaType Selected = (MediaType)m_Devmode.dm.dmMediaType;
             switch (Selected)
             {
-                case MediaType.PRINT_MEDIA_YMCKLL_2S:
-                case MediaType.PRINT_MEDIA_YMCPKO:
-                case MediaType.PRINT_MEDIA_SDYMCKO:
-                case MediaType.PRINT_MEDIA_UcYMCK_OPTICAL:
-                case MediaType.PRINT_MEDIA_YMC: /* YMC */
-                case MediaType.PRINT_MEDIA_YMCO: /* YMCO  */
-                case MediaType.PRINT_MEDIA_YMCK: /* YMCK */
-                case MediaType.PRINT_MEDIA_YMCKO: /* YMCKO */
-                case MediaType.PRINT_MEDIA_YMCKOO: /* YMCKOO */
-                case MediaType.PRINT_MEDIA_YMCKLL:
-                case MediaType.PRINT_MEDIA_YMCKO_2S:
-                case MediaType.PRINT_MEDIA_YMCKO_HALF_PANEL:
-                case MediaType.PRINT_MEDIA_YMCKOO_FULL_PANEL:
-                case MediaType.PRINT_MEDIA_EMCKOO:
-                case MediaType.PRINT_MEDIA_YMCKK:
-                case MediaType.PRINT_MEDIA_YMCKOK:
-                // KdO_MONO counts as color, matching InitRibbonCombination, which gives it color
+                case MediaType.DMMEDIA_YMCOVIKO:
+                case MediaType.DMMEDIA_SRDYMCKO:
+                case MediaType.DMMEDIA_UCYMCK:
+                case MediaType.DMMEDIA_YMC: /* YMC */
+                case MediaType.DMMEDIA_YMCK: /* YMCK */
+                case MediaType.DMMEDIA_YMCKO: /* YMCKO */
+                case MediaType.DMMEDIA_YMCKOO: /* YMCKOO */
+                case MediaType.DMMEDIA_YMCKLL:
+                case MediaType.DMMEDIA_HALF_YMCKO:
+                case MediaType.DMMEDIA_YMCKK:
+                case MediaType.DMMEDIA_YMCKOK:
+                // KdO counts as color, matching InitRibbonCombination, which gives it color
                 // optimisation.
-                case MediaType.PRINT_MEDIA_KdO_MONO:
+                case MediaType.DMMEDIA_KDO:
                     return true;
             }
             return false;
@@ -2365,7 +2160,7 @@ namespace ImageQuality
         public bool isPearlescent()
         {
             MediaType Selected = (MediaType)m_Devmode.dm.dmMediaType;
-            if (Selected == MediaType.PRINT_MEDIA_YMCPKO)
+            if (Selected == MediaType.DMMEDIA_YMCOVIKO)
             {
                 return true;
             }
@@ -2375,7 +2170,7 @@ namespace ImageQuality
         public bool isSilver()
         {
             MediaType Selected = (MediaType)m_Devmode.dm.dmMediaType;
-            if (Selected == MediaType.PRINT_MEDIA_SDYMCKO)
+            if (Selected == MediaType.DMMEDIA_SRDYMCKO)
             {
                 return true;
             }
@@ -2384,7 +2179,7 @@ namespace ImageQuality
         public bool isLPanel()
         {
             MediaType Selected = (MediaType)m_Devmode.dm.dmMediaType;
-            if (Selected == MediaType.PRINT_MEDIA_YMCKLL)
+            if (Selected == MediaType.DMMEDIA_YMCKLL)
             {
                 return true;
             }
@@ -2497,9 +2292,9 @@ namespace ImageQuality
         private void btnZoomIn_Click(object sender, RoutedEventArgs e)
         {
             App.OutputDebugString("ImageQuality - MainWindow - btnZoomIn_Click -Enter");
-            if (cmbZoomPercentage.SelectedIndex >= 5)
+            if (cmbZoomPercentage.SelectedIndex >= 4)
             {
-                cmbZoomPercentage.SelectedIndex = 5;
+                cmbZoomPercentage.SelectedIndex = 4;
             }
             else
             {
@@ -2613,7 +2408,7 @@ namespace ImageQuality
             // switched to each side with SetCardViewPage before its buffer is taken. In the
             // Both_Side case the back side is done last, so the front view is left showing the
             // back side.
-            if (this.BlackExtraction == OptimizationSide.Both_Side)
+            if (this.BlackExtraction == OptimizationSide.Both)
             {
                 SetCardViewPage(true);
                 CardCtrlViewFront.FrontCardView = true;
@@ -2635,7 +2430,7 @@ namespace ImageQuality
                 }
 
             }
-            else if (this.BlackExtraction == OptimizationSide.Front_Side)
+            else if (this.BlackExtraction == OptimizationSide.Front)
             {
                 SetCardViewPage(true);
                 CardCtrlViewFront.FrontCardView = true;
@@ -2647,7 +2442,7 @@ namespace ImageQuality
                     SaveImageKPanel(FrontKPath, DataFrontExtaction);
                 }
             }
-            else if (this.BlackExtraction == OptimizationSide.Back_Side)
+            else if (this.BlackExtraction == OptimizationSide.Back)
             {
                 SetCardViewPage(false);
                 CardCtrlViewFront.FrontCardView = false;

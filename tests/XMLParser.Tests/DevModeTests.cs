@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Threading;
+using System.Xml.Linq;
 using Xunit;
 using XMLParser;
 
@@ -114,6 +115,20 @@ namespace XMLParser.Tests
             Assert.False(parser.ParseDevmodeXML(ref badSentinel, ref devmode));
             string empty = "";
             Assert.False(parser.ParseDevmodeXML(ref empty, ref devmode));
+        }
+
+        [Fact]
+        public void PrintType_PanelCombinationsWriteTheirLetters()
+        {
+            string[] combinations = { "YMCK", "YMCO", "YMCKO", "KO", "KDO", "YMCPKO", "YMCPO", "SDYMCKO", "SDYMCO", "YMCKLL", "YMCLL", "YMCKOO", "YMCOO" };
+            foreach (string letters in combinations)
+            {
+                TelvoTixDevMode devmode = new TelvoTixDevMode();
+                devmode.frontColor = (Print_Type)Enum.Parse(typeof(Print_Type), "PRINT_TYPE_" + letters);
+                TelvoTixDevMode reread = SaveAndReload(devmode);
+                Assert.Equal(letters, XDocument.Load(file).Root.Element("FrontColor").Value.ToUpperInvariant());
+                Assert.Equal(devmode.frontColor, reread.frontColor);
+            }
         }
 
         [Fact]

@@ -191,5 +191,9 @@ namespace AdvancedSettings.Communication
         public static extern int IsNetworkPrinter_ForShare([MarshalAs(UnmanagedType.LPWStr)]string PrinterName);
         [DllImport("JgDrvUtils.dll")]
         public static extern int SetPreWarningThreshold([MarshalAs(UnmanagedType.LPWStr)]string PrinterName, int nPreWarningThreshold);
+        [DllImport("JgDrvUtils.dll")]
+        public static extern int PrintCard([MarshalAs(UnmanagedType.LPWStr)]string PrinterName, [MarshalAs(UnmanagedType.LPWStr)]string pszDevmodeFilename, [MarshalAs(UnmanagedType.LPWStr)]string pszFrontImage, [MarshalAs(UnmanagedType.LPWStr)]string pszBackImage);
+        [DllImport("JgDrvUtils.dll")]
+        public static extern int ZMWGetLUTs([MarshalAs(UnmanagedType.LPWStr)]string PrinterName, int nType, [MarshalAs(UnmanagedType.LPWStr)]StringBuilder wszLUTs, int nBufferLength);
     }
 }

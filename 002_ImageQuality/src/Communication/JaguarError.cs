@@ -1108,7 +1108,7 @@ namespace ImageQuality.Communication
                     break;
 
                 case ErrorCodes.ERR_ZMC_END_ACTION:
-                    str = Properties.Resources.ResourceManager.GetString("IDS_ERROR35");
+                    str = Properties.Resources.ResourceManager.GetString("IDS_ERROR36");
                     break;
 
                 case ErrorCodes.ERR_ZMC_CANCEL_ACTION:

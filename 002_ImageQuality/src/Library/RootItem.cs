@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using ImageQuality.Library;
 using System.Windows;
 using XMLParser;
-using ImageQuality.Lib;
 namespace ImageQuality.Library
 {
     public class RootItem
@@ -16,7 +15,7 @@ namespace ImageQuality.Library
         {
             ObservableCollection<RootItem> allList = new ObservableCollection<RootItem>();
             // Entries without sub-items pass Hidden, and groups that can hold nodes pass Visible.
-            RootItem inform = new RootItem("Information", "../Images/3.png", Visibility.Hidden, false);
+            RootItem inform = new RootItem("Information", "/Images/3.png", Visibility.Hidden, false);
                      allList.Add(inform);
 
             // Colour takes precedence. The monochrome branch runs only when isColor is false, so
@@ -31,14 +30,14 @@ namespace ImageQuality.Library
                 // entry preselected. Otherwise both start closed.
                 if ((Application.Current as App).NavigateMenu.CompareTo("Black Extraction") == 0) {
 
-                    open = new RootItem("Color Panels", "../Images/3.png", Visibility.Visible, true);
+                    open = new RootItem("Color Panels", "/Images/3.png", Visibility.Visible, true);
                     if (blackExtraction != OptimizationSide.None)
                     {
                         open.Nodes.Add(new NodeItem("Black Extraction", true));
                     }
                 }
                 else { 
-                     open = new RootItem("Color Panels", "../Images/3.png", Visibility.Visible, false);
+                     open = new RootItem("Color Panels", "/Images/3.png", Visibility.Visible, false);
 
                   
                     if (blackExtraction != OptimizationSide.None)
@@ -50,20 +49,20 @@ namespace ImageQuality.Library
                 // Adjustments is always added, so Color Panels never shows as an empty group.
                 open.Nodes.Add(new NodeItem("Adjustments", false));
 
-                // Half Panel applies only to photo and semigloss media.
-                if((Application.Current.MainWindow as MainWindow).m_Devmode.dm.dmMediaType == (short)PrinterEvent.DMMEDIA.DMMEIDA_PHOTO ||
-                    (Application.Current.MainWindow as MainWindow).m_Devmode.dm.dmMediaType == (short)PrinterEvent.DMMEDIA.DMMEIDA_SEMIGLOSS)
+                // Half Panel applies only to the half-panel ribbons (1/2 YMCKO, 1/2 YMCKOKO).
+                if((Application.Current.MainWindow as MainWindow).m_Devmode.dm.dmMediaType == (short)MediaType.DMMEDIA_HALF_YMCKO ||
+                    (Application.Current.MainWindow as MainWindow).m_Devmode.dm.dmMediaType == (short)MediaType.DMMEDIA_HALF_YMCKOKO)
                     open.Nodes.Add(new NodeItem("Half Panel", false));
 
                 allList.Add(open);
 
                 // Added here so Profiles sits between Color Panels and Black/Mono Panels.
-                RootItem profiles = new RootItem("Profiles", "../Images/3.png", Visibility.Hidden, false);
+                RootItem profiles = new RootItem("Profiles", "/Images/3.png", Visibility.Hidden, false);
                 allList.Add(profiles);
 
 
                 OptimizationSide kblackOptimization = (Application.Current.MainWindow as MainWindow).KOptimization;
-                RootItem close = new RootItem("Black/Mono Panels", "../Images/3.png", Visibility.Visible, false);
+                RootItem close = new RootItem("Black/Mono Panels", "/Images/3.png", Visibility.Visible, false);
                 close.Nodes.Add(new NodeItem("Optimization", false));
                 close.Nodes.Add(new NodeItem("Adjustments", false));
 
@@ -76,10 +75,10 @@ namespace ImageQuality.Library
             else if ((Application.Current.MainWindow as MainWindow).isMonochrome())
             {
                 OptimizationSide kblackOptimization = (Application.Current.MainWindow as MainWindow).KOptimization;
-                RootItem profiles = new RootItem("Profiles", "../Images/3.png", Visibility.Hidden, false);
+                RootItem profiles = new RootItem("Profiles", "/Images/3.png", Visibility.Hidden, false);
                 allList.Add(profiles);
 
-                RootItem close = new RootItem("Black/Mono Panels", "../Images/3.png", Visibility.Visible, false);
+                RootItem close = new RootItem("Black/Mono Panels", "/Images/3.png", Visibility.Visible, false);
                 close.Nodes.Add(new NodeItem("Optimization", false));
                 close.Nodes.Add(new NodeItem("Adjustments", false));
                 if (kblackOptimization != OptimizationSide.None)
@@ -91,7 +90,7 @@ namespace ImageQuality.Library
             {
                 // Unlike the mono group, this group is added even when no panel entry qualifies,
                 // which leaves it without children.
-                RootItem hide = new RootItem("Overlay/Specialty Panels", "../Images/3.png", Visibility.Visible, false);
+                RootItem hide = new RootItem("Overlay/Specialty Panels", "/Images/3.png", Visibility.Visible, false);
 
                 if ((Application.Current.MainWindow as MainWindow).OverlayPanel != OptimizationSide.None)
                 {
@@ -116,10 +115,10 @@ namespace ImageQuality.Library
                 allList.Add(hide);
             }
 
-            RootItem side = new RootItem("Alignment", "../Images/3.png", Visibility.Hidden, false);
+            RootItem side = new RootItem("Alignment", "/Images/3.png", Visibility.Hidden, false);
             allList.Add(side);
 
-            RootItem help = new RootItem("Help & Support", "../Images/3.png", Visibility.Hidden, false);
+            RootItem help = new RootItem("Help & Support", "/Images/3.png", Visibility.Hidden, false);
             allList.Add(help);
 
 

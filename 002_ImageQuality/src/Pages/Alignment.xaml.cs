@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using ImageQuality.Communication;
 using XMLParser;
+using AdvancedSettings.Communication;
 
 namespace ImageQuality.Pages
 {
@@ -285,7 +286,7 @@ namespace ImageQuality.Pages
             
             // Only the MECH_ADJUSTMENTS section is composed and sent.
             ConfigXMLWriter configXmlWriter = new ConfigXMLWriter(false);
-            configXmlWriter.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.MECH_ADJUSTMENTS, ref sConfigString, ref ptrEmpty);
+            configXmlWriter.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.SC_mechanical_adjustment, ref sConfigString, ref ptrEmpty);
             JaguarInvoke.OutputDebugString(sConfigString);
             // Apply settings to Printer
             int retStatus = JaguarInvoke.SetXML(((App)App.Current).PrinterName, "Set Config", sConfigString, sConfigString.Length);

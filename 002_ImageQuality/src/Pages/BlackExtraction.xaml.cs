@@ -251,11 +251,11 @@ namespace ImageQuality.Pages
 
             switch ((Application.Current.MainWindow as MainWindow).BlackExtraction)
             {
-                case OptimizationSide.NoOptimization:
+                case OptimizationSide.None:
                     tbFront.IsEnabled = false;
                     tbBack.IsEnabled = false;
                     break;
-                case OptimizationSide.OptimizeFront:
+                case OptimizationSide.Front:
                     tbFront.IsEnabled = true;
                     tbBack.IsEnabled = false;
                     // ShowPageFront is also called directly, because assigning the index that is
@@ -264,13 +264,13 @@ namespace ImageQuality.Pages
                     this.tabKPanel.SelectedIndex = 0;
                     this.ShowPageFront();
                     break;
-                case OptimizationSide.OptimizeBack:
+                case OptimizationSide.Back:
                     tbFront.IsEnabled = false;
                     tbBack.IsEnabled = true;
                     this.tabKPanel.SelectedIndex = 1;
                     this.ShowPageBack();
                     break;
-                case OptimizationSide.OptimizeBoth:
+                case OptimizationSide.Both:
                     tbFront.IsEnabled = true;
                     tbBack.IsEnabled = true;
                     this.tabKPanel.SelectedIndex = 0;

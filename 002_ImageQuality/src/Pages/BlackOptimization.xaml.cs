@@ -11,6 +11,7 @@ using System.Windows.Threading;
 using System.Runtime.InteropServices;
 using XMLParser;
 using ImageQuality.Communication;
+using AdvancedSettings.Communication;
 
 
 namespace ImageQuality.Pages
@@ -188,7 +189,7 @@ namespace ImageQuality.Pages
 
                 // With optimization off, both tabs and both card views are disabled and no page
                 // values are loaded into the preview.
-                case XMLParser.OptimizationSide.OFF:
+                case XMLParser.OptimizationSide.None:
                     {
                         tabFront.IsEnabled = false;
                         tabBack.IsEnabled = false;
@@ -199,7 +200,7 @@ namespace ImageQuality.Pages
                     }
                     break;
 
-                case XMLParser.OptimizationSide.FRONT:
+                case XMLParser.OptimizationSide.Front:
                     {
                         tabFront.IsEnabled = true;
                         tabBack.IsEnabled = false;
@@ -212,7 +213,7 @@ namespace ImageQuality.Pages
                     }
                     break;
 
-                case XMLParser.OptimizationSide.BACK:
+                case XMLParser.OptimizationSide.Back:
                     {
                         tabFront.IsEnabled = false;
                         tabBack.IsEnabled = true;
@@ -227,7 +228,7 @@ namespace ImageQuality.Pages
 
                 // With both sides enabled, the front tab is shown first. The back tab is loaded
                 // when the user selects it.
-                case XMLParser.OptimizationSide.BOTH:
+                case XMLParser.OptimizationSide.Both:
                     {
                         tabFront.IsEnabled = true;
                         tabBack.IsEnabled = true;
@@ -285,11 +286,11 @@ namespace ImageQuality.Pages
             }
 
             // Only the black-optimization part of the configuration is composed for the printer.
-            new ConfigXMLWriter(false).ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.CFG_BLACKOPTIMIZE, ref pXMLBuffer, ref szErrorStr);
+            new ConfigXMLWriter(false).ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.SC_imaging_parameters, ref pXMLBuffer, ref szErrorStr);
             JaguarInvoke.OutputDebugString(pXMLBuffer);
             // The settings file is written only when the printer accepts the configuration. A
             // printer failure and a file failure both show the same error message.
-            if (JaguarInvoke.SetXML((System.Windows.Application.Current as App).PrinterName, "Set Config", pXMLBuffer, pXMLBuffer.Length) == (Int32)result.XML_OK)
+            if (JaguarInvoke.SetXML((System.Windows.Application.Current as App).PrinterName, "Set Config", pXMLBuffer, pXMLBuffer.Length) == 1)
             {
                 DevModeParser pDevmodeParser = new DevModeParser();
                 // There is one file per printer full name, serial number and IP address. If any of

@@ -142,7 +142,7 @@ namespace ImageQuality.Pages
 
             PrintSide printSide = (Application.Current.MainWindow as MainWindow).m_Devmode.printSide;
 
-            if (printSide == PrintSide.PRINT_SIDE_FRONT)
+            if (printSide == PrintSide.Front)
             {
                 tabItem1F.IsEnabled = true;
                 tabItem2B.IsEnabled = false;
@@ -155,7 +155,7 @@ namespace ImageQuality.Pages
                 bShowPageFront = true;
                 GetPageValuesFront();
             }
-            else if (printSide == PrintSide.PRINT_SIDE_BACK)
+            else if (printSide == PrintSide.Back)
             {
                 tabItem1F.IsEnabled = false;
                 tabItem2B.IsEnabled = true;
@@ -213,7 +213,7 @@ namespace ImageQuality.Pages
         private void btnRestoreDefaultsFront_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             DevModeParser devParser = new DevModeParser();
-            cmbHalfPanelOptionsF.SelectedValue = devParser.HalfPanelOffsetToString(HalfPanelOffset.OFS_AUTO);
+            cmbHalfPanelOptionsF.SelectedValue = devParser.HalfPanelOffsetToString(HalfPanelOffset.AUTO_HALF);
             sliderFOffset.Value = 0;
             sliderFColorThreshold.Value = 50;
         }
@@ -480,7 +480,7 @@ namespace ImageQuality.Pages
         private void btnRestoreDefaultsBack_Click(object sender, RoutedEventArgs e)
         {
             DevModeParser devParser = new DevModeParser();
-            cmbHalfPanelOptionsB.SelectedValue = devParser.HalfPanelOffsetToString(HalfPanelOffset.OFS_AUTO);
+            cmbHalfPanelOptionsB.SelectedValue = devParser.HalfPanelOffsetToString(HalfPanelOffset.AUTO_HALF);
             sliderBOffset.Value = 0;
             sliderBColorThreshold.Value = 50;
         }

@@ -7,6 +7,7 @@ using System.Net.NetworkInformation;
 using System.Text;
 using System.Windows;
 using ImageQuality.Communication;
+using AdvancedSettings.Communication;
 
 namespace ImageQuality.Pages
 {
@@ -256,10 +257,10 @@ namespace ImageQuality.Pages
             // state.
             switch (((MainWindow)(Application.Current.MainWindow)).BlackExtraction)
             {
-                case OptimizationSide.NONE:
+                case OptimizationSide.None:
                     TxtBlackExtractionEnabled.Text = "Not Applicable(Front) / Not Applicable(Back)";
                     break;
-                case OptimizationSide.FRONT:
+                case OptimizationSide.Front:
                     if (pKPanelSettingsF.enableExtraction == true)
                         strBlackExtractionFrontPanelState = "Enabled(Front)";
                     else
@@ -267,7 +268,7 @@ namespace ImageQuality.Pages
 
                     TxtBlackExtractionEnabled.Text = strBlackExtractionFrontPanelState +" / Not Applicable(Back)";
                     break;
-                case OptimizationSide.BACK:
+                case OptimizationSide.Back:
                     if (pKPanelSettingsB.enableExtraction == true)
                         strBlackExtractionBackPanelState = "Enabled(Back)";
                     else
@@ -275,7 +276,7 @@ namespace ImageQuality.Pages
 
                     TxtBlackExtractionEnabled.Text = "Not Applicable(Front) / " + strBlackExtractionBackPanelState;
                     break;
-                case OptimizationSide.BOTH:
+                case OptimizationSide.Both:
                     if (pKPanelSettingsF.enableExtraction == true)
                         strBlackExtractionFrontPanelState = "Enabled(Front)";
                     else
@@ -343,10 +344,10 @@ namespace ImageQuality.Pages
 
             switch (((MainWindow)(Application.Current.MainWindow)).OverlayPanel)
             {
-                case OptimizationSide.NONE:
+                case OptimizationSide.None:
                     TxtSpeciality1.Text = "Not Applicable(Front) / Not Applicable(Back)";
                     break;
-                case OptimizationSide.FRONT:
+                case OptimizationSide.Front:
                     if (pOverlayF1.PrintOverlayPanel == true)
                         strOverlayFrontPanelState = "Enabled(Front)";
                     else
@@ -354,7 +355,7 @@ namespace ImageQuality.Pages
 
                     TxtSpeciality1.Text = strOverlayFrontPanelState + " / Not Applicable(Back)";
                     break;
-                case OptimizationSide.BACK:
+                case OptimizationSide.Back:
                     if (pOverlayB1.PrintOverlayPanel == true)
                         strOverlayBackPanelState = "Enabled(Back)";
                     else
@@ -362,7 +363,7 @@ namespace ImageQuality.Pages
 
                     TxtSpeciality1.Text = "Not Applicable(Front) / " + strOverlayBackPanelState;
                     break;
-                case OptimizationSide.BOTH:
+                case OptimizationSide.Both:
                     if (pOverlayF1.PrintOverlayPanel == true)
                         strOverlayFrontPanelState = "Enabled(Front)";
                     else
@@ -393,10 +394,10 @@ namespace ImageQuality.Pages
             string strSilverpanelBackState = string.Empty;
             switch (((MainWindow)(Application.Current.MainWindow)).SilverPanel)
             {
-                case OptimizationSide.NONE:
+                case OptimizationSide.None:
                     TxtSpeciality2.Text = "Not Applicable(Front) / Not Applicable(Back)";
                     break;
-                case OptimizationSide.FRONT:
+                case OptimizationSide.Front:
                     if (pSilverDyeF.Enable == true)
                         strSilverpanelFrontState = "Enabled(Front)";
                     else
@@ -404,7 +405,7 @@ namespace ImageQuality.Pages
 
                     TxtSpeciality2.Text = strSilverpanelFrontState + " / Not Applicable(Back)";
                     break;
-                case OptimizationSide.BACK:
+                case OptimizationSide.Back:
                     if (pSilverDyeB.Enable == true)
                         strSilverpanelBackState = "Enabled(Back)";
                     else
@@ -412,7 +413,7 @@ namespace ImageQuality.Pages
 
                     TxtSpeciality2.Text = "Not Applicable(Front) / " + strSilverpanelBackState;
                     break;
-                case OptimizationSide.BOTH:
+                case OptimizationSide.Both:
                    if (pSilverDyeF.Enable == true)
                         strSilverpanelFrontState = "Enabled(Front)";
                     else
@@ -443,10 +444,10 @@ namespace ImageQuality.Pages
             string strPearlscentBackState = string.Empty;
             switch (((MainWindow)(Application.Current.MainWindow)).PearlescentPanel)
             {
-                case OptimizationSide.NONE:
+                case OptimizationSide.None:
                     TxtSpeciality2.Text = "Not Applicable(Front) / Not Applicable(Back)";
                     break;
-                case OptimizationSide.FRONT:
+                case OptimizationSide.Front:
                     if (pPearlscentF.Enable == true)
                         strPearlscentFrontState = "Enabled(Front)";
                     else
@@ -454,7 +455,7 @@ namespace ImageQuality.Pages
 
                     TxtSpeciality2.Text = strPearlscentFrontState + " / Not Applicable(Back)";
                     break;
-                case OptimizationSide.BACK:
+                case OptimizationSide.Back:
                     if (pPearlscentB.Enable == true)
                         strPearlscentBackState = "Enabled(Back)";
                     else
@@ -462,7 +463,7 @@ namespace ImageQuality.Pages
 
                     TxtSpeciality2.Text = "Not Applicable(Front) / " + strPearlscentBackState;
                     break;
-                case OptimizationSide.BOTH:
+                case OptimizationSide.Both:
                     if (pPearlscentF.Enable == true)
                         strPearlscentFrontState = "Enabled(Front)";
                     else
@@ -495,10 +496,10 @@ namespace ImageQuality.Pages
             string strLaminatepanelBackState = string.Empty;
             switch (((MainWindow)(Application.Current.MainWindow)).LPanel)
             {
-                case OptimizationSide.NONE:
+                case OptimizationSide.None:
                     TxtSpeciality1.Text = "Not Applicable(Front) / Not Applicable(Back)";
                     break;
-                case OptimizationSide.FRONT:
+                case OptimizationSide.Front:
                     if (pLaminateF1.Enable == true)
                         strLaminatepanelFrontState = "Enabled(Front)";
                     else
@@ -506,7 +507,7 @@ namespace ImageQuality.Pages
 
                     TxtSpeciality1.Text = strLaminatepanelFrontState + " / Not Applicable(Back)";
                     break;
-                case OptimizationSide.BACK:
+                case OptimizationSide.Back:
                     if (pLaminateB1.Enable == true)
                         strLaminatepanelBackState = "Enabled(Back)";
                     else
@@ -514,7 +515,7 @@ namespace ImageQuality.Pages
 
                     TxtSpeciality1.Text = "Not Applicable(Front) / " + strLaminatepanelBackState;
                     break;
-                case OptimizationSide.BOTH:
+                case OptimizationSide.Both:
                     if (pLaminateF1.Enable == true)
                         strLaminatepanelFrontState = "Enabled(Front)";
                     else
@@ -540,20 +541,20 @@ namespace ImageQuality.Pages
             string strBlackPanelBackState = string.Empty;
             switch (((MainWindow)(Application.Current.MainWindow)).KOptimization)
             {
-                case OptimizationSide.NONE:
+                case OptimizationSide.None:
                     TxtBlackPanel.Text = "Not Applicable(Front) / Not Applicable(Back)";
                     break;
-                case OptimizationSide.FRONT:
+                case OptimizationSide.Front:
                     strBlackPanelFrontState = "Enabled(Front)";
 
                     TxtBlackPanel.Text = strBlackPanelFrontState + " / Not Applicable(Back)";
                     break;
-                case OptimizationSide.BACK:
+                case OptimizationSide.Back:
                     strBlackPanelBackState = "Enabled(Back)";
 
                     TxtBlackPanel.Text = "Not Applicable(Front) / " + strBlackPanelBackState;
                     break;
-                case OptimizationSide.BOTH:
+                case OptimizationSide.Both:
                     strBlackPanelFrontState = "Enabled(Front)";
                     strBlackPanelBackState = "Enabled(Back)";
 
@@ -584,9 +585,9 @@ namespace ImageQuality.Pages
             bError = 0;
             switch (nErrorCode)
             {
-                case (int)ZMPrinterStatus.ZMPRINTER_STATUS_INITIALIZING:
+                case (int)ZMPrinterStatus.PRINTER_STATE_INITIALIZING:
                     return "Initializing";
-                case (int)ZMPrinterStatus.ZMPRINTER_STATUS_READY:
+                case (int)ZMPrinterStatus.PRINTER_STATE_IDLE:
                     {
                         // A non-zero Warning replaces the idle text with the warning's own string
                         // and marks it as a warning (bError 2). Only READY, STANDBY and the
@@ -602,9 +603,9 @@ namespace ImageQuality.Pages
                         }
 
                     }
-                case (int)ZMPrinterStatus.ZMPRINTER_STATUS_HEATING:
+                case (int)ZMPrinterStatus.PRINTER_STATE_HEATING:
                     return "Printer heating";
-                case (int)ZMPrinterStatus.ZMPRINTER_STATUS_STANDBY:
+                case (int)ZMPrinterStatus.PRINTER_STATE_STANDBY:
                     {
                         if (Warning == 0)
                             return "Standby";
@@ -616,37 +617,37 @@ namespace ImageQuality.Pages
                         }
 
                     }
-                case (int)ZMPrinterStatus.ZMPRINTER_STATUS_PRINTING:
+                case (int)ZMPrinterStatus.PRINTER_STATE_PRINTING:
                     return "Printing";
                 // DISCONNECT and TEMP_ERROR are the only listed states that set bError to 1, so
                 // they show red.
-                case (int)ZMPrinterStatus.ZMPRINTER_STATUS_DISCONNECT:
+                case (int)ZMPrinterStatus.PRINTER_STATE_OFFLINE:
                     bError = 1;
                     return "Offline";
-                case (int)ZMPrinterStatus.ZMPRINTER_STATUS_CANCELING:
+                case (int)ZMPrinterStatus.PRINTER_STATE_CANCELING:
                     return "Canceling";
-                case (int)ZMPrinterStatus.ZMPRINTER_STATUS_TEMP_ERROR:
+                case (int)ZMPrinterStatus.PRINTER_STATE_TEMP_OUT_OF_RANGE:
                     bError = 1;
                     return "Temperature out of range";
-                case (int)ZMPrinterStatus.ZMPRINTER_STATUS_MAG_OPERATION:
+                case (int)ZMPrinterStatus.PRINTER_STATE_MAG_OPS:
                     return "Mag operation";
-                case (int)ZMPrinterStatus.ZMPRINTER_STATUS_CONTACT_OPERATION:
+                case (int)ZMPrinterStatus.PRINTER_STATE_CONTACT_OPS:
                     return "Contact operation";
-                case (int)ZMPrinterStatus.ZMPRINTER_STATUS_CONTACTLESS_OPERATION:
+                case (int)ZMPrinterStatus.PRINTER_STATE_CONTACTLESS_OPS:
                     return "Contactless operation";
-                case (int)ZMPrinterStatus.ZMPRINTER_STATUS_DIAGNOSTIC_PROGRESS:
+                case (int)ZMPrinterStatus.PRINTER_STATE_DIAGNOSTIC_MODE:
                     return "Diagnostic progress";
-                case (int)ZMPrinterStatus.ZMPRINTER_STATUS_INSERT_CARD:
+                case (int)ZMPrinterStatus.PRINTER_STATE_INSERT_CARD:
                     return "Insert card";
-                case (int)ZMPrinterStatus.ZMPRINTER_STATUS_PAUSING:
+                case (int)ZMPrinterStatus.PRINTER_STATE_PAUSING:
                     return "Pausing";
-                case (int)ZMPrinterStatus.ZMPRINTER_STATUS_PAUSED:
+                case (int)ZMPrinterStatus.PRINTER_STATE_PAUSED:
                     return "Paused";
                 // This state shows error text but leaves bError at 0, so it is drawn with the
                 // Ready icon and green colour.
-                case (int)ZMPrinterStatus.ZMPRINTER_STATUS_PAUSED_DURING_PRINT:
+                case (int)ZMPrinterStatus.PRINTER_STATE_ALARM_HANDLING:
                     return "Printer error";
-                case (int)ZMPrinterStatus.ZMPRINTER_STATUS_CHANGEROLL_CHECKIN_CARD_ROLL_READY:
+                case (int)ZMPrinterStatus.PRINTER_STATE_CARD_READY:
                     {
                         if (Warning == 0)
                             return "Card ready";
@@ -659,9 +660,9 @@ namespace ImageQuality.Pages
                         }
 
                     }
-                case (int)ZMPrinterStatus.ZMPRINTER_STATUS_CLEANING:
+                case (int)ZMPrinterStatus.PRINTER_STATE_CLEANING:
                     return "Cleaning";
-                case (int)ZMPrinterStatus.ZMPRINTER_STATUS_UPGRADE:
+                case (int)ZMPrinterStatus.PRINTER_STATE_UPGRADING_FIRMWARE:
                     return "Firmware upgrading";
                 // Unlisted codes are treated as errors, and their text comes from the same lookup
                 // used for codes above 38.

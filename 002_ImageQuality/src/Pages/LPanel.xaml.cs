@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using XMLParser;
 using ImageQuality.Communication;
 using System.ComponentModel;
+using AdvancedSettings.Communication;
 
 namespace ImageQuality.Pages
 {
@@ -280,11 +281,11 @@ namespace ImageQuality.Pages
             TabItem tabitemB = tabLPanel.Items[1] as TabItem;
             switch ((System.Windows.Application.Current.MainWindow as MainWindow).LPanel)
             {
-                case OptimizationSide.BOTH_SIDES_DISABLED:
+                case OptimizationSide.None:
                     tabitemF.IsEnabled = false;
                     tabitemB.IsEnabled = false;
                     break;
-                case OptimizationSide.FRONT_ONLY:
+                case OptimizationSide.Front:
                     tabitemF.IsEnabled = true;
                     tabitemB.IsEnabled = false;
                     // Changing SelectedIndex raises tabLPanel_SelectionChanged, which also loads
@@ -293,13 +294,13 @@ namespace ImageQuality.Pages
                     tabLPanel.SelectedIndex = 0;
                     ShowPageFront();
                     break;
-                case OptimizationSide.BACK_ONLY:
+                case OptimizationSide.Back:
                     tabitemF.IsEnabled = false;
                     tabitemB.IsEnabled = true;
                     tabLPanel.SelectedIndex = 1;
                     ShowPageBack();
                     break;
-                case OptimizationSide.BOTH_SIDES_ENABLED:
+                case OptimizationSide.Both:
                     tabitemF.IsEnabled = true;
                     tabitemB.IsEnabled = true;
                     tabLPanel.SelectedIndex = 0;
@@ -500,7 +501,7 @@ namespace ImageQuality.Pages
 
 
             ConfigXMLWriter cWriter = new ConfigXMLWriter(false);
-            cWriter.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.CONFIG_IMAGING, ref strCmd, ref strReply);
+            cWriter.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.SC_imaging_parameters, ref strCmd, ref strReply);
 
             JaguarInvoke.OutputDebugString(strCmd);
             // Only a return of 1 counts as success, and only then is the devmode file written.
@@ -614,7 +615,7 @@ namespace ImageQuality.Pages
             oConfig.imagingParam.userPowerAdjustments.overlay.val = (int)sliderIntensityBack.Value;
 
             ConfigXMLWriter cWriter = new ConfigXMLWriter(false);
-            cWriter.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.CONFIG_IMAGING, ref strCmd, ref strReply);
+            cWriter.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.SC_imaging_parameters, ref strCmd, ref strReply);
 
             JaguarInvoke.OutputDebugString(strCmd);
             if (JaguarInvoke.SetXML((System.Windows.Application.Current as App).PrinterName, "Set Config", strCmd, strCmd.Length) == 1)

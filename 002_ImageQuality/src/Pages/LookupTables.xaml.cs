@@ -7,6 +7,7 @@ using Microsoft.Win32;
 
 using ImageQuality.Communication;
 using XMLParser;
+using AdvancedSettings.Communication;
 
 namespace ImageQuality.Pages
 {
@@ -36,7 +37,7 @@ namespace ImageQuality.Pages
         {
             // The same constant sizes the buffer and is passed as its length to GetXML, so both
             // stay equal.
-            StringBuilder strbXMLResponse = new StringBuilder(DriverConstants.MAX_XML_BUF_SIZE);
+            StringBuilder strbXMLResponse = new StringBuilder(70240);
             string strResponse = "";
             XMLParser.SetPrinterID objPrinterId = new XMLParser.SetPrinterID();
             string strCurrentLookupTableVersion = "";
@@ -44,7 +45,7 @@ namespace ImageQuality.Pages
             // Any exception leaves the version text as it was, with no message shown.
             try
             {
-                JaguarInvoke.GetXML(((App)System.Windows.Application.Current).PrinterName, "Get Printer ID", strbXMLResponse, DriverConstants.MAX_XML_BUF_SIZE);
+                JaguarInvoke.GetXML(((App)System.Windows.Application.Current).PrinterName, "Get Printer ID", strbXMLResponse, 70240);
                 strResponse = strbXMLResponse.ToString();
                 if (strResponse.Length > 0)
                 {
@@ -90,7 +91,7 @@ namespace ImageQuality.Pages
             // An empty result shows the failure message without opening the save dialog.
             if (strLUTJson.Length > 0)
             {
-                string strFolder = Environment.GetEnvironmentVariable("ALLUSERSPROFILE") + "\\CYBEREL Printer Drivers\\LUTs\\" ;
+                string strFolder = Environment.GetEnvironmentVariable("ALLUSERSPROFILE") + "\\ZC Printer Drivers\\LUTs\\" ;
                 SaveFileDialog filedialog = new SaveFileDialog();
                 filedialog.Title = "Enter a filename to save LUT file";
                 filedialog.Filter = "Printer LUT files (*.xml)|*.xml|All files (*.*)|*.*";
@@ -167,7 +168,7 @@ namespace ImageQuality.Pages
             dlg.DefaultExt = ".xml";
             dlg.Filter = "Printer Profile files (*.json)|*.json";
             dlg.FileName = "StdPrnProfile.json";
-            dlg.InitialDirectory = Environment.GetEnvironmentVariable("ALLUSERSPROFILE") + "\\CYBEREL Printer Drivers\\Config\\";
+            dlg.InitialDirectory = Environment.GetEnvironmentVariable("ALLUSERSPROFILE") + "\\ZC Printer Drivers\\Config\\";
 
             if( dlg.ShowDialog() == false )
             {

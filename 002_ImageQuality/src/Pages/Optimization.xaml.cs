@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using XMLParser;
+using AdvancedSettings.Communication;
 
 namespace ImageQuality.Pages
 {
@@ -118,7 +119,7 @@ namespace ImageQuality.Pages
             sliderFPreheat.Value = 0;
             sliderFBrightness.Value = 0;
             sliderFContrast.Value = 0;
-            cmbSharpness.SelectedIndex = (int)SharpnessLevelEnum.LEVEL2;
+            cmbSharpness.SelectedIndex = (int)SharpnessLevelEnum.High;
         }
         private void GetIntensityValues()
         {
@@ -195,7 +196,7 @@ namespace ImageQuality.Pages
 
             // Only the colour power adjustment section goes to the printer. Preheat, brightness,
             // contrast and sharpness are kept only in m_Devmode and the per-printer file.
-            oConfigW.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.E_CONFIG_COLOR_POWER_ADJUST, ref data, ref attr);
+            oConfigW.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.SC_imaging_parameters, ref data, ref attr);
                       
             JaguarInvoke.OutputDebugString(data);
             // SetXML returns 1 on success, and only then are the other settings copied into
@@ -390,19 +391,19 @@ namespace ImageQuality.Pages
             // leaves the combo and PageControl.Sharpness as they were.
             switch (pColorOptimizeSettingsF.Sharpness)
             {                    
-                case SharpnessLevelEnum.CONTOUR_SHARPENING:
+                case SharpnessLevelEnum.Off:
                     PageControl.Sharpness = 0;
                     this.cmbSharpness.SelectedIndex = (int)PageControl.Sharpness;
                     break;
-                case SharpnessLevelEnum.LEVEL3:
+                case SharpnessLevelEnum.Low:
                     PageControl.Sharpness = 1;
                     this.cmbSharpness.SelectedIndex = (int)PageControl.Sharpness;
                     break;
-                case SharpnessLevelEnum.LEVEL1:
+                case SharpnessLevelEnum.Normal:
                     PageControl.Sharpness = 2;
                     this.cmbSharpness.SelectedIndex = (int)PageControl.Sharpness;
                     break;
-                case SharpnessLevelEnum.LEVEL2:
+                case SharpnessLevelEnum.High:
                     PageControl.Sharpness = 3;
                     this.cmbSharpness.SelectedIndex = (int)PageControl.Sharpness;
                     break;

@@ -11,6 +11,7 @@ using Microsoft.Win32;
 
 using ImageQuality.Communication;
 using XMLParser;
+using AdvancedSettings.Communication;
 
 
 
@@ -446,11 +447,11 @@ namespace ImageQuality.Pages
 
             }
 
-            // Only the overlay value changes. ConfigType.PowerAdjustments limits the XML that is
+            // Only the overlay value changes. ConfigType.SC_imaging_parameters limits the XML that is
             // composed to that group.
             oConfig.imagingParam.userPowerAdjustments.overlay.val = (int)sliderIntensityFront.Value;
             ConfigXMLWriter ConfigWriter = new ConfigXMLWriter(false);
-            ConfigWriter.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.PowerAdjustments, ref szInput, ref szOutput);
+            ConfigWriter.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.SC_imaging_parameters, ref szInput, ref szOutput);
             JaguarInvoke.OutputDebugString(szInput);
 
             // SetXML returns 1 on success. The local file is written only after the printer
@@ -585,7 +586,7 @@ namespace ImageQuality.Pages
 
             oConfig.imagingParam.userPowerAdjustments.overlay.val = (int)sliderIntensityBack.Value;
             ConfigXMLWriter ConfigWriter = new ConfigXMLWriter(false);
-            ConfigWriter.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.PowerAdjustments, ref szInput, ref szOutput);
+            ConfigWriter.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.SC_imaging_parameters, ref szInput, ref szOutput);
             JaguarInvoke.OutputDebugString(szInput);
 
             if (JaguarInvoke.SetXML(((App)(Application.Current)).PrinterName, "Set Config", szInput, szInput.Length) == 1)

@@ -9,6 +9,7 @@ namespace ImageQuality.Pages
     using System.Windows.Media.Imaging;
     using XMLParser;
     using ImageQuality.Communication;
+    using AdvancedSettings.Communication;
 
     public partial class Pearlescent : Page
     {
@@ -124,11 +125,11 @@ namespace ImageQuality.Pages
             // are not re-evaluated.
             switch ((Application.Current.MainWindow as MainWindow).PearlescentPanel)
             {
-                case OptimizationSide.Off:
+                case OptimizationSide.None:
                     item1.IsEnabled = false;
                     item2.IsEnabled = false;
                     break;
-                case OptimizationSide.FrontOnly:
+                case OptimizationSide.Front:
                     item1.IsEnabled = true;
                     item2.IsEnabled = false;
                     // Setting SelectedIndex can raise SelectionChanged, which also updates
@@ -136,13 +137,13 @@ namespace ImageQuality.Pages
                     tabPearlescent.SelectedIndex = 0;
                     ShowPageFront();
                     break;
-                case OptimizationSide.BackOnly:
+                case OptimizationSide.Back:
                     item1.IsEnabled = false;
                     item2.IsEnabled = true;
                     tabPearlescent.SelectedIndex = 1;
                     ShowPageBack();
                     break;
-                case OptimizationSide.BothSides:
+                case OptimizationSide.Both:
                     item1.IsEnabled = true;
                     item2.IsEnabled = true;
                     tabPearlescent.SelectedIndex = 0;

@@ -10,6 +10,7 @@ using System.Windows.Media.Imaging;
 using ImageQuality.Communication;
 
 using XMLParser;
+using AdvancedSettings.Communication;
 
 namespace ImageQuality.Pages
 {
@@ -227,14 +228,14 @@ namespace ImageQuality.Pages
             {
                 // No side takes silver, so both tabs are disabled and neither side is loaded into
                 // the controls.
-                case OptimizationSide.NONE:
+                case OptimizationSide.None:
                     {
                         taFront.IsEnabled = false;
                         tabBack.IsEnabled = false;
                     }
                     break;
 
-                case OptimizationSide.FRONT:
+                case OptimizationSide.Front:
                     {
                         taFront.IsEnabled = true;
                         tabBack.IsEnabled = false;
@@ -245,7 +246,7 @@ namespace ImageQuality.Pages
                     }
                     break;
 
-                case OptimizationSide.BACK:
+                case OptimizationSide.Back:
                     {
                         taFront.IsEnabled = false;
                         tabBack.IsEnabled = true;
@@ -256,7 +257,7 @@ namespace ImageQuality.Pages
 
                 // With both sides, the front tab is shown first; the back loads when its tab is
                 // selected.
-                case OptimizationSide.BOTH:
+                case OptimizationSide.Both:
                     { 
                         taFront.IsEnabled = true;
                         tabBack.IsEnabled = true;
@@ -365,7 +366,7 @@ namespace ImageQuality.Pages
 
 
             ConfigXMLWriter cfgXmlwrtr = new ConfigXMLWriter(false);
-            cfgXmlwrtr.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.UPA, ref strConfig, ref sErr);
+            cfgXmlwrtr.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.SC_imaging_parameters, ref strConfig, ref sErr);
 
             JaguarInvoke.OutputDebugString(strConfig);
 
@@ -445,7 +446,7 @@ namespace ImageQuality.Pages
 
 
             ConfigXMLWriter cfgXmlwrtr = new ConfigXMLWriter(false);
-            cfgXmlwrtr.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.UPA, ref strConfig, ref sErr);
+            cfgXmlwrtr.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.SC_imaging_parameters, ref strConfig, ref sErr);
 
             JaguarInvoke.OutputDebugString(strConfig);
 

@@ -151,11 +151,11 @@ namespace ImageQuality.Pages
 
             switch (((MainWindow)Application.Current.MainWindow).KOptimization)
             {
-                case XMLParser.OptimizationSide.OPTSIDE_NONE:
+                case XMLParser.OptimizationSide.None:
                     tabFront.IsEnabled = false;
                     tabBack.IsEnabled = false;
                     break;
-                case XMLParser.OptimizationSide.OPTSIDE_FRONT:
+                case XMLParser.OptimizationSide.Front:
                     tabFront.IsEnabled = true;
                     tabBack.IsEnabled = false;
                     // Setting SelectedIndex raises tabTextBarcode_SelectionChanged only when the
@@ -164,13 +164,13 @@ namespace ImageQuality.Pages
                     this.tabTextBarcode.SelectedIndex = 0;
                     ShowPageFront();
                     break;
-                case XMLParser.OptimizationSide.OPTSIDE_BACK:
+                case XMLParser.OptimizationSide.Back:
                     tabFront.IsEnabled = false;
                     tabBack.IsEnabled = true;                    
                     this.tabTextBarcode.SelectedIndex = 1;
                     ShowPageBack();
                     break;
-                case XMLParser.OptimizationSide.OPTSIDE_BOTH:
+                case XMLParser.OptimizationSide.Both:
                     tabFront.IsEnabled = true;
                     tabBack.IsEnabled = true;
 
@@ -370,14 +370,14 @@ namespace ImageQuality.Pages
             cmbOptimizationFront.SelectedIndex = (int)((MainWindow)Application.Current.MainWindow).m_Devmode.frontMono.kMode;
             cmbMonoConversionFront.Items.Clear();            
 
-            if (((MainWindow)Application.Current.MainWindow).m_Devmode.frontMono.kMode==KPanelOptimizationEnum.KMODE_MIXED)
+            if (((MainWindow)Application.Current.MainWindow).m_Devmode.frontMono.kMode==KPanelOptimizationEnum.Mixed)
             {
                 cmbMonoConversionFront.Items.Add("Diffusion");
                 cmbMonoConversionFront.Items.Add("Halftone");
                 sliderThresholdFront.IsEnabled = false;
                 sliderThresholdFrontvalue.IsEnabled = false;
 
-                if (((MainWindow)Application.Current.MainWindow).m_Devmode.frontMono.monoOption == MonoConvTypeEnum.CONVTYPE_DIFFUSION)
+                if (((MainWindow)Application.Current.MainWindow).m_Devmode.frontMono.monoOption == MonoConvTypeEnum.MonoConvType_Diffusion)
                 {
                     cmbMonoConversionFront.SelectedIndex = 0;                   
                 }
@@ -414,14 +414,14 @@ namespace ImageQuality.Pages
             cmbOptimizationBack.SelectedIndex = (int)((MainWindow)Application.Current.MainWindow).m_Devmode.backMono.kMode;
             cmbMonoConversionBack.Items.Clear();          
 
-            if (((MainWindow)Application.Current.MainWindow).m_Devmode.backMono.kMode == KPanelOptimizationEnum.KMODE_MIXED)
+            if (((MainWindow)Application.Current.MainWindow).m_Devmode.backMono.kMode == KPanelOptimizationEnum.Mixed)
             {
                 cmbMonoConversionBack.Items.Add("Diffusion");
                 cmbMonoConversionBack.Items.Add("Halftone");
                 sliderThresholdBack.IsEnabled = false;
                 sliderThresholdBackValue.IsEnabled = false;
 
-                if (((MainWindow)Application.Current.MainWindow).m_Devmode.backMono.monoOption == MonoConvTypeEnum.CONVTYPE_DIFFUSION)
+                if (((MainWindow)Application.Current.MainWindow).m_Devmode.backMono.monoOption == MonoConvTypeEnum.MonoConvType_Diffusion)
                 {
                     cmbMonoConversionBack.SelectedIndex = 0;                   
                 }
