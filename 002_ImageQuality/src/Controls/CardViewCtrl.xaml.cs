@@ -205,7 +205,8 @@ namespace ImageQuality.Controls
                 ZMHalfPanel settings = value;
                 Preview((pixels, w, h) =>
                 {
-                    int length = Landscape ? w : h;
+                    bool landscape = Landscape;
+                    int length = landscape ? w : h;
                     int split = length / 2;
                     if (settings.HalfPanel_Offset == HalfPanelOffset.CUSTOM_HALF)
                         split = Math.Max(0, Math.Min(length, settings.HalfPanelOffsetValue));
@@ -213,7 +214,7 @@ namespace ImageQuality.Controls
                     for (int y = 0; y < h; y++)
                         for (int x = 0; x < w; x++)
                         {
-                            int pos = Landscape ? x : y;
+                            int pos = landscape ? x : y;
                             if ((pos < split) == colorRight)
                             {
                                 int i = (y * w + x) * 4;
@@ -275,6 +276,7 @@ namespace ImageQuality.Controls
             byte[] source = CardPixels(out w, out h);
             byte[] buffer = new byte[CARD_WIDTH * CARD_HEIGHT * 4];
             int nAreas = kPanel.Area == null ? 0 : Math.Min(kPanel.areaCnt, kPanel.Area.Length);
+            bool landscape = Landscape;
             for (int y = 0; y < CARD_HEIGHT; y++)
             {
                 for (int x = 0; x < CARD_WIDTH; x++)
@@ -283,7 +285,7 @@ namespace ImageQuality.Controls
                     for (int n = 0; n < nAreas && !inArea; n++)
                         inArea = x >= kPanel.Area[n].left && x < kPanel.Area[n].right && y >= kPanel.Area[n].top && y < kPanel.Area[n].bottom;
                     // A portrait card is shown transposed, as the pages store its areas.
-                    int i = (Landscape ? (y * w + x) : (x * w + y)) * 4;
+                    int i = (landscape ? (y * w + x) : (x * w + y)) * 4;
                     bool dark = (location == 2 || (location == 0) == inArea)
                         && source[i + 2] <= kPanel.nearBlackLevel.rgbRed
                         && source[i + 1] <= kPanel.nearBlackLevel.rgbGreen
@@ -300,7 +302,6 @@ namespace ImageQuality.Controls
         public void SetPreviewForBlackExtraction(int location)
         {
             Preview(null);
-            EnableDisableAreaManager = location != 2;
         }
 
         /// <summary>Shows the given K panel (card pixels, landscape) in place of the card.</summary>
