@@ -452,10 +452,18 @@ namespace ImageQuality.Controls
         /// <summary>Sizes the picture and the canvas to the card in canvas units.</summary>
         private void SetCardSize(int w, int h)
         {
-            MainWindow main = Application.Current.MainWindow as MainWindow;
-            int ratio = main == null ? 4 : main.CardRatio;
-            imgCard.Width = imageCanvas.Width = (double)w / ratio;
-            imgCard.Height = imageCanvas.Height = (double)h / ratio;
+            imgCard.Width = imageCanvas.Width = (double)w / CardRatio;
+            imgCard.Height = imageCanvas.Height = (double)h / CardRatio;
+        }
+
+        /// <summary>Card pixels per canvas unit: MainWindow.CardRatio.</summary>
+        private int CardRatio
+        {
+            get
+            {
+                MainWindow main = Application.Current.MainWindow as MainWindow;
+                return main == null ? 4 : main.CardRatio;
+            }
         }
 
         private static byte Gray(byte[] pixels, int i)
@@ -484,8 +492,7 @@ namespace ImageQuality.Controls
         /// </summary>
         private void ShowPanel(bool enable, int location, RECTF area, int intensity, bool portraitRotated, Color tint)
         {
-            MainWindow main = Application.Current.MainWindow as MainWindow;
-            int ratio = main == null ? 4 : main.CardRatio;
+            int ratio = CardRatio;
             int w, h;
             CardPixels(out w, out h);
             // In portrait the pages turn the area a quarter (overlay and L panel); turn it back.
