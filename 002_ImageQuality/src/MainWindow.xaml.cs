@@ -174,7 +174,7 @@ namespace ImageQuality
 
 
                 // printFrontOnBackSide selects the mirrored table, in which the back side is
-                // listed first and the Front_Side and Back_Side values are exchanged.
+                // listed first and the Front and Back values are exchanged.
                 if (m_Devmode.printFrontOnBackSide == false)
                 {
                     // dmMediaType is cast directly to MediaType. Any value without its own case is
@@ -604,7 +604,7 @@ namespace ImageQuality
         {
             // Maps media type, print side and the per-side print types to a ribbon string and to
             // the side each adjustment page applies to. Single-side jobs use the front only. A
-            // dual-side job with the full ribbon on both sides gives Both_Side. Otherwise color
+            // dual-side job with the full ribbon on both sides gives Both. Otherwise color
             // and overlay go to the front and K to the back.
             App.OutputDebugString("ImageQuality - MainWindow - InitRibbonCombination -Enter");
             Print_Type FrontColor;
@@ -1036,8 +1036,27 @@ namespace ImageQuality
                         OverlayPanel = OptimizationSide.Front;
                     }
                     break;
+                // No adjustment page applies to this ribbon on either side.
+                case MediaType.DMMEDIA_WRKR:
+                    if (nSide == PrintSide.Both)
+                    {
+                        RibbonCombination = "Wr Front / Kr Back";
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.None;
+                    }
+                    else
+                    {
+                        RibbonCombination = "Wr Front";
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.None;
+                    }
+                    break;
 
-                // W_MONO is handled like K.
+                // MONOWHITE is handled like K.
                 case MediaType.DMMEDIA_MONOWHITE:
                     if (nSide == PrintSide.Both)
                     {
@@ -1112,7 +1131,7 @@ namespace ImageQuality
             FrontColor = TempColor;
             switch (mediaType)
             {
-                // This table mirrors InitRibbonCombination, with Front_Side and Back_Side
+                // This table mirrors InitRibbonCombination, with Front and Back
                 // exchanged and the back side named first.
                 case MediaType.DMMEDIA_YMCOVIKO:
                     if (nSide != PrintSide.Both)
@@ -1423,7 +1442,7 @@ namespace ImageQuality
                     }
                     break;
 
-                // K_MONO always gives "K Back" whatever the print side, unlike the K ribbons in
+                // MONOBLACK always gives "K Back" whatever the print side, unlike the K ribbons in
                 // the next case.
                 case MediaType.DMMEDIA_MONOBLACK:
                     RibbonCombination = "K Back";
@@ -1514,6 +1533,24 @@ namespace ImageQuality
                     }
                     break;
 
+                case MediaType.DMMEDIA_WRKR:
+                    if (nSide == PrintSide.Both)
+                    {
+                        RibbonCombination = "Wr Back / Kr Front";
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.None;
+                    }
+                    else
+                    {
+                        RibbonCombination = "Wr Back";
+                        ColorOptimization = OptimizationSide.None;
+                        KOptimization = OptimizationSide.None;
+                        BlackExtraction = OptimizationSide.None;
+                        OverlayPanel = OptimizationSide.None;
+                    }
+                    break;
 
                 case MediaType.DMMEDIA_MONOWHITE:
                     if (nSide == PrintSide.Both)
@@ -2146,6 +2183,7 @@ namespace ImageQuality
                 case MediaType.DMMEDIA_YMCKO: /* YMCKO */
                 case MediaType.DMMEDIA_YMCKOO: /* YMCKOO */
                 case MediaType.DMMEDIA_YMCKLL:
+                case MediaType.DMMEDIA_HALF_YMCKOKO:
                 case MediaType.DMMEDIA_HALF_YMCKO:
                 case MediaType.DMMEDIA_YMCKK:
                 case MediaType.DMMEDIA_YMCKOK:
@@ -2406,7 +2444,7 @@ namespace ImageQuality
             }
             // A BlackExtraction value of None writes no file. The single front card view is
             // switched to each side with SetCardViewPage before its buffer is taken. In the
-            // Both_Side case the back side is done last, so the front view is left showing the
+            // Both case the back side is done last, so the front view is left showing the
             // back side.
             if (this.BlackExtraction == OptimizationSide.Both)
             {

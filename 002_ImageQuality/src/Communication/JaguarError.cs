@@ -1081,8 +1081,7 @@ namespace ImageQuality.Communication
                     str = Properties.Resources.ResourceManager.GetString("IDS_ERROR29");
                     break;
 
-                // Codes 3009 to 3019 map to IDS_ERROR30 to IDS_ERROR40 in sequence. The one
-                // exception is 3015, which reuses IDS_ERROR35.
+                // Codes 3009 to 3019 map to IDS_ERROR30 to IDS_ERROR40 in sequence.
                 case ErrorCodes.ERR_ZMC_RESPONSE_TOOBIG:
                     str = Properties.Resources.ResourceManager.GetString("IDS_ERROR30");
                     break;

@@ -449,9 +449,10 @@ namespace ImageQuality.Controls
             imgCard.Source = BitmapSource.Create(w, h, 96, 96, PixelFormats.Bgra32, null, pixels, w * 4);
         }
 
-        /// <summary>Sizes the picture and the canvas to the card in canvas units.</summary>
+        /// <summary>Sizes the picture and the canvas to the card in canvas units, and clears a page's gray.</summary>
         private void SetCardSize(int w, int h)
         {
+            imageCanvas.Background = Brushes.Transparent;
             imgCard.Width = imageCanvas.Width = (double)w / CardRatio;
             imgCard.Height = imageCanvas.Height = (double)h / CardRatio;
         }

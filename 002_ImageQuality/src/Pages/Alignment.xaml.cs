@@ -284,7 +284,7 @@ namespace ImageQuality.Pages
             oConfig.mechAdjustments.colorSpecSpeedAdj.monox.val = (float)sliderCardSpeedAdjustMono.Value / 100;
             oConfig.mechAdjustments.colorSpecXOffsetAdj.monox.val = (float)sliderXOffsetMono.Value;
             
-            // Only the MECH_ADJUSTMENTS section is composed and sent.
+            // Only the SC_mechanical_adjustment section is composed and sent.
             ConfigXMLWriter configXmlWriter = new ConfigXMLWriter(false);
             configXmlWriter.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.SC_mechanical_adjustment, ref sConfigString, ref ptrEmpty);
             JaguarInvoke.OutputDebugString(sConfigString);

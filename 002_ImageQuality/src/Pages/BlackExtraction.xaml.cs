@@ -234,7 +234,7 @@ namespace ImageQuality.Pages
 
         /// <summary>
         /// Reloads both sides from MainWindow.m_Devmode and enables only the tabs that the
-        /// MainWindow BlackExtraction setting allows. With NoOptimization both tabs are disabled
+        /// MainWindow BlackExtraction setting allows. With None both tabs are disabled
         /// and no page is filled.
         /// </summary>
         public void Fill_KPanel()
@@ -507,7 +507,7 @@ namespace ImageQuality.Pages
             // The config path is built from the printer full name, serial number and IP address
             // under ALLUSERSPROFILE. Back Apply writes the same file, and every save writes the
             // whole devmode, both sides included.
-            string strPath = System.Environment.GetEnvironmentVariable("ALLUSERSPROFILE") + "\\CYBEREL Printer Drivers\\Config\\" + (Application.Current as App).PrinterFullname + "_" + (Application.Current as App).PrinterSerialNo + "_" + (Application.Current as App).PrinterIPAddress + ".xml";
+            string strPath = System.Environment.GetEnvironmentVariable("ALLUSERSPROFILE") + "\\ZC Printer Drivers\\Config\\" + (Application.Current as App).PrinterFullname + "_" + (Application.Current as App).PrinterSerialNo + "_" + (Application.Current as App).PrinterIPAddress + ".xml";
 
             // m_Devmode is passed by ref, so the parser may update it in place.
             if (parser.SaveDevmodeXML(strPath, ref (Application.Current.MainWindow as MainWindow).m_Devmode))
@@ -620,7 +620,7 @@ namespace ImageQuality.Pages
 
             
             DevModeParser parser = new DevModeParser();
-            string strPath = System.Environment.GetEnvironmentVariable("ALLUSERSPROFILE") + "\\CYBEREL Printer Drivers\\Config\\" + (Application.Current as App).PrinterFullname + "_" + (Application.Current as App).PrinterSerialNo + "_" + (Application.Current as App).PrinterIPAddress + ".xml";
+            string strPath = System.Environment.GetEnvironmentVariable("ALLUSERSPROFILE") + "\\ZC Printer Drivers\\Config\\" + (Application.Current as App).PrinterFullname + "_" + (Application.Current as App).PrinterSerialNo + "_" + (Application.Current as App).PrinterIPAddress + ".xml";
 
             if (parser.SaveDevmodeXML(strPath, ref (Application.Current.MainWindow as MainWindow).m_Devmode))
             {

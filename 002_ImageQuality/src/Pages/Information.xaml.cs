@@ -619,7 +619,7 @@ namespace ImageQuality.Pages
                     }
                 case (int)ZMPrinterStatus.PRINTER_STATE_PRINTING:
                     return "Printing";
-                // DISCONNECT and TEMP_ERROR are the only listed states that set bError to 1, so
+                // OFFLINE and TEMP_OUT_OF_RANGE are the only listed states that set bError to 1, so
                 // they show red.
                 case (int)ZMPrinterStatus.PRINTER_STATE_OFFLINE:
                     bError = 1;

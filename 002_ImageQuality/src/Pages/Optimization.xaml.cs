@@ -386,9 +386,9 @@ namespace ImageQuality.Pages
             sliderFBrightness.Value = Convert.ToDouble(pColorOptimizeSettingsF.brightness);
             sliderFContrast.Value = Convert.ToDouble(pColorOptimizeSettingsF.contrast);
             GetPageValues();
-            // The enum names do not follow the combo order: CONTOUR_SHARPENING is index 0 (None),
-            // LEVEL3 is 1 (Low), LEVEL1 is 2 (Normal) and LEVEL2 is 3 (High). Any other value
-            // leaves the combo and PageControl.Sharpness as they were.
+            // The enum values do not follow the combo order: Off is index 0 (None), Low is 1,
+            // Normal is 2 and High is 3. Any other value leaves the combo and
+            // PageControl.Sharpness as they were.
             switch (pColorOptimizeSettingsF.Sharpness)
             {                    
                 case SharpnessLevelEnum.Off:

@@ -130,7 +130,7 @@ namespace ImageQuality.Pages
 
         /// <summary>
         /// Reloads both working copies from m_Devmode and enables only the tabs allowed by
-        /// KOptimization. With OPTSIDE_NONE both tabs are disabled and no page is shown.
+        /// KOptimization. With None both tabs are disabled and no page is shown.
         /// </summary>
         public void Fill_TextBarcode()
         {
@@ -243,9 +243,9 @@ namespace ImageQuality.Pages
 
             pTextBarcodeF = ((MainWindow)Application.Current.MainWindow).m_Devmode.frontMono;            
 
-            // One file per printer under ALLUSERSPROFILE, for example <ALLUSERSPROFILE>\CYBEREL
+            // One file per printer under ALLUSERSPROFILE, for example <ALLUSERSPROFILE>\ZC
             // Printer Drivers\Config\<full name>_<serial>_<IP>.xml.
-            String sFullURLStr = Environment.GetEnvironmentVariable("ALLUSERSPROFILE") + @"\CYBEREL Printer Drivers\Config\" + ((App)Application.Current).PrinterFullname + "_" + ((App)Application.Current).PrinterSerialNo + "_" + ((App)Application.Current).PrinterIPAddress + ".xml";
+            String sFullURLStr = Environment.GetEnvironmentVariable("ALLUSERSPROFILE") + @"\ZC Printer Drivers\Config\" + ((App)Application.Current).PrinterFullname + "_" + ((App)Application.Current).PrinterSerialNo + "_" + ((App)Application.Current).PrinterIPAddress + ".xml";
 
             if (devParser.SaveDevmodeXML(sFullURLStr, ref ((MainWindow)Application.Current.MainWindow).m_Devmode))
             {
@@ -269,7 +269,7 @@ namespace ImageQuality.Pages
 
             pTextBarcodeB = ((MainWindow)Application.Current.MainWindow).m_Devmode.backMono;
 
-            String sFullURLStr = Environment.GetEnvironmentVariable("ALLUSERSPROFILE") + @"\CYBEREL Printer Drivers\Config\" + ((App)Application.Current).PrinterFullname + "_" + ((App)Application.Current).PrinterSerialNo + "_" + ((App)Application.Current).PrinterIPAddress + ".xml";
+            String sFullURLStr = Environment.GetEnvironmentVariable("ALLUSERSPROFILE") + @"\ZC Printer Drivers\Config\" + ((App)Application.Current).PrinterFullname + "_" + ((App)Application.Current).PrinterSerialNo + "_" + ((App)Application.Current).PrinterIPAddress + ".xml";
 
             if (devParser.SaveDevmodeXML(sFullURLStr, ref ((MainWindow)Application.Current.MainWindow).m_Devmode))
             {
