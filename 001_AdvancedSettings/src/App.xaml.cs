@@ -68,14 +68,17 @@ namespace AdvancedSettings
 
         /// <summary>
         /// Tells the driver dialog that the settings changed, as PrintingPreferences does after
-        /// its own save: its Apply button is enabled and clicked, then WM_USER + 1000 is sent.
+        /// its own save: the dialog is brought forward, its Apply button is enabled and clicked,
+        /// WM_USER + 1000 is sent, and the focus comes back to this program's window.
         /// </summary>
         public void ApplySettings()
         {
             IntPtr ptrApply = GetDlgItem(PreferenceWindowHandle, IDAPPLY);
+            SetForegroundWindow(PreferenceWindowHandle);
             EnableWindow(ptrApply, true);
             SendMessage(ptrApply, BM_CLICK, 0, IntPtr.Zero);
             SendMessage(PreferenceWindowHandle, WM_USER + 1000, 0, IntPtr.Zero);
+            SetForegroundWindow(new System.Windows.Interop.WindowInteropHelper(MainWindow).Handle);
         }
 
         /// <summary>

@@ -296,7 +296,7 @@ namespace AdvancedSettings
             Print_Type frontColor = (System.Windows.Application.Current.MainWindow as MainWindow).m_Devmode.frontColor;
             Print_Type backColor = (System.Windows.Application.Current.MainWindow as MainWindow).m_Devmode.backColor;
 
-            // A side value other than PRINT_TWOSIDE is treated as one-sided. Some cases test "!="
+            // A side value other than PrintSide.Both is treated as one-sided. Some cases test "!="
             // and others "==", but each splits into the same two groups. In the one-sided group
             // frontColor and backColor are not read.
             switch (MediaType)
@@ -425,7 +425,7 @@ namespace AdvancedSettings
                     }
                     else
                     {
-                        // With YMCKO media, only a FULLOVERLAY front colour gives the YMCKO pair.
+                        // With YMCKO media, only a PRINT_TYPE_YMCKO front colour gives the YMCKO pair.
                         // Every other front colour ends in "YMCO Front / K Back" with the same
                         // four sides.
                         if (frontColor == Print_Type.PRINT_TYPE_YMCKO) //YMCKO combination
@@ -537,7 +537,7 @@ namespace AdvancedSettings
                     }
                     else
                     {
-                        // Both sides must be FULLOVERLAY for the YMCKO pair. Any other pairing
+                        // Both sides must be PRINT_TYPE_YMCKO for the YMCKO pair. Any other pairing
                         // gives YMCKO front / K back with black extraction turned off.
                         if (frontColor == Print_Type.PRINT_TYPE_YMCKO && backColor == Print_Type.PRINT_TYPE_YMCKO)
                         {
@@ -1703,7 +1703,7 @@ namespace AdvancedSettings
             {
                 JaguarInvoke.OutputDebugString(strOut);
             }
-            // Any encoder type other than MAG_ENCODER_NONE counts as magnetic encoding being
+            // Any encoder type other than MagEncoderType.None counts as magnetic encoding being
             // available.
             if (ctx.magEncoderType == MagEncoderType.None)
                 m_bMagEncodingAvail = false;
@@ -1799,9 +1799,11 @@ namespace AdvancedSettings
             // LeftTree.SetItemSource runs.
             LeftTree.SetItemSource();
 
-            // Only "Information", "Printer Settings" and "Help & Support" open a page at load, and
-            // only Help & Support is filled here. Any other NavigateMenu value leaves the frame
-            // empty until the tree is used.
+            // Only "Information", "Printer Settings" and "Help & Support" open a page here, and
+            // only Help & Support is filled here. The tree selects the "Printer Settings" node, or
+            // the magnetic-encoding "Settings" node when NavigateMenu names it, and the selection
+            // opens and fills that page. Any other value leaves the frame empty until the tree is
+            // used.
             if ((Application.Current as App).NavigateMenu.CompareTo("Information") == 0)
             {
                 this.RightFrame.NavigationService.Navigate(oPage1);

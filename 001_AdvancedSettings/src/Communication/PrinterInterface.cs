@@ -365,7 +365,7 @@ namespace AdvancedSettings.Communication
         }
         /// <summary>
         /// Read-modify-write: the current config is fetched so that fields not taken from
-        /// argWirelessNetwork keep their printer values. CONFIG_WIRED selects which part the writer
+        /// argWirelessNetwork keep their printer values. SC_ethernet selects which part the writer
         /// composes. A SetXML result of 0 returns false with no reset, and exceptions are swallowed
         /// and give true.
         /// </summary>
@@ -455,7 +455,7 @@ namespace AdvancedSettings.Communication
         }
 
         /// <summary>
-        /// Uses the same sequence again for the SNMP flag only, composed with CONFIG_ELEMENT_SNMP.
+        /// Uses the same sequence again for the SNMP flag only, composed with SC_SNMP_Security.
         /// </summary>
         public bool setSNMPSecurity(bool bSNMP)
         {
@@ -733,8 +733,8 @@ namespace AdvancedSettings.Communication
             return true;
         }
         /// <summary>
-        /// Error control reads as true only when the printer is set to pause. Any other control
-        /// value gives false.
+        /// Error control reads as true only when the control value is ErrorControl.Med. Any other
+        /// control value gives false.
         /// </summary>
         public bool GetOCPSettings(ref string strlanguage, ref int nContrast, ref bool bKioskMode, ref bool bRibbonSyncPowerUp, ref bool bDecrementSyncPowerUp, ref int nEncoder, ref bool bErrorControl)
         {
@@ -960,9 +960,9 @@ namespace AdvancedSettings.Communication
         }
         /// <summary>
         /// Codes above 38 are reported as errors straight from JaguarError, without going through
-        /// the status enum. When a warning is set, READY, STANDBY and READY_FOR_ENCODING show the
+        /// the status enum. When a warning is set, IDLE, STANDBY and CARD_READY show the
         /// warning text instead of their own name. bError is set only for codes above 38, for
-        /// OFFLINE, for TEMPERATURE_OUT_OF_RANGE and for codes the switch does not list.
+        /// OFFLINE, for TEMP_OUT_OF_RANGE and for codes the switch does not list.
         /// </summary>
         public static string PrinterstatusToString(int nErrorCode, int Warning, ref bool bError)
         {

@@ -1093,7 +1093,7 @@ namespace AdvancedSettings.Pages
             mainWindow.m_Devmode.magData.trackAttributes1.trackDataFormat = (btnHex.IsChecked == true)?MagDataFormatEnum.Hex:MagDataFormatEnum.Ascii;
             mainWindow.m_Devmode.magData.trackAttributes2.trackDataFormat = (btnHex.IsChecked == true) ? MagDataFormatEnum.Hex : MagDataFormatEnum.Ascii;
             mainWindow.m_Devmode.magData.trackAttributes3.trackDataFormat = (btnHex.IsChecked == true) ? MagDataFormatEnum.Hex : MagDataFormatEnum.Ascii;
-            // Index 0 is saved as eHIGH and index 1 as eLOW. Fill_AdvancedSettings and
+            // Index 0 is saved as HighCo and index 1 as LowCo. Fill_AdvancedSettings and
             // Fill_MagneticEncode use the same mapping when loading, so all three must change
             // together.
             mainWindow.m_Devmode.magData.magEncodeCoercivity = (cmbCoercivity.SelectedIndex == 0) ? MagCoercivityEnum.HighCo : MagCoercivityEnum.LowCo;
@@ -1785,7 +1785,7 @@ namespace AdvancedSettings.Pages
         /// This resets the controls only; nothing reaches the devmode or the file until Apply.
         /// Setting cmbEncodeType to 0 loads the ISO track presets through its handler only if ISO
         /// was not already selected. Otherwise the track fields keep their current values, and the
-        /// same holds for the cmbType selections. Coercivity index 1 is saved as eLOW.
+        /// same holds for the cmbType selections. Coercivity index 1 is saved as LowCo.
         /// </summary>
         private void btnRestoreDefaults_Click(object sender, RoutedEventArgs e)
         {

@@ -44,8 +44,8 @@ namespace AdvancedSettings.Pages
             // GetXMLWithType.
             StringBuilder szXML = new StringBuilder(7024);
             string strXML = "";
-            // Set once a clUndefined status has been seen; it decides whether clFailed means the
-            // printer was not ready yet or the cycle failed after starting.
+            // Set once a cleaning status has been seen; it decides whether cleaning_not_in_progress
+            // means the printer was not ready yet or the cycle failed after starting.
             bool bCleanStarted = false;
 
             while (!bExit)
@@ -69,8 +69,9 @@ namespace AdvancedSettings.Pages
                     parser.ParseCleanStatus(strXML, ref oStatus);
                 JaguarInvoke.OutputDebugString(oStatus.ToString());
 
-                // clUserCancel, clErrotCancel, clCompleted and clFailed with a printer error set
-                // bExit and relabel the button; every other status keeps polling.
+                // cleaning_aborted_early, cleaning_aborted, reload_ribbon_and_cards and
+                // cleaning_not_in_progress with a printer error set bExit and relabel the button;
+                // every other status keeps polling.
                 switch (oStatus)
                 {
                     case CleanStatus.cleaning:
@@ -98,8 +99,8 @@ namespace AdvancedSettings.Pages
                             ZMGeneralStatus generalStatus = new ZMGeneralStatus();
 
                             GetPrinterStatus(ref generalStatus);
-                            // A clFailed with no printer error keeps polling and leaves the text
-                            // unchanged.
+                            // A cleaning_not_in_progress with no printer error keeps polling and
+                            // leaves the text unchanged.
                             if (generalStatus.error > 0)
                             {
                                 TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_FAILED");
@@ -216,8 +217,8 @@ namespace AdvancedSettings.Pages
                 return;
             }
 
-            // In these statuses the button closes the dialog instead of sending a stop; clFailed
-            // counts here even when the polling loop kept going.
+            // In these statuses the button closes the dialog instead of sending a stop;
+            // cleaning_not_in_progress counts here even when the polling loop kept going.
             switch (oStatus)
             {
                 case CleanStatus.cleaning_aborted_early:
@@ -252,7 +253,7 @@ namespace AdvancedSettings.Pages
             JaguarInvoke.OutputDebugString(oStatus.ToString());
 
             // Any other status leaves the dialog open and polling continues; a later click after
-            // clUserCancel or clErrotCancel closes it.
+            // cleaning_aborted_early or cleaning_aborted closes it.
             switch (oStatus)
             {
                 case CleanStatus.cleaning_aborted_early:

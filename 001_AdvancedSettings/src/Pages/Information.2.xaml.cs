@@ -137,7 +137,19 @@ namespace AdvancedSettings.Pages
                 imgStatus.Source = ((MainWindow)System.Windows.Application.Current.MainWindow).ErrorBmp;
                 TxtStatus.Foreground = Brushes.Red;
             }
-            PanelImagesRemaining.Visibility = Visibility.Visible;
+            MediaType media = (MediaType)((MainWindow)System.Windows.Application.Current.MainWindow).m_Devmode.dm.dmMediaType;
+            // For these ribbon types the images-remaining row is hidden. Hidden, unlike Collapsed,
+            // keeps its space in the layout.
+            if ((media == MediaType.DMMEDIA_YMCK) || 
+                (media == MediaType.DMMEDIA_YMCKO) || 
+                (media == MediaType.DMMEDIA_YMCKH) || 
+                (media == MediaType.DMMEDIA_YMCKK) || 
+                (media == MediaType.DMMEDIA_YMCKI))
+            {
+                PanelImagesRemaining.Visibility = Visibility.Hidden;
+            }
+            else
+                PanelImagesRemaining.Visibility = Visibility.Visible;
             
             // When offline, or on return codes 5, 7, 10, 11 or 12, the bar and text keep their
             // previous values.
@@ -228,7 +240,17 @@ namespace AdvancedSettings.Pages
             TxtInterface.Text = sInformation.Interface;
             TxtNetwork.Text = sInformation.Network;
             TxtZebraPartNo.Text = sInformation.ZebraPartNo;
-            PanelImagesRemaining.Visibility = Visibility.Visible;
+            MediaType media = (MediaType)((MainWindow)System.Windows.Application.Current.MainWindow).m_Devmode.dm.dmMediaType;
+            if ((media == MediaType.DMMEDIA_YMCK) || 
+                (media == MediaType.DMMEDIA_YMCKO) || 
+                (media == MediaType.DMMEDIA_YMCKH) || 
+                (media == MediaType.DMMEDIA_YMCKK) || 
+                (media == MediaType.DMMEDIA_YMCKI))
+            {
+                PanelImagesRemaining.Visibility = Visibility.Hidden;
+            }
+            else
+                PanelImagesRemaining.Visibility = Visibility.Visible;
             if (PanelImagesRemaining.Visibility.ToString() == "Visible")
             {
                 pbarImagesRemaining.Minimum = 0;
