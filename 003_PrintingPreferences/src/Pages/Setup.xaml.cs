@@ -813,7 +813,7 @@ namespace PrintingPreferences.Pages
         private void hprPrintQuality_Click(object sender, RoutedEventArgs e)
         {
             JaguarInvoke.OutputDebugString("PrintingPreferences - Setup - hprPrintQuality_Click - Enter");
-            // Print_Type is tested as a bit mask, so a side qualifies when every bit of COLOR_YMCK
+            // Print_Type is tested as a bit mask, so a side qualifies when every bit of PRINT_TYPE_YMCK
             // is set in its value, extra bits or not. The test reads the main window's devmode, so
             // it reflects the last Apply, not unapplied changes on this page.
             if(((((MainWindow)Application.Current.MainWindow).m_Devmode.frontColor & (Print_Type.PRINT_TYPE_YMCK)) == (Print_Type.PRINT_TYPE_YMCK)) ||
@@ -1091,7 +1091,7 @@ namespace PrintingPreferences.Pages
 
         /// <summary>
         /// Lower-case ribbon name for the ribbon control; the configuration card prints it
-        /// upper-cased. Unlisted media, MONOCHROME_BLACK among them, fall to "monochrome".
+        /// upper-cased. DMMEDIA_MONOBLACK and unlisted media give "monochrome".
         /// </summary>
         private string MediaTypeToString(MediaType mediaType)
         {
@@ -1302,7 +1302,7 @@ namespace PrintingPreferences.Pages
                         cmbCombination.Items.Add("YMCKO Front / YMCKO Back");
                         cmbCombination.Items.Add("YMCO Front / K Back");
 
-                        // Any front other than YMCKO_YMCO selects "YMCO Front / K Back". The back
+                        // Any front other than PRINT_TYPE_YMCKO selects "YMCO Front / K Back". The back
                         // colour does not change which entry is picked, only which branch sets the
                         // same pair.
                         if (nFrontColor == Print_Type.PRINT_TYPE_YMCKO)
@@ -2245,7 +2245,7 @@ namespace PrintingPreferences.Pages
         /// <summary>
         /// Maps the selected combination index to front and back colour codes for the ribbon, the
         /// inverse of InitRibbonCombination. The side count comes from the both-sides checkbox, not
-        /// m_PrintSide. On one side the index is ignored and the back is COLOR_NONE. MonoColor is
+        /// m_PrintSide. On one side the index is ignored and the back is PRINT_TYPE_NONE. MonoColor is
         /// reset to 0, and only the monochrome cases set another code. For unlisted media, and for
         /// an index with no case, FrontColor and BackColor keep the values the caller passed in.
         /// Always returns true.
@@ -2823,9 +2823,9 @@ namespace PrintingPreferences.Pages
                     String buffXml = "";
                     String error = "";
                     ZMConfiguration printerConfig = new ZMConfiguration();
-                    // Feeder, ATM Slot and Manual Feed (indexes 0, 1, 2) are eFeedMode's auto,
-                    // Hopper and manual (2, 1, 0), in reverse order.
-                    printerConfig.FeederMode = (eFeedMode)(2 - cmbCardSource.SelectedIndex);
+                    // Casting the index relies on Feeder, ATM Slot and Manual Feed being in the
+                    // same order as the eFeedMode values.
+                    printerConfig.FeederMode = (eFeedMode)cmbCardSource.SelectedIndex;
                     //Send Set Configuration XML Command
                     ConfigXMLWriter configWriter = new ConfigXMLWriter(false);
                     configWriter.ComposeSetConfigXML(printerConfig, ConfigXMLWriter.ConfigType.SC_feeder_mode, ref buffXml, ref error);
@@ -2927,8 +2927,9 @@ namespace PrintingPreferences.Pages
                 }
             }
             // The chosen colours move to the opposite side, since the same image now prints there.
-            // Example: front YMCKO_YMCO with back NONE becomes front NONE with back YMCKO_YMCO,
-            // which the rebuild below picks up as the back-only entry.
+            // Example: front PRINT_TYPE_YMCKO with back PRINT_TYPE_NONE becomes front
+            // PRINT_TYPE_NONE with back PRINT_TYPE_YMCKO, which the rebuild below picks up as the
+            // back-only entry.
             pDevmode.frontColor = m_nBackColor; ;
             pDevmode.backColor = m_nFrontColor;
             // Rebuilt after m_PrintSide changes, so a back-only page offers [None, Back].
