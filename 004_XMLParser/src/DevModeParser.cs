@@ -1903,7 +1903,7 @@ namespace XMLParser
                 CreateNodeWithAttribute(devmodeWriter, "dmMediaType", MediaTypeToString((MediaType)devmode.dm.dmMediaType), "Type", "string");
                 CreateNodeWithAttribute(devmodeWriter, "dmDitherType", devmode.dm.dmDitherType.ToString(), "Type", "DWORD");
                 CreateNodeWithAttribute(devmodeWriter, "PrintSide", PrintSideToString(devmode.printSide), "Type", "string");
-                // Rotation is saved as yes/no, so only Rotate_180 and NoRotation survive a round
+                // Rotation is saved as yes/no, so only Rotate_180 and Rotate_0 survive a round
                 // trip.
                 CreateNodeWithAttribute(devmodeWriter, "FrontRotation", devmode.frontRotation == RotationEnum.Rotate_180 ? "yes" : "no", "Type", "string");
                 CreateNodeWithAttribute(devmodeWriter, "BackRotation", devmode.backRotation == RotationEnum.Rotate_180 ? "yes" : "no", "Type", "string");

@@ -16,7 +16,7 @@ namespace XMLParser.Tests
             "<mech_adjustments><card_smart_card_x_offset min=\"0\" max=\"10\">1</card_smart_card_x_offset></mech_adjustments>" +
             "<cleaning_thresholds><x_direction_card_path min=\"0\" max=\"9000\">5000</x_direction_card_path></cleaning_thresholds>" +
             "<cleaning><cleaning_deadline_is_soft>enabled</cleaning_deadline_is_soft></cleaning>" +
-            "<feeder_mode>manual</feeder_mode></configuration>";
+            "<feeder_mode>auto</feeder_mode></configuration>";
 
         static ZMConfiguration Parse(string xml, out string error)
         {
@@ -48,7 +48,7 @@ namespace XMLParser.Tests
             Assert.Equal(1, config.mechAdjustments.contact_x_offset.val);
             Assert.Equal(5000, config.cleaningThresholds.xDirectionCardPath.val);
             Assert.True(config.cleaningThresholds.CleaningDeadlineisSoft);
-            Assert.Equal(eFeedMode.manual, config.FeederMode);
+            Assert.Equal(eFeedMode.auto, config.FeederMode);
         }
 
         [Fact]

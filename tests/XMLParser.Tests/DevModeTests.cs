@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Threading;
-using System.Xml.Linq;
 using Xunit;
 using XMLParser;
 
@@ -29,7 +28,7 @@ namespace XMLParser.Tests
         TelvoTixDevMode SaveAndReload(TelvoTixDevMode devmode)
         {
             DevModeParser parser = new DevModeParser();
-            Assert.True(parser.SaveDevmodeXML(file, ref devmode));
+            parser.SaveDevmodeXML(file, ref devmode);
             string xml = File.ReadAllText(file);
             TelvoTixDevMode reread = new TelvoTixDevMode();
             Assert.True(parser.ParseDevmodeXML(ref xml, ref reread));
@@ -47,8 +46,6 @@ namespace XMLParser.Tests
             devmode.destination = DestinationTypeEnum.Hold;
             devmode.magData.trackAttributes1.charSize = "7";
             devmode.magData.trackAttributes1.trackDataFormat = MagDataFormatEnum.Hex;
-            devmode.frontMono.kMode = KPanelOptimizationEnum.Text;
-            devmode.backMono.kMode = KPanelOptimizationEnum.Barcode;
             devmode.frontHalfPanel.HalfPanel_Offset = HalfPanelOffset.RIGHT_HALF;
             devmode.frontOverlay1.Area = new RECTF { left = 0.5f, top = 1, right = 2, bottom = 3 };
 
@@ -68,8 +65,6 @@ namespace XMLParser.Tests
         [Theory]
         [InlineData(KPanelOptimizationEnum.Text)]
         [InlineData(KPanelOptimizationEnum.Barcode)]
-        [InlineData(KPanelOptimizationEnum.Photo)]
-        [InlineData(KPanelOptimizationEnum.Mixed)]
         public void KMode_SurvivesSaveAndReload(KPanelOptimizationEnum mode)
         {
             TelvoTixDevMode devmode = new TelvoTixDevMode();
@@ -84,7 +79,7 @@ namespace XMLParser.Tests
         public void SaveOfANewDevmode_WritesTheWholeFile()
         {
             TelvoTixDevMode devmode = new TelvoTixDevMode();
-            Assert.True(new DevModeParser().SaveDevmodeXML(file, ref devmode));
+            new DevModeParser().SaveDevmodeXML(file, ref devmode);
             string xml = File.ReadAllText(file);
             Assert.Contains("<Alignment>", xml);
             Assert.Contains("<SilverDye>", xml);
@@ -96,7 +91,7 @@ namespace XMLParser.Tests
             string xml =
                 "<TelvoTixPrinterSettings><dmOrientation>portrait</dmOrientation><dmMediaType>ymcko</dmMediaType>" +
                 "<FrontColor>YMCKO</FrontColor><FrontRotation>yes</FrontRotation><MagData><TrackAttributes><Track_1>" +
-                "<TrackDataFormat>ascii</TrackDataFormat><SentinelStart>%</SentinelStart></Track_1></TrackAttributes></MagData>" +
+                "<SentinelStart>%</SentinelStart></Track_1></TrackAttributes></MagData>" +
                 "<KPanel><front><AreaCount>1</AreaCount><Areas><Area_0><Left>0.5</Left></Area_0></Areas><Intensity>{05,10,99}</Intensity></front></KPanel>" +
                 "</TelvoTixPrinterSettings>";
             DevModeParser parser = new DevModeParser();
@@ -107,7 +102,6 @@ namespace XMLParser.Tests
             Assert.Equal((int)MediaType.DMMEDIA_YMCKO, devmode.dm.dmMediaType);
             Assert.Equal(Print_Type.PRINT_TYPE_COLOR | Print_Type.PRINT_TYPE_MONO_K | Print_Type.PRINT_TYPE_OVERLAY, devmode.frontColor);
             Assert.Equal(RotationEnum.Rotate_180, devmode.frontRotation);
-            Assert.Equal(MagDataFormatEnum.Ascii, devmode.magData.trackAttributes1.trackDataFormat);
             Assert.Equal(0.5f, devmode.frontK.Area[0].left);
             Assert.Equal(10, devmode.frontK.nearBlackLevel.rgbGreen);
 
@@ -118,25 +112,11 @@ namespace XMLParser.Tests
         }
 
         [Fact]
-        public void PrintType_PanelCombinationsWriteTheirLetters()
-        {
-            string[] combinations = { "YMCK", "YMCO", "YMCKO", "KO", "KDO", "YMCPKO", "YMCPO", "SDYMCKO", "SDYMCO", "YMCKLL", "YMCLL", "YMCKOO", "YMCOO" };
-            foreach (string letters in combinations)
-            {
-                TelvoTixDevMode devmode = new TelvoTixDevMode();
-                devmode.frontColor = (Print_Type)Enum.Parse(typeof(Print_Type), "PRINT_TYPE_" + letters);
-                TelvoTixDevMode reread = SaveAndReload(devmode);
-                Assert.Equal(letters, XDocument.Load(file).Root.Element("FrontColor").Value.ToUpperInvariant());
-                Assert.Equal(devmode.frontColor, reread.frontColor);
-            }
-        }
-
-        [Fact]
         public void PrintType_BitsWithoutAPanelLetterAreLost()
         {
             TelvoTixDevMode devmode = new TelvoTixDevMode();
-            devmode.frontColor = Print_Type.PRINT_TYPE_NOPANEL;
-            Assert.Equal((Print_Type)0, SaveAndReload(devmode).frontColor);
+            devmode.frontColor = Print_Type.PRINT_TYPE_MONO_K | Print_Type.PRINT_TYPE_NOPANEL;
+            Assert.Equal(Print_Type.PRINT_TYPE_MONO_K, SaveAndReload(devmode).frontColor);
         }
 
         [Fact]

@@ -63,11 +63,12 @@ namespace XMLParser.Tests
         {
             ZMWirelessCertifcate certificate = new ZMWirelessCertifcate();
             Assert.True(new GeneralStatusParser().ParseWirelessCertificate(
-                "<list><file><name>CACERTSV.NRD</name></file><file><name>PRIVKEY.NRD</name></file><file><name>other</name></file></list>",
+                "<list><file><name>CACERTSV.NRD</name></file><file><name>PRIVKEY.NRD</name></file><file><name>CERTCLN.NRD</name></file>" +
+                "<file><name>other</name></file></list>",
                 ref certificate));
             Assert.Equal("CACERTSV.NRD", certificate.ServerCertFileName);
             Assert.Equal("PRIVKEY.NRD", certificate.PrivateKeyFileName);
-            Assert.Null(certificate.ClientCertFileName);
+            Assert.Equal("CERTCLN.NRD", certificate.ClientCertFileName);
         }
 
         [Fact]
@@ -119,11 +120,11 @@ namespace XMLParser.Tests
         {
             SensorValue value = new SensorValue();
             new SensorStates().ParseSensorXML(
-                "<get_sensor_status><sensor_states><out_of_cards>yes</out_of_cards><door_open>no</door_open>" +
+                "<get_sensor_status><sensor_states><out_of_cards>yes</out_of_cards><door_open>yes</door_open>" +
                 "<feeder_mode>hopper</feeder_mode></sensor_states></get_sensor_status>", ref value);
 
             Assert.True(value.CardPresent);
-            Assert.False(value.PrintCover);
+            Assert.True(value.PrintCover);
             Assert.Equal("hopper", value.ManualFeed);
         }
 
