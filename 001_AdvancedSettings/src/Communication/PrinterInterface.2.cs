@@ -499,12 +499,17 @@ namespace AdvancedSettings.Communication
 
         public XMLParser.WirelessSecurityTypeEnum StringToWirelessSecurityEnum(string security)
         {
-            // Only these four strings are recognized. Any other string, including the WEP labels
-            // produced by WirelessSecurityEnumToString, maps to NONE.
+            // Only these six strings are recognized. Any other string maps to NONE.
             switch (security)
             {
                 case "None":
                     return XMLParser.WirelessSecurityTypeEnum.NONE;
+
+                case "WEP40":
+                    return XMLParser.WirelessSecurityTypeEnum.WEP40;
+
+                case "WEP104":
+                    return XMLParser.WirelessSecurityTypeEnum.WEP104;
 
                 case "WPA-PSK":
                     return XMLParser.WirelessSecurityTypeEnum.WPA;
@@ -1064,7 +1069,7 @@ namespace AdvancedSettings.Communication
                 configXMLWriter.ComposeSetConfigXML(sConfig,
                     XMLParser.ConfigXMLWriter.ConfigType.WIRELESS, ref strXML, ref strMsg);
 
-                JaguarInvoke.OutputDebugString(strXML);
+                JaguarInvoke.OutputDebugString("Save wireless configuration");
 
                 Microsoft.Win32.SaveFileDialog dlg = new Microsoft.Win32.SaveFileDialog();
 

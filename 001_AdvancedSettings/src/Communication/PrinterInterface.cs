@@ -546,8 +546,7 @@ namespace AdvancedSettings.Communication
             return true;
         }
         /// <summary>
-        /// WEP40 and WEP104 have names here but no reverse mapping in StringToWirelessSecurityEnum.
-        /// After a round trip through text they come back as None.
+        /// This produces the labels that StringToWirelessSecurityEnum reads back.
         /// </summary>
         public string WirelessSecurityEnumToString(WirelessSecurityTypeEnum security)
         {
@@ -571,6 +570,8 @@ namespace AdvancedSettings.Communication
             switch (security)
             {
                 case "None": return WirelessSecurityTypeEnum.Open;
+                case "WEP40": return WirelessSecurityTypeEnum.WEP40;
+                case "WEP104": return WirelessSecurityTypeEnum.WEP104;
                 case "WPA-PSK": return WirelessSecurityTypeEnum.WPA;
                 case "WPA2-PSK": return WirelessSecurityTypeEnum.WPA2;
                 case "WPA-EAP": return WirelessSecurityTypeEnum.EAP;
