@@ -50,6 +50,9 @@ namespace AdvancedSettings.Controls
 				}
 			}
 			
+			if(e.NewValue==null)
+				return;
+
 			string s="";
 			// The new value is either a RootItem or a NodeItem; a failed cast means it is a
 			// NodeItem.
