@@ -283,6 +283,11 @@ namespace AdvancedSettings.Pages
 					this.TxtUsername.Text = oWirelessSecurity.strUsername;
 				}
 
+				if(oWirelessSecurity.strAnonymous != null)
+				{
+					this.TxtAnonymous.Text = oWirelessSecurity.strAnonymous;
+				}
+
 				// Loaded only after the EAP index is set. Selecting any method other than TLS runs
 				// cmbEAP_SelectionChanged, which clears both password boxes and, through their
 				// change handlers, oWirelessSecurity.strPassword. Loading the password first would

@@ -180,6 +180,10 @@ namespace AdvancedSettings.Pages
                     {
                         TxtUsername.Text = oWirelessSecurity.strUsername;
                     }
+                    if (oWirelessSecurity.strAnonymous != null)
+                    {
+                        TxtAnonymous.Text = oWirelessSecurity.strAnonymous;
+                    }
                     if (oWirelessSecurity.strPassword != null)
                     {
                         PwdPassword.Password = oWirelessSecurity.strPassword;
