@@ -834,18 +834,22 @@ namespace AdvancedSettings.Pages
 			StringBuilder sOut = new StringBuilder(72000);
 			Communication.JaguarInvoke.ZMWGetDirList((Application.Current as App).PrinterName, "\\WLAN", sOut, 72000);
 			String StrWirelessEAPInfo = sOut.ToString();
-			// With an empty listing the file boxes keep their text and every slot is put in the
-			// Remove state.
+			// With an empty listing the file boxes are cleared and every slot is put in the
+			// Add state.
 			if(StrWirelessEAPInfo.Length == 0)
 			{
-				this.btnAddSC.IsEnabled = false;
-				this.btnRemoveSC.IsEnabled = true;
-				this.btnAddCC.IsEnabled = false;
-				this.btnRemoveCC.IsEnabled = true;
-				this.btnAddCPK.IsEnabled = false;
-				this.btnRemoveCPK.IsEnabled = true;
-				this.btnAddPAC.IsEnabled = false;
-				this.btnRemovePAC.IsEnabled = true;
+				this.TxtServer.Text = "";
+				this.TxtClient.Text = "";
+				this.TxtClientPrivate.Text = "";
+				this.TxtPAC.Text = "";
+				this.btnAddSC.IsEnabled = true;
+				this.btnRemoveSC.IsEnabled = false;
+				this.btnAddCC.IsEnabled = true;
+				this.btnRemoveCC.IsEnabled = false;
+				this.btnAddCPK.IsEnabled = true;
+				this.btnRemoveCPK.IsEnabled = false;
+				this.btnAddPAC.IsEnabled = true;
+				this.btnRemovePAC.IsEnabled = false;
 				return;
 			}
 			ZMWirelessCertifcate oCertifcate = new ZMWirelessCertifcate();

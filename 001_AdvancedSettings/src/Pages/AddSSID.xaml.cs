@@ -783,17 +783,21 @@ namespace AdvancedSettings.Pages
             JaguarInvoke.ZMWGetDirList((Application.Current as App).PrinterName, "\\WLAN", strDirList, 72000);
 
             String strContentReceived = strDirList.ToString();
-            // An empty listing leaves the name boxes as they were.
+            // An empty listing clears the name boxes.
             if (strContentReceived.Length == 0)
             {
-                btnAddSC.IsEnabled = false;
-                btnRemoveSC.IsEnabled = true;
-                btnAddCC.IsEnabled = false;
-                btnRemoveCC.IsEnabled = true;
-                btnAddCPK.IsEnabled = false;
-                btnRemoveCPK.IsEnabled = true;
-                btnAddPAC.IsEnabled = false;
-                btnRemovePAC.IsEnabled = true;
+                TxtServer.Text = "";
+                TxtClient.Text = "";
+                TxtClientPrivate.Text = "";
+                TxtPAC.Text = "";
+                btnAddSC.IsEnabled = true;
+                btnRemoveSC.IsEnabled = false;
+                btnAddCC.IsEnabled = true;
+                btnRemoveCC.IsEnabled = false;
+                btnAddCPK.IsEnabled = true;
+                btnRemoveCPK.IsEnabled = false;
+                btnAddPAC.IsEnabled = true;
+                btnRemovePAC.IsEnabled = false;
             }
             else
             {
