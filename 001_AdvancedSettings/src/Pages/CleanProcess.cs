@@ -33,6 +33,12 @@ namespace AdvancedSettings.Pages
             InitializeComponent();
         }
 
+        protected override void OnClosed(EventArgs e)
+        {
+            bExit = true;
+            base.OnClosed(e);
+        }
+
         /// <summary>
         /// Background loop that posts one status poll to the UI thread every second; the query,
         /// parse and UI updates all run there. BeginInvoke does not wait, so the loop sees a bExit
@@ -175,6 +181,7 @@ namespace AdvancedSettings.Pages
             TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPARE");
             // Polling starts only after the clean command has been issued.
             threadWatch = new Thread(this.RefreshThread);
+            threadWatch.IsBackground = true;
             threadWatch.Start();
         }
 

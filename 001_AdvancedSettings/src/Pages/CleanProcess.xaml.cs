@@ -24,6 +24,12 @@ namespace AdvancedSettings.Pages
             InitializeComponent();
         }
 
+        protected override void OnClosed(EventArgs e)
+        {
+            bExit = true;
+            base.OnClosed(e);
+        }
+
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
             if (bHasError)
@@ -211,6 +217,7 @@ namespace AdvancedSettings.Pages
                 // The Cancel handler reads threadWatch's state, and this is the only place it is
                 // assigned.
                 threadWatch = new Thread(new ThreadStart(RefreshThread));
+                threadWatch.IsBackground = true;
                 threadWatch.Start();
             }
 
