@@ -160,13 +160,15 @@ namespace AdvancedSettings.Pages
         {
             ZMGeneralStatus generalStatus = new ZMGeneralStatus();
 
-            GetPrinterStatus(ref generalStatus);
-            // Cleaning starts only with no error (0) or one of these three codes; any other code
-            // leaves the not-ready message, and the button then just closes the dialog.
-            if (generalStatus.error != 4001
+            bool bStatusRead = GetPrinterStatus(ref generalStatus);
+            // Cleaning starts only with no error (0) or one of these three codes; any other code,
+            // or a status that could not be read, leaves the not-ready message, and the button
+            // then just closes the dialog.
+            if (!bStatusRead
+                || (generalStatus.error != 4001
                 && generalStatus.error != 5001
                 && generalStatus.error != 7048
-                && generalStatus.error != 0)
+                && generalStatus.error != 0))
             {
                 TxtHeading.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPAREWITDOT");
                 lblText.Text = Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PRINTERNOTREADY");

@@ -35,6 +35,7 @@ namespace AdvancedSettings.Pages
             if (bHasError)
             {
                 Close();
+                return;
             }
             // In these states there is nothing to cancel, so the poll is stopped and the dialog
             // closes.
@@ -46,6 +47,7 @@ namespace AdvancedSettings.Pages
                     threadWatch.Abort();
                 }
                 Close();
+                return;
             }
             StringBuilder szXML = new StringBuilder(7024);
             string strXML = "";
@@ -195,13 +197,14 @@ namespace AdvancedSettings.Pages
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             ZMGeneralStatus generalStatus = new ZMGeneralStatus();
-            GetPrinterStatus(ref generalStatus);
-            // Only these codes and zero let cleaning start; any other error leaves the dialog
-            // showing an OK button, and no poll thread is created.
-            if (generalStatus.error != 4001 &&
+            bool bStatusRead = GetPrinterStatus(ref generalStatus);
+            // Only these codes and zero let cleaning start; any other error, or a status that
+            // could not be read, leaves the dialog showing an OK button, and no poll thread is created.
+            if (!bStatusRead ||
+                (generalStatus.error != 4001 &&
                 generalStatus.error != 5001 &&
                 generalStatus.error != 7048 &&
-                generalStatus.error != 0)
+                generalStatus.error != 0))
             {
                 TxtHeading.Text = "Preparing to clean.";
                 lblText.Text = "The printer is not ready for cleaning.  Initiate cleaning again after all errors have been resolved.";
