@@ -26,8 +26,8 @@ namespace AdvancedSettings.Pages
         {
             InitializeComponent();
             btnApply.IsEnabled = false;
-            cmbCalibration.SelectedIndex = 0;
             cmbCalibration.Items.Add(Properties.Resources.ResourceManager.GetString("IDS_STR_RIBBON"));
+            cmbCalibration.SelectedIndex = 0;
             GetPageValues();
         }
 

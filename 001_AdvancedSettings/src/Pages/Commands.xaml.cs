@@ -38,9 +38,9 @@ namespace AdvancedSettings.Pages
             btnApply.IsEnabled = false;
 
             //Add entries to combo box
-            cmbCalibration.SelectedIndex = 0;
             cmbCalibration.Items.Add("Ribbon");
             cmbCalibration.Items.Add("Card");
+            cmbCalibration.SelectedIndex = 0;
             
 
             GetPageValues();
@@ -65,8 +65,8 @@ namespace AdvancedSettings.Pages
 
             ConfigXMLParser configXMLParser = new ConfigXMLParser();
 
-            // Any exception here is swallowed. The page is still marked as filled, with whatever
-            // the boxes hold at that point.
+            // If any step here throws, an error is shown and the page is not marked as filled,
+            // so Apply stays disabled.
             try
             {
                 //For updating Print Head Serial Number
@@ -102,6 +102,8 @@ namespace AdvancedSettings.Pages
             }
             catch (Exception)
             {
+                MessageBox.Show("Failed to read settings from printer.", (App.Current as App).PrinterName, MessageBoxButton.OK, MessageBoxImage.Hand);
+                return;
             }
 
             // Snapshot the box values before raising the flag. While the boxes were being filled
@@ -334,6 +336,7 @@ namespace AdvancedSettings.Pages
             if (JaguarInvoke.SetXML((App.Current as App).PrinterName, "Set Config", result, result.Length) == 0)
             {
                 MessageBox.Show("Failed to save settings to printer.", (App.Current as App).PrinterName, MessageBoxButton.OK, MessageBoxImage.Hand);
+                return;
             }
             else
             {
