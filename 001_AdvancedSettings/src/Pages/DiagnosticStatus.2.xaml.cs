@@ -134,7 +134,7 @@ namespace AdvancedSettings.Pages
         }
 
         /// <summary>
-        /// Close raises Closing, so Window_Closing runs the same thread check again.
+        /// Close raises Closing, so Window_Closing also checks the thread.
         /// </summary>
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
@@ -479,12 +479,12 @@ namespace AdvancedSettings.Pages
         }
 
         /// <summary>
-        /// Covers closing by the title bar as well as by Cancel. The thread is aborted only when
-        /// its state is exactly Running.
+        /// Covers closing by the title bar as well as by Cancel. The thread is aborted whenever
+        /// it is still alive, including while it sleeps between polls.
         /// </summary>
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            if (threadWatch != null && threadWatch.ThreadState == System.Threading.ThreadState.Running)
+            if (threadWatch != null && threadWatch.IsAlive)
                 threadWatch.Abort();
         }
     }
