@@ -89,6 +89,7 @@ namespace AdvancedSettings.Pages
                 btnOK.IsEnabled = false;
                 btnCancel.IsEnabled = false;
                 threadWatch = new Thread(new ThreadStart(RefreshThread));
+                threadWatch.IsBackground = true;
                 threadWatch.Start();
                 pbStatus.Value = 40;
             }
@@ -123,6 +124,7 @@ namespace AdvancedSettings.Pages
                 btnOK.IsEnabled = false;
 
                 threadWatch = new Thread(new ThreadStart(RefreshThread));
+                threadWatch.IsBackground = true;
                 threadWatch.Start();
                 pbStatus.Value = 40;
             }
@@ -302,6 +304,7 @@ namespace AdvancedSettings.Pages
             // Polling starts at 40 percent. Each poll adds 2, so without a final status the bar
             // reaches 100 after 30 polls, about 30 seconds.
             threadWatch = new Thread(new ThreadStart(RefreshThread));
+            threadWatch.IsBackground = true;
             threadWatch.Start();
             pbStatus.Value = 40;
         }
@@ -445,7 +448,7 @@ namespace AdvancedSettings.Pages
         /// </summary>
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            if (threadWatch != null && threadWatch.ThreadState == ThreadState.Running)
+            if (threadWatch != null && threadWatch.IsAlive)
             {
                 threadWatch.Abort();
             }
