@@ -135,7 +135,7 @@ namespace AdvancedSettings.Pages
             // child, normally its text, is the action name.
             XmlNode node = m_xmld.DocumentElement.SelectSingleNode("/action");
 
-            if (node != null)
+            if (node != null && node.FirstChild != null && node.FirstChild.Value != null)
             {
                 strAction = node.FirstChild.Value;
             }
