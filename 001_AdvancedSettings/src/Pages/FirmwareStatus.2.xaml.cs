@@ -11,7 +11,7 @@ namespace AdvancedSettings.Pages
     {
         /// <summary>
         /// Set only on the UI thread, when a final success or failure status is handled. The poll
-        /// loop stops after the next one-second sleep.
+        /// loop stops as soon as that status has been handled.
         /// </summary>
         bool bExit = false;
 
@@ -35,7 +35,7 @@ namespace AdvancedSettings.Pages
 
                 // The status query and every control update run on the UI thread. The captured
                 // nStatus and dwJobStatus locals are therefore written and read there.
-                this.Dispatcher.BeginInvoke((Action)(() =>
+                this.Dispatcher.Invoke((Action)(() =>
                 {
 
                     JaguarInvoke.ZMWGetPrinterStatus((App.Current as App).PrinterName, ref nStatus, ref dwJobStatus);

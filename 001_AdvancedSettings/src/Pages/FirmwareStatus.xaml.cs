@@ -44,7 +44,7 @@ namespace AdvancedSettings.Pages
 
                 // The status query and every control update run on the UI dispatcher; the worker
                 // thread only paces the polls.
-                Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
                     JaguarInvoke.ZMWGetPrinterStatus((Application.Current as App).PrinterName, ref nStatus, ref dwJobStatus);
                     if (nStatus == 36)
