@@ -169,6 +169,7 @@ namespace AdvancedSettings.Pages
                 JaguarInvoke.OutputDebugString("No Clean history log file found");
             }
 
+            xml.Length = 0;
             JaguarInvoke.GetXML((App.Current as App).PrinterName, "Get Config", xml, 70240);
             // Without config XML the method returns before bValueFilled is set. On a first fill,
             // Apply then stays disabled for good.
@@ -293,12 +294,24 @@ namespace AdvancedSettings.Pages
 
         private void labTechnicalSupport_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            Process.Start(m_xmlFields.Technicalsupport);
+            try
+            {
+                Process.Start(m_xmlFields.Technicalsupport);
+            }
+            catch (Exception)
+            {
+            }
         }
 
         private void lblRequestRepair_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            Process.Start(m_xmlFields.Requestrepair);
+            try
+            {
+                Process.Start(m_xmlFields.Requestrepair);
+            }
+            catch (Exception)
+            {
+            }
         }
 
 

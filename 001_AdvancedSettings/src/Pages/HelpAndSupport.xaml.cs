@@ -186,6 +186,7 @@ namespace AdvancedSettings.Pages
             }
 
             //Get config
+            strBuilder.Length = 0;
             JaguarInvoke.GetXML((Application.Current as App).PrinterName, "Get Config", strBuilder, strBuilder.Capacity);
             // With no config, on first load bValueFilled stays false and Apply cannot become
             // enabled.
@@ -295,12 +296,24 @@ namespace AdvancedSettings.Pages
 
         private void labTechnicalSupport_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            Process.Start(m_xmlFields.Technicalsupport);
+            try
+            {
+                Process.Start(m_xmlFields.Technicalsupport);
+            }
+            catch (Exception)
+            {
+            }
         }
 
         private void lblRequestRepair_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            Process.Start(m_xmlFields.Requestrepair);
+            try
+            {
+                Process.Start(m_xmlFields.Requestrepair);
+            }
+            catch (Exception)
+            {
+            }
         }
 
         void btnApply_Click(object sender, RoutedEventArgs e)

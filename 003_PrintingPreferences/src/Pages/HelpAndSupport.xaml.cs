@@ -126,6 +126,7 @@ namespace PrintingPreferences.Pages
                 new CleanLogParser().ParseCardCount(xmlString, ref cleanHeadcount);
             }
 
+            buffer.Length = 0;
             JaguarInvoke.GetXML(((App)Application.Current).PrinterName, "Get Config", buffer, 70240);
             if (buffer.Length > 0)
             {
@@ -247,12 +248,24 @@ namespace PrintingPreferences.Pages
 
         private void labTechnicalSupport_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            Process.Start(m_xmlFields.Technicalsupport);
+            try
+            {
+                Process.Start(m_xmlFields.Technicalsupport);
+            }
+            catch (Exception)
+            {
+            }
         }
 
         private void lblRequestRepair_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            Process.Start(m_xmlFields.Requestrepair);
+            try
+            {
+                Process.Start(m_xmlFields.Requestrepair);
+            }
+            catch (Exception)
+            {
+            }
         }
 
         private void ListViewItem_PreviewMouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)

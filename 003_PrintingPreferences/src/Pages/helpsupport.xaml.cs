@@ -124,6 +124,7 @@ namespace PrintingPreferences.Pages
             }
 
             // Get configuration
+            xmlBuilder.Length = 0;
             JaguarInvoke.GetXML(((App)Application.Current).PrinterName, "Get Config", xmlBuilder, 70240);
             // With no configuration reply, the bar and text keep whatever the previous fill left
             // there.
@@ -267,11 +268,23 @@ namespace PrintingPreferences.Pages
         }
         private void labTechnicalSupport_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            System.Diagnostics.Process.Start(m_xmlFields.Technicalsupport);
+            try
+            {
+                System.Diagnostics.Process.Start(m_xmlFields.Technicalsupport);
+            }
+            catch (Exception)
+            {
+            }
         }
         private void lblRequestRepair_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            System.Diagnostics.Process.Start(m_xmlFields.Requestrepair);
+            try
+            {
+                System.Diagnostics.Process.Start(m_xmlFields.Requestrepair);
+            }
+            catch (Exception)
+            {
+            }
         }
         private void ListViewItem_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
