@@ -99,6 +99,8 @@ namespace PrintingPreferences
         public Thread ThStatus;
         public bool DontQuitThread;
         public bool bOffline;
+        private volatile bool bLastPingFailed = false;
+        private int iPingInProgress = 0;
         public AboutWindow oAbout;
         public int nInitialSize;
         public int nPanelRemaining;
@@ -296,9 +298,9 @@ namespace PrintingPreferences
                 bError = 0;
                 FriendlyName = "";
                 // The poll runs on this background thread, but every pass is posted to the UI
-                // dispatcher, so Fill_SetupStatus, including its ping with a 2000 ms timeout, runs
-                // on the UI thread. bError and FriendlyName are shared with the posted lambda and
-                // reset before each post.
+                // dispatcher, so Fill_SetupStatus runs on the UI thread; its ping runs on the thread
+                // pool, and a pass reads the result of the latest ping. bError and FriendlyName are
+                // shared with the posted lambda and reset before each post.
                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new System.Action(() =>
                 {
 
@@ -703,7 +705,16 @@ namespace PrintingPreferences
                 IPAddress pingaddress;
                 if (IPAddress.TryParse((System.Windows.Application.Current as App).PrinterIPAddress, out pingaddress))
                 {
-                    if (!LocalPing((System.Windows.Application.Current as App).PrinterIPAddress))
+                    if (System.Threading.Interlocked.CompareExchange(ref iPingInProgress, 1, 0) == 0)
+                    {
+                        string strPingAddress = (System.Windows.Application.Current as App).PrinterIPAddress;
+                        System.Threading.ThreadPool.QueueUserWorkItem(delegate
+                        {
+                            bLastPingFailed = !LocalPing(strPingAddress);
+                            System.Threading.Interlocked.Exchange(ref iPingInProgress, 0);
+                        });
+                    }
+                    if (bLastPingFailed)
                     {
                         // A failed ping marks the printer offline and returns before the driver is
                         // queried. UpdateStatus then also skips the ribbon query.

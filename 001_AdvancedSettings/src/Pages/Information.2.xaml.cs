@@ -24,6 +24,9 @@ namespace AdvancedSettings.Pages
 
         public System.Windows.Forms.Timer tInformation;
 
+        private volatile bool bLastPingFailed = false;
+        private int iPingInProgress = 0;
+
         public Information()
         {
             JaguarInvoke.OutputDebugString("AdvancedSettings - Information - Constructor - Enter");
@@ -79,9 +82,9 @@ namespace AdvancedSettings.Pages
 
         /// <summary>
         /// Runs on each timer tick and refreshes the status and images remaining. If the printer
-        /// address parses as an IP and does not answer a ping, the page shows offline with the
-        /// error icon and skips the printer query. An empty or non-IP address is queried without
-        /// pinging.
+        /// address parses as an IP and did not answer the latest background ping, the page shows
+        /// offline with the error icon and skips the printer query. An empty or non-IP address is
+        /// queried without pinging.
         /// </summary>
         public void UpdateInformationDetails(object sender, EventArgs e)
         {
@@ -93,7 +96,16 @@ namespace AdvancedSettings.Pages
                 System.Net.IPAddress ip;
                 if (System.Net.IPAddress.TryParse(((App)Application.Current).PrinterIPAddress, out ip))
                 {
-                    if (LocalPing(((App)Application.Current).PrinterIPAddress) == false)
+                    if (System.Threading.Interlocked.CompareExchange(ref iPingInProgress, 1, 0) == 0)
+                    {
+                        string strPingAddress = ((App)Application.Current).PrinterIPAddress;
+                        System.Threading.ThreadPool.QueueUserWorkItem(delegate
+                        {
+                            bLastPingFailed = !LocalPing(strPingAddress);
+                            System.Threading.Interlocked.Exchange(ref iPingInProgress, 0);
+                        });
+                    }
+                    if (bLastPingFailed)
                     {
                         sInformation.PrinterStatus = AdvancedSettings.Properties.Resources.IDS_STATUS_OFFLINE;
                         // True here means the ping failed.

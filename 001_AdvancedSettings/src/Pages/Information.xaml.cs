@@ -31,6 +31,10 @@ namespace AdvancedSettings.Pages
         /// set WPF controls directly without a dispatcher.
         /// </summary>
         public System.Windows.Forms.Timer tInformation;
+
+        private volatile bool bLastPingFailed = false;
+        private int iPingInProgress = 0;
+
         public Information()
         {
             JaguarInvoke.OutputDebugString("AdvancedSettings - Information - Constructor - Enter");
@@ -74,9 +78,9 @@ namespace AdvancedSettings.Pages
             }
         }
         /// <summary>
-        /// Timer tick handler. Marks the printer offline when its address parses as an IP and does
-        /// not answer a ping. Otherwise it reads fresh details from the interface. It then redraws
-        /// the status and the remaining-images bar.
+        /// Timer tick handler. Marks the printer offline when its address parses as an IP and did
+        /// not answer the latest background ping. Otherwise it reads fresh details from the
+        /// interface. It then redraws the status and the remaining-images bar.
         /// </summary>
         public void UpdateInformationDetails(object sender, EventArgs e)
         {
@@ -93,7 +97,16 @@ namespace AdvancedSettings.Pages
             {
                 if (System.Net.IPAddress.TryParse((System.Windows.Application.Current as App).PrinterIPAddress, out ipaddr))
                 {
-                    if (!LocalPing((System.Windows.Application.Current as App).PrinterIPAddress))
+                    if (System.Threading.Interlocked.CompareExchange(ref iPingInProgress, 1, 0) == 0)
+                    {
+                        string strPingAddress = (System.Windows.Application.Current as App).PrinterIPAddress;
+                        System.Threading.ThreadPool.QueueUserWorkItem(delegate
+                        {
+                            bLastPingFailed = !LocalPing(strPingAddress);
+                            System.Threading.Interlocked.Exchange(ref iPingInProgress, 0);
+                        });
+                    }
+                    if (bLastPingFailed)
                     {
                         st_Information.PrinterStatus = "Offline";
                         bOffline = true;

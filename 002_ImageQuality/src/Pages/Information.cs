@@ -37,6 +37,9 @@ namespace ImageQuality.Pages
        
         public System.Windows.Forms.Timer tInformation;
 
+        private volatile bool bLastPingFailed = false;
+        private int iPingInProgress = 0;
+
 
         /// <summary>
         /// ErrorBmp loads warn.png and WarnBmp loads warning.png. Keep these pairings in mind when
@@ -133,16 +136,25 @@ namespace ImageQuality.Pages
             PrinterIDInfo pPrinterIDInfo = new PrinterIDInfo();
             SetPrinterID objSetPrinterID = new SetPrinterID();
 
-            // IsIPAddress is true only when a parsable IP is configured and the ping fails. With
-            // no IP, or an IP that does not parse, the printer is still queried by name through
-            // the driver.
+            // IsIPAddress is true only when a parsable IP is configured and the latest background
+            // ping failed. With no IP, or an IP that does not parse, the printer is still queried
+            // by name through the driver.
             bool IsIPAddress = false;
             if ((Application.Current as App).PrinterIPAddress != null && (Application.Current as App).PrinterIPAddress.Length > 0)
             {
                 System.Net.IPAddress address;
                 if (System.Net.IPAddress.TryParse((Application.Current as App).PrinterIPAddress, out address))
                 {
-                    if (LocalPing((Application.Current as App).PrinterIPAddress) == false)
+                    if (System.Threading.Interlocked.CompareExchange(ref iPingInProgress, 1, 0) == 0)
+                    {
+                        string strPingAddress = (Application.Current as App).PrinterIPAddress;
+                        System.Threading.ThreadPool.QueueUserWorkItem(delegate
+                        {
+                            bLastPingFailed = !LocalPing(strPingAddress);
+                            System.Threading.Interlocked.Exchange(ref iPingInProgress, 0);
+                        });
+                    }
+                    if (bLastPingFailed)
                     {
                         //Show Printer offline
                         TxtStatus.Text = global::ImageQuality.Properties.Resources.IDS_STATUS_OFFLINE;

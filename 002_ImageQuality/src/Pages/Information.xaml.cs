@@ -33,6 +33,9 @@ namespace ImageQuality.Pages
         public LaminatePanel pLaminateF2;
         public LaminatePanel pLaminateB2;
         public System.Windows.Forms.Timer tInformation;
+
+        private volatile bool bLastPingFailed = false;
+        private int iPingInProgress = 0;
         
         //Bitmaps for Status
         private readonly BitmapImage ReadyBmp = new BitmapImage(new Uri("/Images/Ready.png", UriKind.Relative));
@@ -121,7 +124,16 @@ namespace ImageQuality.Pages
                 System.Net.IPAddress ipAddress;
                 if (System.Net.IPAddress.TryParse(((App)(Application.Current)).PrinterIPAddress, out ipAddress))
                 {
-                    if (LocalPing(((App)(Application.Current)).PrinterIPAddress))
+                    if (System.Threading.Interlocked.CompareExchange(ref iPingInProgress, 1, 0) == 0)
+                    {
+                        string strPingAddress = ((App)(Application.Current)).PrinterIPAddress;
+                        System.Threading.ThreadPool.QueueUserWorkItem(delegate
+                        {
+                            bLastPingFailed = !LocalPing(strPingAddress);
+                            System.Threading.Interlocked.Exchange(ref iPingInProgress, 0);
+                        });
+                    }
+                    if (!bLastPingFailed)
                     {
                         isPlainPrinterOffline = false;
                     }
