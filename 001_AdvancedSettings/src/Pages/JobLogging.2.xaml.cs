@@ -388,6 +388,7 @@ namespace AdvancedSettings.Pages
                     {
                         MessageBox.Show(AdvancedSettings.Properties.Resources.IDS_MSG_ENTER_VALID_FILENAME, ((App)Application.Current).PrinterName, MessageBoxButton.OK, MessageBoxImage.Error);
                         TxtFilename.Focus();
+                        bErrMsg = true;
                         return false;
                     }
                 }
@@ -484,6 +485,7 @@ namespace AdvancedSettings.Pages
             {
                 MessageBox.Show(AdvancedSettings.Properties.Resources.IDS_MSG_SELECT_VALID_FOLDERPATH, ((App)Application.Current).PrinterName, MessageBoxButton.OK, MessageBoxImage.Error);
                 TxtFilePath.Focus();
+                bErrMsg = true;
                 return false;            
             }
             XMLParser.DevModeParser Parser = new XMLParser.DevModeParser();
@@ -549,7 +551,16 @@ namespace AdvancedSettings.Pages
             if (MessageBox.Show(AdvancedSettings.Properties.Resources.IDS_MSG_DELETE_LOGFILES_ASK, ((App)Application.Current).PrinterName, MessageBoxButton.YesNo, MessageBoxImage.Information) == MessageBoxResult.No)
                 return;
             // Only files directly in the folder are listed; subfolders are left alone.
-            string[] logfiles = Directory.GetFiles(strLogFilePath, "*.*");
+            string[] logfiles;
+            try
+            {
+                logfiles = Directory.GetFiles(strLogFilePath, "*.*");
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, ((App)Application.Current).PrinterName, MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
             foreach (string FileName in logfiles)
             {
                 // Each delete has its own try, so one failure shows a message and the remaining
