@@ -253,7 +253,7 @@ namespace AdvancedSettings.Pages
             int nLength = Logformat.Length;
             char[] szLogContents = Logformat.ToCharArray(0, Logformat.Length);
 
-            char[] szStaticText = new char[32];
+            char[] szStaticText = new char[nLength];
             while (i < nLength)
             {
                 if (szLogContents[i].CompareTo('%') == 0)
@@ -643,7 +643,16 @@ namespace AdvancedSettings.Pages
                 return;
 
             // Only files directly in the folder are listed. Subfolders are not searched.
-            string[] szFileList = Directory.GetFiles(szFolder, "*.*");
+            string[] szFileList;
+            try
+            {
+                szFileList = Directory.GetFiles(szFolder, "*.*");
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, ((App)System.Windows.Application.Current).PrinterName, MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
 
             foreach (string szFile in szFileList)
             {
