@@ -557,9 +557,13 @@ namespace AdvancedSettings.Pages
                     TxtGateway.IsEnabled = true;
                 }
                 // Save Profile stores the band combo's display text, so "2.4 GHz" is matched here
-                // rather than the "2.4" sent by Apply. "none" or "None" picks index 0, and any
-                // other text picks 5 GHz.
-                if (stWireless.strWirelessBand.CompareTo("none") == 0 || stWireless.strWirelessBand.CompareTo("None") == 0)
+                // rather than the "2.4" sent by Apply. No band leaves none selected, "none", "None"
+                // or the localized none text picks index 0, and any other text picks 5 GHz.
+                if (stWireless.strWirelessBand == null)
+                {
+                    cmbBand.SelectedIndex = -1;
+                }
+                else if (stWireless.strWirelessBand.CompareTo("none") == 0 || stWireless.strWirelessBand.CompareTo("None") == 0 || stWireless.strWirelessBand.CompareTo(Properties.Resources.ResourceManager.GetString("IDS_NK_NONE")) == 0)
                 {
                     cmbBand.SelectedIndex = 0;
                 }
@@ -939,10 +943,10 @@ namespace AdvancedSettings.Pages
             add.Owner = Application.Current.MainWindow;
             add.ShowDialog();
             // The dialog counts as accepted whenever the returned security text is non-empty. A
-            // new SSID equal to an existing key makes Add throw.
+            // new SSID equal to an existing key replaces that entry.
             if (add.oWirelessSecurity.strSecurity != null && add.oWirelessSecurity.strSecurity.Length > 0)
             {
-                ManualSSID.Add(add.oWirelessSecurity.strSSID, add.oWirelessSecurity);
+                ManualSSID[add.oWirelessSecurity.strSSID] = add.oWirelessSecurity;
 
                 cmbSSID.Items.Clear();
                 for (int i = 0; i < ManualSSID.Count; i++)
