@@ -876,8 +876,8 @@ namespace AdvancedSettings.Pages
                     // keeps the indices paired.
                     ManualSSID.Remove(ManualSSID.ElementAt(cmbSSID.SelectedIndex).Key);
                     cmbSSID.Items.Remove(strVal);
-                    // A new SSID equal to another existing key makes Add throw ArgumentException.
-                    ManualSSID.Add(add.oWirelessSecurity.strSSID, add.oWirelessSecurity);
+                    // A new SSID equal to another existing key replaces that entry.
+                    ManualSSID[add.oWirelessSecurity.strSSID] = add.oWirelessSecurity;
 
                     cmbSSID.Items.Clear();
                     for (int i = 0; i < ManualSSID.Count; i++)

@@ -607,8 +607,12 @@ namespace AdvancedSettings.Pages
                 }
 
                 // Only "none"/"None" and "2.4 GHz" are matched exactly. Any other band text,
-                // including "5 GHz", selects 5 GHz. A null band throws here.
-                if (oProfile.strWirelessBand.CompareTo("none") == 0 || oProfile.strWirelessBand.CompareTo("None") == 0)
+                // including "5 GHz", selects 5 GHz. A null band leaves none selected.
+                if (oProfile.strWirelessBand == null)
+                {
+                    cmbBand.SelectedIndex = -1;
+                }
+                else if (oProfile.strWirelessBand.CompareTo("none") == 0 || oProfile.strWirelessBand.CompareTo("None") == 0)
                 {
                     cmbBand.SelectedIndex = 0;
                 }
@@ -882,10 +886,10 @@ namespace AdvancedSettings.Pages
                 if (ManualSSID_Appsettings.bEnableApply)
                 {
                     // The edited entry replaces the old one under its possibly new SSID. If that
-                    // SSID matches another saved network, Add throws.
+                    // SSID matches another saved network, that entry is replaced.
                     ManualSSID.Remove(ManualSSID.ElementAt(cmbSSID.SelectedIndex).Key);
                     cmbSSID.Items.Remove(key);
-                    ManualSSID.Add(ManualSSID_Appsettings.oWirelessSecurity.strSSID, ManualSSID_Appsettings.oWirelessSecurity);
+                    ManualSSID[ManualSSID_Appsettings.oWirelessSecurity.strSSID] = ManualSSID_Appsettings.oWirelessSecurity;
                     cmbSSID.Items.Clear();
                     for (int i = 0; i < ManualSSID.Count; i++)
                     {
@@ -958,7 +962,7 @@ namespace AdvancedSettings.Pages
             {
                 if (ManualSSID_Appsettings.oWirelessSecurity.strSecurity.Length > 0)
                 {
-                    ManualSSID.Add(ManualSSID_Appsettings.oWirelessSecurity.strSSID, ManualSSID_Appsettings.oWirelessSecurity);
+                    ManualSSID[ManualSSID_Appsettings.oWirelessSecurity.strSSID] = ManualSSID_Appsettings.oWirelessSecurity;
 
                     cmbSSID.Items.Clear();
                     for (int i = 0; i < ManualSSID.Count; i++)
