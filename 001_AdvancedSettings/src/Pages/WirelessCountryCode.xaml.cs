@@ -55,10 +55,9 @@ namespace AdvancedSettings.Pages
         /// handler for country code selection change of combo Box control
         private void cmbCountryCode_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            // Select is enabled only for index 1 or above. The constructor selects index 0, so
-            // Select stays disabled until the user picks a different entry, and an index of -1
-            // also disables it.
-            if (this.cmbCountryCode.SelectedIndex <= 0)
+            // Select is enabled for any valid entry, including index 0 which the constructor
+            // selects; an index of -1 disables it.
+            if (this.cmbCountryCode.SelectedIndex < 0)
             {
                 this.btnSelect.IsEnabled = false;
                 return;
