@@ -49,7 +49,7 @@ namespace AdvancedSettings.Pages
         {
             PageControls.BlueToothOnOff = btnRadio.IsChecked == true;
             PageControls.MiminumSecurityMode = cmbSecurityMode.SelectedIndex;
-            PageControls.AuthenticationPIN = PwdPIN.Password;
+            PageControls.AuthenticationPIN = strPassPIN;
         }
 
         /// <summary>
@@ -67,9 +67,8 @@ namespace AdvancedSettings.Pages
             if (PageControls.MiminumSecurityMode != cmbSecurityMode.SelectedIndex)
                 bNeedApply = true;
            
-            // Only the PasswordBox is compared; edits in TxtPIN reach it when chkShowPassword is
-            // cleared and the PIN is copied back.
-            if (PageControls.AuthenticationPIN != PwdPIN.Password)
+            // strPassPIN follows whichever PIN box is shown.
+            if (PageControls.AuthenticationPIN != strPassPIN)
                 bNeedApply = true;
            
             
@@ -117,6 +116,7 @@ namespace AdvancedSettings.Pages
         private void TxtPIN_TextChanged(object sender, TextChangedEventArgs e)
         {
             strPassPIN = TxtPIN.Text;
+            UpdateApplyBtnStatus();
         }
 
 

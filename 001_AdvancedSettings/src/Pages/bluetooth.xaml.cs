@@ -29,7 +29,7 @@ namespace AdvancedSettings.Pages
             // IsChecked is nullable, and an indeterminate state counts as off.
             PageControls.BlueToothOnOff = btnRadio.IsChecked == true ? true : false;
             PageControls.MiminumSecurityMode = cmbSecurityMode.SelectedIndex;
-            PageControls.AuthenticationPIN = PwdPIN.Password;
+            PageControls.AuthenticationPIN = strPassPIN;
         }
 
         public void UpdateApplyBtnStatus()
@@ -44,7 +44,7 @@ namespace AdvancedSettings.Pages
                 bStatus = true;
             if (PageControls.MiminumSecurityMode != cmbSecurityMode.SelectedIndex)
                 bStatus = true;
-            if (PageControls.AuthenticationPIN != PwdPIN.Password)
+            if (PageControls.AuthenticationPIN != strPassPIN)
                 bStatus = true;
 
             btnApply.IsEnabled = bStatus ? true : false;
@@ -89,6 +89,7 @@ namespace AdvancedSettings.Pages
         private void TxtPIN_TextChanged(object sender, TextChangedEventArgs e)
         {
             strPassPIN = TxtPIN.Text;
+            UpdateApplyBtnStatus();
         }
 
         private void btnApply_Click(object sender, RoutedEventArgs e)
