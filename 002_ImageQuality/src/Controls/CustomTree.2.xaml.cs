@@ -63,6 +63,11 @@ namespace ImageQuality.Controls
 
             }
 
+            if (e.NewValue == null)
+            {
+                return;
+            }
+
             string str = "";
             // A value that is not a RootItem throws on this cast and is read as a NodeItem
             // instead.

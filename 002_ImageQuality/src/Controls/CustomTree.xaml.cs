@@ -56,6 +56,11 @@ namespace ImageQuality.Controls
 
             string strMenu = "";
 
+            if (e.NewValue == null)
+            {
+                return;
+            }
+
             // If the new item is not a RootItem, the cast gives null and the
             // NullReferenceException sends it to the NodeItem cast.
             try
