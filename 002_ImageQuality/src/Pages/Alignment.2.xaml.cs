@@ -219,6 +219,7 @@ namespace ImageQuality.Pages
                     sliderCardSpeedAdjustMono.Value = (double)(oConfig.mechAdjustments.colorSpecSpeedAdj.monox.val * 100);
 
                     //---image trim value---//
+                    chkImageTrimYMC.IsChecked = false;
                     sliderY.Minimum = (double)(oConfig.mechAdjustments.colorSpecSpeedAdj.y.min * 100);
                     sliderY.Maximum = (double)(oConfig.mechAdjustments.colorSpecSpeedAdj.y.max * 100);
                     Y.Minimum = (double)(oConfig.mechAdjustments.colorSpecSpeedAdj.y.min * 100);

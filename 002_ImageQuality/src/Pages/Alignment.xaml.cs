@@ -228,6 +228,7 @@ namespace ImageQuality.Pages
                     sliderCardSpeedAdjustMono.Value = oConfig.mechAdjustments.colorSpecSpeedAdj.monox.val * 100;
                     
                     // Image - Y plane minimum and max values from Master
+                    chkImageTrimYMC.IsChecked = false;
                     sliderY.Minimum = oConfig.mechAdjustments.colorSpecSpeedAdj.y.min * 100;
                     sliderY.Maximum = oConfig.mechAdjustments.colorSpecSpeedAdj.y.max * 100;
                     Y.Minimum = oConfig.mechAdjustments.colorSpecSpeedAdj.y.min * 100;
