@@ -51,7 +51,7 @@ namespace ImageQuality.Pages
             ((MainWindow)Application.Current.MainWindow).CardCtrlViewBack.IsEnabled = true;
             ((MainWindow)Application.Current.MainWindow).CardCtrlViewBack.EnableDisableBrowseComboCtrl = true;
 
-            bFillAlignemt = true;
+            bFillAlignemt = (oConfig.mechAdjustments.cardCenterXOffset != null);
             GetPageValues();
             App.OutputDebugString("ImageQuality - Alignment - Fill_Alignment -Exit");
         }

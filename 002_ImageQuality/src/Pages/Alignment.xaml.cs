@@ -46,7 +46,7 @@ namespace ImageQuality.Pages
             // The flag is set only after GetAlignmentValue has moved the sliders, and the snapshot
             // is taken after that. On the first fill the loaded values become the baseline rather
             // than showing up as edits.
-            bFillAlignemt = true;
+            bFillAlignemt = (oConfig.mechAdjustments.cardCenterXOffset != null);
             GetPageValues();
 
             App.OutputDebugString("ImageQuality - Alignment - Fill_Alignment -Exit");
