@@ -547,7 +547,7 @@ namespace ImageQuality.Pages
 
             IEnumerable<Rectangle> drawnShapes = drawingCanvas.Children.OfType<Rectangle>();
 
-            ((MainWindow)Application.Current.MainWindow).m_Devmode.frontK.Area = new RECTF[drawingCanvas.Children.Count];
+            ((MainWindow)Application.Current.MainWindow).m_Devmode.frontK.Area = new RECTF[drawnShapes.Count()];
 
             int index = 0;
             // Canvas units are multiplied by m_nCardRatio. With dmOrientation 1, canvas X/Y and
@@ -572,7 +572,7 @@ namespace ImageQuality.Pages
                 }
                 index++;
             }
-            ((MainWindow)Application.Current.MainWindow).m_Devmode.frontK.areaCnt = drawingCanvas.Children.Count;
+            ((MainWindow)Application.Current.MainWindow).m_Devmode.frontK.areaCnt = index;
             ((MainWindow)Application.Current.MainWindow).m_Devmode.frontK.areasUnit = Convert.ToByte(((MainWindow)Application.Current.MainWindow).CardCtrlViewFront.GetUnits);
 
             DevModeParser pDM = new DevModeParser();
@@ -684,7 +684,7 @@ namespace ImageQuality.Pages
 
             IEnumerable<Rectangle> drawnShapes = drawingCanvas.Children.OfType<Rectangle>();
 
-            ((MainWindow)Application.Current.MainWindow).m_Devmode.backK.Area = new RECTF[drawingCanvas.Children.Count];
+            ((MainWindow)Application.Current.MainWindow).m_Devmode.backK.Area = new RECTF[drawnShapes.Count()];
 
             int index = 0;
             foreach (Rectangle iShape in drawnShapes)
@@ -706,7 +706,7 @@ namespace ImageQuality.Pages
                 }
                 index++;
             }
-            ((MainWindow)Application.Current.MainWindow).m_Devmode.backK.areaCnt = drawingCanvas.Children.Count;
+            ((MainWindow)Application.Current.MainWindow).m_Devmode.backK.areaCnt = index;
             ((MainWindow)Application.Current.MainWindow).m_Devmode.backK.areasUnit = Convert.ToByte(((MainWindow)Application.Current.MainWindow).CardCtrlViewFront.GetUnits);
 
             DevModeParser pDM = new DevModeParser();

@@ -473,7 +473,7 @@ namespace ImageQuality.Pages
             // Rectangle children are converted, in canvas order.
             IEnumerable<Rectangle> rectangles = cnv.Children.OfType<Rectangle>();
 
-            (Application.Current.MainWindow as MainWindow).m_Devmode.frontK.Area = new RECTF[cnv.Children.Count];
+            (Application.Current.MainWindow as MainWindow).m_Devmode.frontK.Area = new RECTF[rectangles.Count()];
             int nCounter = 0;
 
             foreach (Rectangle r in rectangles)
@@ -500,7 +500,7 @@ namespace ImageQuality.Pages
                 }
                 nCounter++;
             }
-            (Application.Current.MainWindow as MainWindow).m_Devmode.frontK.areaCnt = cnv.Children.Count;
+            (Application.Current.MainWindow as MainWindow).m_Devmode.frontK.areaCnt = nCounter;
             (Application.Current.MainWindow as MainWindow).m_Devmode.frontK.areasUnit = Convert.ToByte((Application.Current.MainWindow as MainWindow).CardCtrlViewFront.GetUnits);
 
             DevModeParser parser = new DevModeParser();
@@ -594,7 +594,7 @@ namespace ImageQuality.Pages
 
             IEnumerable<Rectangle> rectangles = cnv.Children.OfType<Rectangle>();
 
-            (Application.Current.MainWindow as MainWindow).m_Devmode.backK.Area = new XMLParser.RECTF[cnv.Children.Count];
+            (Application.Current.MainWindow as MainWindow).m_Devmode.backK.Area = new XMLParser.RECTF[rectangles.Count()];
             int nCounter = 0;
 
             foreach (Rectangle r in rectangles)
@@ -615,7 +615,7 @@ namespace ImageQuality.Pages
                 }
                 nCounter++;
             }
-            (Application.Current.MainWindow as MainWindow).m_Devmode.backK.areaCnt = cnv.Children.Count;
+            (Application.Current.MainWindow as MainWindow).m_Devmode.backK.areaCnt = nCounter;
             (Application.Current.MainWindow as MainWindow).m_Devmode.backK.areasUnit = Convert.ToByte((Application.Current.MainWindow as MainWindow).CardCtrlViewFront.GetUnits);
 
             
