@@ -255,7 +255,7 @@ namespace ImageQuality.Pages
                 // Intensity must lie within the min..max read from the printer. The message format
                 // receives min and max as its two arguments. Returning skips both the printer
                 // write and the local save.
-                if (sliderFIntensity.Value < oConfig.imagingParam.userPowerAdjustments.kResinFront.min || sliderFIntensity.Value > oConfig.imagingParam.userPowerAdjustments.kResinFront.max)
+                if (oConfig.imagingParam.userPowerAdjustments.kResinFront != null && (sliderFIntensity.Value < oConfig.imagingParam.userPowerAdjustments.kResinFront.min || sliderFIntensity.Value > oConfig.imagingParam.userPowerAdjustments.kResinFront.max))
                 {
 
                     string szMsg = string.Format(Properties.Resources.ResourceManager.GetString("IDS_MSG_ENTER_INTENSITY_VALUES"),
@@ -265,7 +265,7 @@ namespace ImageQuality.Pages
                     MessageBox.Show(szMsg, (Application.Current as App).PrinterName, MessageBoxButton.OK, MessageBoxImage.Stop);
                     return;
                 }
-                else
+                else if (oConfig.imagingParam.userPowerAdjustments.kResinFront != null)
                     oConfig.imagingParam.userPowerAdjustments.kResinFront.val = (int)sliderFIntensity.Value;
             }
             else
@@ -274,7 +274,7 @@ namespace ImageQuality.Pages
                 (Application.Current.MainWindow as MainWindow).m_Devmode.backMono.brightness = System.Convert.ToSByte(sliderBBrightness.Value.ToString());
                 (Application.Current.MainWindow as MainWindow).m_Devmode.backMono.contrast = System.Convert.ToSByte(sliderBContrast.Value.ToString());
 
-                if (sliderBIntensity.Value < oConfig.imagingParam.userPowerAdjustments.kResinBack.min || sliderBIntensity.Value > oConfig.imagingParam.userPowerAdjustments.kResinBack.max)
+                if (oConfig.imagingParam.userPowerAdjustments.kResinBack != null && (sliderBIntensity.Value < oConfig.imagingParam.userPowerAdjustments.kResinBack.min || sliderBIntensity.Value > oConfig.imagingParam.userPowerAdjustments.kResinBack.max))
                 {
                     string szMsg = string.Format(Properties.Resources.ResourceManager.GetString("IDS_MSG_ENTER_INTENSITY_VALUES"),
                                                     oConfig.imagingParam.userPowerAdjustments.kResinBack.min,
@@ -282,7 +282,7 @@ namespace ImageQuality.Pages
                     MessageBox.Show(szMsg, (Application.Current as App).PrinterName, MessageBoxButton.OK, MessageBoxImage.Stop);
                     return;
                 }
-                else
+                else if (oConfig.imagingParam.userPowerAdjustments.kResinBack != null)
                     oConfig.imagingParam.userPowerAdjustments.kResinBack.val = (int)sliderBIntensity.Value;
             }
 
