@@ -163,8 +163,10 @@ namespace ImageQuality.Pages
                 sliderBIntensityValue.Maximum = oConfig.imagingParam.userPowerAdjustments.xresin.max;
                 sliderBIntensityValue.Value = oConfig.imagingParam.userPowerAdjustments.xresin.val;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                App.OutputDebugString("ImageQuality - BlackOptimization - GetIntensityValues - " + ex.Message);
+                MessageBox.Show("Failed to read printer configuration", (System.Windows.Application.Current as App).PrinterName, MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
         /// <summary>
@@ -177,6 +179,13 @@ namespace ImageQuality.Pages
             GetIntensityValues();
             GetPageValuesFront();
             GetPageValuesBack();
+            // Without the intensity entry neither side can be shown or applied.
+            if (oConfig.imagingParam.userPowerAdjustments.xresin == null)
+            {
+                (TabBlackOpt.Items[0] as TabItem).IsEnabled = false;
+                (TabBlackOpt.Items[1] as TabItem).IsEnabled = false;
+                return;
+            }
             App.OutputDebugString("ImageQuality - BlackOptimization - Fill_BlackOptimization -Enter");
             pBlackOptimizeSettingsF = new XMLParser.MonoOptions();
             pBlackOptimizeSettingsB = new XMLParser.MonoOptions();
