@@ -210,7 +210,7 @@ namespace ImageQuality.Pages
             DevModeParser devParser = new DevModeParser();
             (Application.Current.MainWindow as MainWindow).m_Devmode.frontHalfPanel.HalfPanel_Offset = StringToHalfPanelOffset((string)cmbHalfPanelOptionsF.Text);
             (Application.Current.MainWindow as MainWindow).m_Devmode.frontHalfPanel.HalfPanelOffsetValue = Convert.ToInt32(sliderFOffset.Value);
-            (Application.Current.MainWindow as MainWindow).m_Devmode.frontHalfPanel.ColorThreshold = Convert.ToInt32(sliderFColorThreshold.Value.ToString());
+            (Application.Current.MainWindow as MainWindow).m_Devmode.frontHalfPanel.ColorThreshold = (int)sliderFColorThreshold.Value;
             // There is one file per printer, named from its full name, serial number and IP
             // address, under the all-users Config folder.
             string path = Environment.GetEnvironmentVariable("ALLUSERSPROFILE") + "\\ZC Printer Drivers\\Config" + "\\" + (Application.Current as App).PrinterFullname + "_" + (Application.Current as App).PrinterSerialNo + "_" + (Application.Current as App).PrinterIPAddress + ".xml";
@@ -234,7 +234,7 @@ namespace ImageQuality.Pages
             DevModeParser devParser = new DevModeParser();
             (Application.Current.MainWindow as MainWindow).m_Devmode.backHalfPanel.HalfPanel_Offset = StringToHalfPanelOffset((string)cmbHalfPanelOptionsB.Text);
             (Application.Current.MainWindow as MainWindow).m_Devmode.backHalfPanel.HalfPanelOffsetValue = (int)Convert.ToDouble(sliderBOffset.Value.ToString());
-            (Application.Current.MainWindow as MainWindow).m_Devmode.backHalfPanel.ColorThreshold = Convert.ToInt32(sliderBColorThreshold.Value.ToString());
+            (Application.Current.MainWindow as MainWindow).m_Devmode.backHalfPanel.ColorThreshold = (int)sliderBColorThreshold.Value;
             string path = Environment.GetEnvironmentVariable("ALLUSERSPROFILE") + "\\ZC Printer Drivers\\Config" + "\\" + (Application.Current as App).PrinterFullname + "_" + (Application.Current as App).PrinterSerialNo + "_" + (Application.Current as App).PrinterIPAddress + ".xml";
             if (devParser.SaveDevmodeXML(path, ref (Application.Current.MainWindow as MainWindow).m_Devmode) == true)
             {
@@ -282,7 +282,8 @@ namespace ImageQuality.Pages
                 sliderFOffset.Value = 0;
                 SliderFOffValue.Value = 0;
             }
-            pHalfPanelF.HalfPanel_Offset = StringToHalfPanelOffset(sValue);
+            if (sValue != null)
+                pHalfPanelF.HalfPanel_Offset = StringToHalfPanelOffset(sValue);
             (Application.Current.MainWindow as MainWindow).CardCtrlViewFront.SetHalfPanel = pHalfPanelF;
             UpdateApplyBtnStatusFront();
         }
@@ -315,7 +316,8 @@ namespace ImageQuality.Pages
                 sliderBOffset.Value = 0;
                 SliderBOffValue.Value = 0;
             }
-            pHalfPanelB.HalfPanel_Offset = StringToHalfPanelOffset(sValue);
+            if (sValue != null)
+                pHalfPanelB.HalfPanel_Offset = StringToHalfPanelOffset(sValue);
             (Application.Current.MainWindow as MainWindow).CardCtrlViewFront.SetHalfPanel = pHalfPanelB;
             UpdateApplyBtnStatusBack();
         }

@@ -321,7 +321,8 @@ namespace ImageQuality.Pages
 
             // The offset changes above were already pushed to the preview by the slider handler;
             // this pushes the new mode.
-            pHalfPanelF.HalfPanel_Offset = devParser.StringToHalfPanelOffset(select);
+            if (select != null)
+                pHalfPanelF.HalfPanel_Offset = devParser.StringToHalfPanelOffset(select);
             (Application.Current.MainWindow as MainWindow).CardCtrlViewFront.SetHalfPanel = pHalfPanelF;
             UpdateApplyBtnStatusFront();
         }
@@ -358,7 +359,8 @@ namespace ImageQuality.Pages
                 SliderBOffValue.Value = 0;
             }
 
-            pHalfPanelB.HalfPanel_Offset = devParser.StringToHalfPanelOffset(select);
+            if (select != null)
+                pHalfPanelB.HalfPanel_Offset = devParser.StringToHalfPanelOffset(select);
             (Application.Current.MainWindow as MainWindow).CardCtrlViewFront.SetHalfPanel = pHalfPanelB;
             UpdateApplyBtnStatusBack();
         }
