@@ -489,7 +489,8 @@ namespace ImageQuality.Pages
         /// <summary>
         /// nIndex 0 checks the front side and any other value checks the back. Edits count as
         /// pending only while that side's Apply is enabled. OK applies and saves them, and Cancel
-        /// disables Apply and reloads through Fill_HalfPanel. Always returns true.
+        /// disables Apply and reloads the front from the devmode, or the back through
+        /// Fill_HalfPanel. Always returns true.
         /// </summary>
         public Boolean NotifyChanges(Int32 nIndex)
         {
@@ -506,8 +507,10 @@ namespace ImageQuality.Pages
                     }
                     else
                     {
+                        pHalfPanelF = (Application.Current.MainWindow as MainWindow).m_Devmode.frontHalfPanel;
+                        ShowPageFront();
+                        GetPageValuesFront();
                         btnApplyFront.IsEnabled = false;
-                        Fill_HalfPanel();
                     }
                 }
             }
