@@ -208,7 +208,7 @@ namespace ImageQuality.Pages
                             TxtStatus.Foreground = System.Windows.Media.Brushes.Orange;
                             // This only runs for a warning. It fetches the full status so the
                             // ribbon count can be read for the warning text.
-                            Communication.JaguarInvoke.GetXMLWithType((Application.Current as App).PrinterName, "Get Status", 6, pszXML, 70240, "Get Status");
+                            Communication.JaguarInvoke.GetXMLWithType((Application.Current as App).PrinterName, "Get Status", 6, pszXML, 10240, "Get Status");
                             XMLData = pszXML.ToString();
                             Communication.JaguarInvoke.OutputDebugString(XMLData);
                             // ParseRibbonStatus fills nIPosition, nICount and szRibPanel. Only
@@ -233,7 +233,7 @@ namespace ImageQuality.Pages
 
                     // The printer ID is read on every tick, whatever the status call returned.
                     // pszXML is reused, so the status XML is gone after this call.
-                    Communication.JaguarInvoke.GetXML((Application.Current as App).PrinterName, "Get Printer ID", pszXML, 70240);
+                    Communication.JaguarInvoke.GetXML((Application.Current as App).PrinterName, "Get Printer ID", pszXML, 10240);
                     XMLData = pszXML.ToString();
                     // An empty reply clears the model text instead of leaving the model from an
                     // earlier tick.
@@ -792,8 +792,8 @@ namespace ImageQuality.Pages
                 case ZMPrinterStatus.ZM_STATUS_PRINTING:
                     return global::ImageQuality.Properties.Resources.IDS_STATUS_PRINTING; ;
                 case ZMPrinterStatus.ZM_STATUS_OFFLINE:
-                    // Within the switch, only OFFLINE and TEMPOUT set bError to 1. Every other
-                    // listed state, PRINTER_ERROR included, leaves it at 0.
+                    // Within the switch, only OFFLINE, TEMPOUT and PRINTER_ERROR set bError to 1.
+                    // Every other listed state leaves it at 0.
                     bError = 1;
                     return global::ImageQuality.Properties.Resources.IDS_STATUS_OFFLINE;
                 case ZMPrinterStatus.ZM_STATUS_CANCELED:
@@ -816,6 +816,7 @@ namespace ImageQuality.Pages
                 case ZMPrinterStatus.ZM_STATUS_PAUSED:
                     return global::ImageQuality.Properties.Resources.IDS_STATUS_PAUSED;
                 case ZMPrinterStatus.ZM_STATUS_PRINTER_ERROR:
+                    bError = 1;
                     return global::ImageQuality.Properties.Resources.IDS_STATUS_PRINTERERROR;
                 case ZMPrinterStatus.ZM_STATUS_CARD_READY:
                     if (Warning == 0)
