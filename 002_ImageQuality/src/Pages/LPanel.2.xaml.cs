@@ -514,7 +514,7 @@ namespace ImageQuality.Pages
             (System.Windows.Application.Current.MainWindow as MainWindow).m_Devmode.FrontLaminate1 = pLaminateF1;
 
                 // An out-of-range intensity stops the apply before the configuration is sent.
-                if (sliderIntensityFront.Value < oConfig.imagingParam.userPowerAdjustments.overlay.min || sliderIntensityFront.Value > oConfig.imagingParam.userPowerAdjustments.overlay.max)
+                if (oConfig.imagingParam.userPowerAdjustments.overlay != null && (sliderIntensityFront.Value < oConfig.imagingParam.userPowerAdjustments.overlay.min || sliderIntensityFront.Value > oConfig.imagingParam.userPowerAdjustments.overlay.max))
                 {
                     string strErrorFrontIntensity = string.Format(ImageQuality.Properties.Resources.ResourceManager.GetString("IDS_MSG_ENTER_INTENSITY_VALUES"), oConfig.imagingParam.userPowerAdjustments.overlay.min, oConfig.imagingParam.userPowerAdjustments.overlay.max);
                     MessageBox.Show(strErrorFrontIntensity, (System.Windows.Application.Current as App).PrinterName, MessageBoxButton.OK, MessageBoxImage.Error);
@@ -522,7 +522,8 @@ namespace ImageQuality.Pages
                 }
                 // Front and back share this one overlay value, so applying either side sets the
                 // intensity for both.
-                oConfig.imagingParam.userPowerAdjustments.overlay.val = (int)sliderIntensityFront.Value;
+                if (oConfig.imagingParam.userPowerAdjustments.overlay != null)
+                    oConfig.imagingParam.userPowerAdjustments.overlay.val = (int)sliderIntensityFront.Value;
 
             {
                 ConfigXMLWriter sSetConfig = new ConfigXMLWriter(false);
@@ -647,14 +648,15 @@ namespace ImageQuality.Pages
 
             (System.Windows.Application.Current.MainWindow as MainWindow).m_Devmode.BackLaminate1 = pLaminateB1;
 
-                if (sliderIntensityBack.Value < oConfig.imagingParam.userPowerAdjustments.overlay.min || sliderIntensityBack.Value > oConfig.imagingParam.userPowerAdjustments.overlay.max)
+                if (oConfig.imagingParam.userPowerAdjustments.overlay != null && (sliderIntensityBack.Value < oConfig.imagingParam.userPowerAdjustments.overlay.min || sliderIntensityBack.Value > oConfig.imagingParam.userPowerAdjustments.overlay.max))
                 {
                     string strErrorBackIntensity = string.Format(ImageQuality.Properties.Resources.ResourceManager.GetString("IDS_MSG_ENTER_INTENSITY_VALUES"), oConfig.imagingParam.userPowerAdjustments.overlay.min, oConfig.imagingParam.userPowerAdjustments.overlay.max);
                     MessageBox.Show(strErrorBackIntensity, (System.Windows.Application.Current as App).PrinterName, MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
                 }
                 // This is the same overlay value the front side writes.
-                oConfig.imagingParam.userPowerAdjustments.overlay.val = (int)sliderIntensityBack.Value;            
+                if (oConfig.imagingParam.userPowerAdjustments.overlay != null)
+                    oConfig.imagingParam.userPowerAdjustments.overlay.val = (int)sliderIntensityBack.Value;            
 
             {
                 ConfigXMLWriter sSetConfig = new ConfigXMLWriter(false);
@@ -988,10 +990,19 @@ namespace ImageQuality.Pages
             if ((bool)dlg.ShowDialog() == true)
             {
                 BitmapImage bitmapImg = new BitmapImage();
-                bitmapImg.BeginInit();
-                bitmapImg.CreateOptions = BitmapCreateOptions.PreservePixelFormat;
-                bitmapImg.UriSource = new Uri(dlg.FileName);
-                bitmapImg.EndInit();
+                try
+                {
+                    bitmapImg.BeginInit();
+                    bitmapImg.CreateOptions = BitmapCreateOptions.PreservePixelFormat;
+                    bitmapImg.UriSource = new Uri(dlg.FileName);
+                    bitmapImg.EndInit();
+                }
+                catch (Exception)
+                {
+                    strBitmapFileName = "";
+                    MessageBox.Show(ImageQuality.Properties.Resources.ResourceManager.GetString("IDS_MSG_VALID_BITMAP"), (System.Windows.Application.Current as App).PrinterName, MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
                 if (bitmapImg.Format.BitsPerPixel != 1 && bitmapImg.Format.BitsPerPixel != 24)
                 {
                     strBitmapFileName = "";

@@ -490,14 +490,15 @@ namespace ImageQuality.Pages
 
             // An out-of-range intensity stops before the printer call and without setting
             // bErrMsgF, so NotifyChanges still lets the user leave the tab.
-            if (sliderIntensityFront.Value < oConfig.imagingParam.userPowerAdjustments.overlay.min || sliderIntensityFront.Value > oConfig.imagingParam.userPowerAdjustments.overlay.max)
+            if (oConfig.imagingParam.userPowerAdjustments.overlay != null && (sliderIntensityFront.Value < oConfig.imagingParam.userPowerAdjustments.overlay.min || sliderIntensityFront.Value > oConfig.imagingParam.userPowerAdjustments.overlay.max))
             {
                 System.Windows.MessageBox.Show(String.Format("Please enter intensity value between {0} to {1}", oConfig.imagingParam.userPowerAdjustments.overlay.min, oConfig.imagingParam.userPowerAdjustments.overlay.max), (System.Windows.Application.Current as App).PrinterName, MessageBoxButton.OK, MessageBoxImage.Hand);
                 return;
             }
             // The overlay intensity is one printer value; applying either side writes this same
             // field.
-            oConfig.imagingParam.userPowerAdjustments.overlay.val = (int)sliderIntensityFront.Value;
+            if (oConfig.imagingParam.userPowerAdjustments.overlay != null)
+                oConfig.imagingParam.userPowerAdjustments.overlay.val = (int)sliderIntensityFront.Value;
 
 
             ConfigXMLWriter cWriter = new ConfigXMLWriter(false);
@@ -607,12 +608,13 @@ namespace ImageQuality.Pages
             pLaminateB1 = lPanel;
             (System.Windows.Application.Current.MainWindow as MainWindow).m_Devmode.BackLaminate1 = pLaminateB1;
 
-            if (sliderIntensityBack.Value < oConfig.imagingParam.userPowerAdjustments.overlay.min || sliderIntensityBack.Value > oConfig.imagingParam.userPowerAdjustments.overlay.max)
+            if (oConfig.imagingParam.userPowerAdjustments.overlay != null && (sliderIntensityBack.Value < oConfig.imagingParam.userPowerAdjustments.overlay.min || sliderIntensityBack.Value > oConfig.imagingParam.userPowerAdjustments.overlay.max))
             {
                 System.Windows.MessageBox.Show(String.Format("Please enter intensity value between {0} to {1}", oConfig.imagingParam.userPowerAdjustments.overlay.min, oConfig.imagingParam.userPowerAdjustments.overlay.max), (System.Windows.Application.Current as App).PrinterName, MessageBoxButton.OK, MessageBoxImage.Hand);
                 return;
             }
-            oConfig.imagingParam.userPowerAdjustments.overlay.val = (int)sliderIntensityBack.Value;
+            if (oConfig.imagingParam.userPowerAdjustments.overlay != null)
+                oConfig.imagingParam.userPowerAdjustments.overlay.val = (int)sliderIntensityBack.Value;
 
             ConfigXMLWriter cWriter = new ConfigXMLWriter(false);
             cWriter.ComposeSetConfigXML(oConfig, ConfigXMLWriter.ConfigType.SC_imaging_parameters, ref strCmd, ref strReply);
