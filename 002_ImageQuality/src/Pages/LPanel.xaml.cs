@@ -368,7 +368,10 @@ namespace ImageQuality.Pages
             chkBitmapLPanelBack.IsChecked = Convert.ToBoolean(lPanel.EnableBitmap);
             cmbLocationBack.SelectedIndex = lPanel.Type;
             // This is the same printer-wide overlay value the front tab shows.
-            sliderIntensityBack.Value = Convert.ToDouble(oConfig.imagingParam.userPowerAdjustments.overlay.val);
+            if (oConfig.imagingParam.userPowerAdjustments.overlay != null)
+                sliderIntensityBack.Value = Convert.ToDouble(oConfig.imagingParam.userPowerAdjustments.overlay.val);
+            else
+                sliderIntensityBack.Value = 0;
             chkRotate180Back.IsChecked = Convert.ToBoolean(lPanel.Rotate180);
             chkInvertBack.IsChecked = Convert.ToBoolean(lPanel.Invert);
             (System.Windows.Application.Current.MainWindow as MainWindow).CardCtrlViewFront.SelectedArea = lPanel.Area;
@@ -1147,7 +1150,7 @@ namespace ImageQuality.Pages
                 lPanel.Rotate180 = Convert.ToBoolean(chkRotate180Front.IsChecked);
                 lPanel.Invert = Convert.ToBoolean(chkInvertFront.IsChecked);
                 lPanel.Type = cmbLocationFront.SelectedIndex;
-                lPanel.Intensity = Convert.ToInt32(sliderIntensityFront.Value.ToString());
+                lPanel.Intensity = (int)sliderIntensityFront.Value;
             }
             else
             {
@@ -1155,7 +1158,7 @@ namespace ImageQuality.Pages
                 lPanel.Rotate180 = Convert.ToBoolean(chkRotate180Back.IsChecked);
                 lPanel.Invert = Convert.ToBoolean(chkInvertBack.IsChecked);
                 lPanel.Type = cmbLocationBack.SelectedIndex;
-                lPanel.Intensity = Convert.ToInt32(sliderIntensityBack.Value.ToString());
+                lPanel.Intensity = (int)sliderIntensityBack.Value;
             }
             if (lPanel.EnableBitmap == true)
             {
