@@ -264,7 +264,7 @@ namespace ImageQuality.Pages
             {
                 DevModeParser devParser = new DevModeParser();
 
-                ((MainWindow)Application.Current.MainWindow).m_Devmode.frontOptimization.colorPreHeat = Convert.ToInt32(sliderFPreheat.Value.ToString());
+                ((MainWindow)Application.Current.MainWindow).m_Devmode.frontOptimization.colorPreHeat = (int)sliderFPreheat.Value;
                 ((MainWindow)Application.Current.MainWindow).m_Devmode.frontOptimization.brightness = (short)(sliderFBrightness.Value);
                 ((MainWindow)Application.Current.MainWindow).m_Devmode.frontOptimization.contrast = (short)(sliderFContrast.Value);
 
