@@ -371,11 +371,11 @@ namespace ImageQuality.Pages
                         overlay.Area.right = rectf.bottom;
                         overlay.Area.bottom = (float)(areaCanvas.ActualWidth * m_nCardRatio - rectf.left);
                         // With Rotate 180 ticked, the drawn rectangle is discarded and the area
-                        // already held in pOverlayF1 is kept. ShowPreview turns area editing off
+                        // already held in the active panel's front overlay is kept. ShowPreview turns area editing off
                         // in that state, so the canvas is not the source then.
                         if (chkRotate180Front.IsChecked == true)
                         {
-                            overlay.Area = pOverlayF1.Area;
+                            overlay.Area = (bOverlayPanel1 == true) ? pOverlayF1.Area : pOverlayF2.Area;
                         }
                     }
                     else
@@ -388,7 +388,7 @@ namespace ImageQuality.Pages
                         overlay.Area.bottom = (float)(overlay.Area.top + (r.Height * m_nCardRatio));
                         if (chkRotate180Front.IsChecked == true)
                         {
-                            overlay.Area = pOverlayF1.Area;
+                            overlay.Area = (bOverlayPanel1 == true) ? pOverlayF1.Area : pOverlayF2.Area;
                         }
                     }
                 }
@@ -534,10 +534,10 @@ namespace ImageQuality.Pages
                         overlay.Area.right = rectf.bottom;
                         overlay.Area.bottom = (float)(areaCanvas.ActualWidth * m_nCardRatio - rectf.left);
                         // With Rotate 180 ticked, the drawn rectangle is discarded and the area
-                        // held in pOverlayB1 is kept.
+                        // held in the active panel's back overlay is kept.
                         if (chkRotate180Back.IsChecked == true)
                         {
-                            overlay.Area = pOverlayB1.Area;
+                            overlay.Area = (bOverlayPanel1 == true) ? pOverlayB1.Area : pOverlayB2.Area;
                         }
                     }
                     else
@@ -548,7 +548,7 @@ namespace ImageQuality.Pages
                         overlay.Area.bottom = (float)(overlay.Area.top + (r.Height * m_nCardRatio));
                         if (chkRotate180Back.IsChecked == true)
                         {
-                            overlay.Area = pOverlayB1.Area;
+                            overlay.Area = (bOverlayPanel1 == true) ? pOverlayB1.Area : pOverlayB2.Area;
                         }
                     }
                 }
