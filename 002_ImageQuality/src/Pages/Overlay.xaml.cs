@@ -398,11 +398,11 @@ namespace ImageQuality.Pages
                         Overlay.Area.top = (float)(cv.ActualWidth * m_nCardRatio - D.right);
                         Overlay.Area.right = D.bottom;
                         Overlay.Area.bottom = (float)(cv.ActualWidth * m_nCardRatio - D.left);
-                        // When rotated, the area last stored in pOverlayF1 is kept instead of the
-                        // canvas box. This happens before pOverlayF1 is replaced below.
+                        // When rotated, the area last stored in the active panel's front overlay is
+                        // kept instead of the canvas box. This happens before it is replaced below.
                         if (chkRotate180Front.IsChecked==true)
                         {
-                            Overlay.Area = pOverlayF1.Area;
+                            Overlay.Area = bOverlayPanel1 ? pOverlayF1.Area : pOverlayF2.Area;
                         }
                     }
                     else
@@ -414,7 +414,7 @@ namespace ImageQuality.Pages
 
                         if (chkRotate180Front.IsChecked == true)
                         {
-                            Overlay.Area = pOverlayF1.Area;
+                            Overlay.Area = bOverlayPanel1 ? pOverlayF1.Area : pOverlayF2.Area;
                         }
                     }
                 }
@@ -541,7 +541,7 @@ namespace ImageQuality.Pages
                         Overlay.Area.bottom = (float)(cv.ActualWidth * m_nCardRatio - D.left);
                         if (chkRotate180Back.IsChecked==true)
                         {
-                            Overlay.Area = pOverlayB1.Area;
+                            Overlay.Area = bOverlayPanel1 ? pOverlayB1.Area : pOverlayB2.Area;
                         }
                     }
                     else
@@ -553,7 +553,7 @@ namespace ImageQuality.Pages
 
                         if (chkRotate180Back.IsChecked == true)
                         {
-                            Overlay.Area = pOverlayB1.Area;
+                            Overlay.Area = bOverlayPanel1 ? pOverlayB1.Area : pOverlayB2.Area;
                         }
                     }
 
