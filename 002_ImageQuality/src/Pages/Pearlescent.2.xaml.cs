@@ -214,8 +214,17 @@ namespace ImageQuality.Pages
                 // decoder may report a converted format, and the 1/24 check would test the wrong
                 // value.
                 bimg.CreateOptions = BitmapCreateOptions.PreservePixelFormat;
-                bimg.UriSource = new Uri(dlg.FileName);
-                bimg.EndInit();
+                try
+                {
+                    bimg.UriSource = new Uri(dlg.FileName);
+                    bimg.EndInit();
+                }
+                catch (Exception)
+                {
+                    strBitmapFileName = "";
+                    MessageBox.Show(ImageQuality.Properties.Resources.IDS_MSG_VALID_BITMAP, (Application.Current as App).PrinterName, MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
 
                 // Only 1-bit and 24-bit images pass. An 8-bit or 32-bit file is refused.
                 if (bimg.Format.BitsPerPixel != 1 &&
@@ -244,8 +253,17 @@ namespace ImageQuality.Pages
                 BitmapImage bimg = new BitmapImage();
                 bimg.BeginInit();
                 bimg.CreateOptions = BitmapCreateOptions.PreservePixelFormat;
-                bimg.UriSource = new Uri(dlg.FileName);
-                bimg.EndInit();
+                try
+                {
+                    bimg.UriSource = new Uri(dlg.FileName);
+                    bimg.EndInit();
+                }
+                catch (Exception)
+                {
+                    strBitmapFileName = "";
+                    MessageBox.Show(ImageQuality.Properties.Resources.IDS_MSG_VALID_BITMAP, (Application.Current as App).PrinterName, MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
 
                 if (bimg.Format.BitsPerPixel != 1 &&
                     bimg.Format.BitsPerPixel != 24)
