@@ -965,8 +965,17 @@ namespace ImageQuality.Pages
                 // PreservePixelFormat keeps the file's own pixel format, so the bit-depth check
                 // sees it rather than a converted one.
                 bitmapImg.CreateOptions = BitmapCreateOptions.PreservePixelFormat;
-                bitmapImg.UriSource = new Uri(dlg.FileName);
-                bitmapImg.EndInit();
+                try
+                {
+                    bitmapImg.UriSource = new Uri(dlg.FileName);
+                    bitmapImg.EndInit();
+                }
+                catch (Exception)
+                {
+                    strBitmapFileName = "";
+                    MessageBox.Show(ImageQuality.Properties.Resources.ResourceManager.GetString("IDS_MSG_VALID_BITMAP"), (System.Windows.Application.Current as App).PrinterName,  MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
                 if (bitmapImg.Format.BitsPerPixel != 1 && bitmapImg.Format.BitsPerPixel != 24)
                 {
                     // A rejected file clears the stored name while the text box keeps the previous

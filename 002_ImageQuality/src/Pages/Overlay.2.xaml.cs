@@ -1254,8 +1254,17 @@ namespace ImageQuality.Pages
                 // PreservePixelFormat stops the decoder from converting the image, so Format
                 // reports the file's own bit depth.
                 bi.CreateOptions = BitmapCreateOptions.PreservePixelFormat;
-                bi.UriSource = new Uri(dlg.FileName);
-                bi.EndInit();
+                try
+                {
+                    bi.UriSource = new Uri(dlg.FileName);
+                    bi.EndInit();
+                }
+                catch (Exception)
+                {
+                    strBitmapFileName = "";
+                    System.Windows.MessageBox.Show(Properties.Resources.ResourceManager.GetString("IDS_MSG_VALID_BITMAP"),
+                    return;
+                }
 
                 if (bi.Format.BitsPerPixel != 1)
                 {
@@ -1301,8 +1310,17 @@ namespace ImageQuality.Pages
                 bi = new BitmapImage();
                 bi.BeginInit();
                 bi.CreateOptions = BitmapCreateOptions.PreservePixelFormat;
-                bi.UriSource = new Uri(dlg.FileName);
-                bi.EndInit();
+                try
+                {
+                    bi.UriSource = new Uri(dlg.FileName);
+                    bi.EndInit();
+                }
+                catch (Exception)
+                {
+                    strBitmapFileName = "";
+                    System.Windows.MessageBox.Show(Properties.Resources.ResourceManager.GetString("IDS_MSG_VALID_BITMAP"),
+                    return;
+                }
 
                 if (bi.Format.BitsPerPixel != 1)
                 {

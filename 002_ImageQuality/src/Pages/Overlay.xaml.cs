@@ -1226,8 +1226,17 @@ namespace ImageQuality.Pages
                 // Keeps the file's own pixel format, so the bit depth checked below is the file's,
                 // not a converted one.
                 b.CreateOptions = BitmapCreateOptions.PreservePixelFormat;
-                b.UriSource = new Uri(dlg.FileName);
-                b.EndInit();
+                try
+                {
+                    b.UriSource = new Uri(dlg.FileName);
+                    b.EndInit();
+                }
+                catch (Exception)
+                {
+                    strBitmapFileName = "";
+                    MessageBox.Show("The bitmap must be a 1bpp/24bpp.", ((App)(Application.Current)).PrinterName, MessageBoxButton.OK, MessageBoxImage.Stop);
+                    return;
+                }
 
                 if (b.Format.BitsPerPixel != 1 && b.Format.BitsPerPixel != 24)
                 {
@@ -1266,8 +1275,17 @@ namespace ImageQuality.Pages
                 BitmapImage b = new BitmapImage();
                 b.BeginInit();
                 b.CreateOptions = BitmapCreateOptions.PreservePixelFormat;
-                b.UriSource = new Uri(dlg.FileName);
-                b.EndInit();
+                try
+                {
+                    b.UriSource = new Uri(dlg.FileName);
+                    b.EndInit();
+                }
+                catch (Exception)
+                {
+                    strBitmapFileName = "";
+                    MessageBox.Show("The bitmap must be a 1bpp/24bpp.", ((App)(Application.Current)).PrinterName, MessageBoxButton.OK, MessageBoxImage.Stop);
+                    return;
+                }
 
                 if (b.Format.BitsPerPixel != 1 && b.Format.BitsPerPixel != 24)
                 {

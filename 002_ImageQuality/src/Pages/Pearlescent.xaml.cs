@@ -162,12 +162,21 @@ namespace ImageQuality.Pages
             {
                 #region Find the Image format
                 BitmapImage bmpimg = new BitmapImage();
-                bmpimg.BeginInit();
-                // PreservePixelFormat makes Format report the file's own pixel format rather than
-                // a converted one, so the bit-depth test below sees what the file really holds.
-                bmpimg.CreateOptions = BitmapCreateOptions.PreservePixelFormat;
-                bmpimg.UriSource = new Uri(fileDialog.FileName);
-                bmpimg.EndInit();
+                try
+                {
+                    bmpimg.BeginInit();
+                    // PreservePixelFormat makes Format report the file's own pixel format rather than
+                    // a converted one, so the bit-depth test below sees what the file really holds.
+                    bmpimg.CreateOptions = BitmapCreateOptions.PreservePixelFormat;
+                    bmpimg.UriSource = new Uri(fileDialog.FileName);
+                    bmpimg.EndInit();
+                }
+                catch (Exception)
+                {
+                    strBitmapFileName = "";
+                    MessageBox.Show("The bitmap file must be a 1bpp/24bpp.", (Application.Current as App).PrinterName, MessageBoxButton.OK, MessageBoxImage.Hand);
+                    return;
+                }
 
                 // Only 1bpp and 24bpp pass; for example, an 8bpp or 32bpp file is rejected.
                 if (bmpimg.Format.BitsPerPixel != 1 && bmpimg.Format.BitsPerPixel != 24)
@@ -197,8 +206,17 @@ namespace ImageQuality.Pages
                 BitmapImage bmpimg = new BitmapImage();
                 bmpimg.BeginInit();
                 bmpimg.CreateOptions = BitmapCreateOptions.PreservePixelFormat;
-                bmpimg.UriSource = new Uri(fileDialog.FileName);
-                bmpimg.EndInit();
+                try
+                {
+                    bmpimg.UriSource = new Uri(fileDialog.FileName);
+                    bmpimg.EndInit();
+                }
+                catch (Exception)
+                {
+                    strBitmapFileName = "";
+                    MessageBox.Show("The bitmap file must be a 1bpp/24bpp.", (Application.Current as App).PrinterName, MessageBoxButton.OK, MessageBoxImage.Hand);
+                    return;
+                }
 
                 if (bmpimg.Format.BitsPerPixel != 1 && bmpimg.Format.BitsPerPixel != 24)
                 {
@@ -392,6 +410,7 @@ namespace ImageQuality.Pages
             chkInvertBack.IsChecked = Convert.ToBoolean(pPearlscentB.Invert);
 
             // The back path is read into the same field the front tab uses.
+            strBitmapFileName = "";
             GetBitmapImagePath((Application.Current as App).PrinterFullname, false,  ref strBitmapFileName);
             
             UpdateControlsB();

@@ -709,8 +709,17 @@ namespace ImageQuality.Pages
                 // PreservePixelFormat keeps the file's own pixel format, so BitsPerPixel below
                 // reports the depth stored in the file rather than a converted one.
                 srcImage.CreateOptions = BitmapCreateOptions.PreservePixelFormat;
-                srcImage.UriSource = new Uri(fileDlg.FileName);
-                srcImage.EndInit();
+                try
+                {
+                    srcImage.UriSource = new Uri(fileDlg.FileName);
+                    srcImage.EndInit();
+                }
+                catch (Exception)
+                {
+                    strBitmapFileName = "";
+                    MessageBox.Show(ImageQuality.Properties.Resources.ResourceManager.GetString("IDS_MSG_VALID_BITMAP"), ((App)Application.Current).PrinterName, MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
 
 
                 //Validation of importing a wrong format of BitmapImage
@@ -746,8 +755,17 @@ namespace ImageQuality.Pages
                 BitmapImage srcImage = new BitmapImage();
                 srcImage.BeginInit();
                 srcImage.CreateOptions = BitmapCreateOptions.PreservePixelFormat;
-                srcImage.UriSource = new Uri(fileDlg.FileName);
-                srcImage.EndInit();
+                try
+                {
+                    srcImage.UriSource = new Uri(fileDlg.FileName);
+                    srcImage.EndInit();
+                }
+                catch (Exception)
+                {
+                    strBitmapFileName = "";
+                    MessageBox.Show(ImageQuality.Properties.Resources.ResourceManager.GetString("IDS_MSG_VALID_BITMAP"), ((App)Application.Current).PrinterName, MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
 
                 //Validation of importing a wrong format of BitmapImage
                 if (srcImage.Format.BitsPerPixel != 1 && srcImage.Format.BitsPerPixel != 24)

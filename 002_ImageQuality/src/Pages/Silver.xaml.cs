@@ -634,8 +634,17 @@ namespace ImageQuality.Pages
                 // PreservePixelFormat keeps the file's own pixel format, so BitsPerPixel below is
                 // the file's and not that of a converted image.
                 selectedBitmap.CreateOptions = System.Windows.Media.Imaging.BitmapCreateOptions.PreservePixelFormat;
-                selectedBitmap.UriSource = new Uri(fileDialog.FileName);
-                selectedBitmap.EndInit();
+                try
+                {
+                    selectedBitmap.UriSource = new Uri(fileDialog.FileName);
+                    selectedBitmap.EndInit();
+                }
+                catch (Exception)
+                {
+                    strBitmapFileName = "";
+                    MessageBox.Show("The bitmap file must be a 1bpp/24bpp.", (Application.Current as App).PrinterName, MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
                 // Only 1 or 24 bits per pixel are accepted; for example a 32bpp file is rejected.
                 if (!(selectedBitmap.Format.BitsPerPixel == 1 || selectedBitmap.Format.BitsPerPixel == 24))
                 {
@@ -666,8 +675,17 @@ namespace ImageQuality.Pages
                 System.Windows.Media.Imaging.BitmapImage selectedBitmap = new System.Windows.Media.Imaging.BitmapImage();
                 selectedBitmap.BeginInit();
                 selectedBitmap.CreateOptions = System.Windows.Media.Imaging.BitmapCreateOptions.PreservePixelFormat;
-                selectedBitmap.UriSource = new Uri(fileDialog.FileName);
-                selectedBitmap.EndInit();
+                try
+                {
+                    selectedBitmap.UriSource = new Uri(fileDialog.FileName);
+                    selectedBitmap.EndInit();
+                }
+                catch (Exception)
+                {
+                    strBitmapFileName = "";
+                    MessageBox.Show("The bitmap file must be a 1bpp/24bpp.", (Application.Current as App).PrinterName, MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
                 // Same 1bpp/24bpp rule as the front, checked on the file's preserved pixel format.
                 if (!(selectedBitmap.Format.BitsPerPixel == 1 || selectedBitmap.Format.BitsPerPixel == 24))
                 {
