@@ -84,7 +84,7 @@ namespace ImageQuality.Pages
 
         /// <summary>
         /// Reads the printer configuration into oConfig and gives all four intensity sliders the
-        /// same whiteMonoResin range and value. Any failure is swallowed, leaving the sliders and
+        /// same whiteMonoResin range and value. Any failure is reported, leaving the sliders and
         /// oConfig as they were.
         /// </summary>
         private void GetIntensityValues()
@@ -120,6 +120,7 @@ namespace ImageQuality.Pages
             }
             catch (Exception)
             {
+                MessageBox.Show("Failed to read printer settings", (Application.Current as App).PrinterName, MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -214,6 +215,11 @@ namespace ImageQuality.Pages
             // filled.
             btnApplyFront.IsEnabled = false;
             btnApplyBack.IsEnabled = false;
+
+            // Without a printer configuration neither side can be shown or applied.
+            tabSilver.IsEnabled = oConfig.imagingParam.userPowerAdjustments.whiteMonoResin != null;
+            if (oConfig.imagingParam.userPowerAdjustments.whiteMonoResin == null)
+                return;
 
             pSilverDyeF = new SilverDye();
             pSilverDyeB = new SilverDye();
