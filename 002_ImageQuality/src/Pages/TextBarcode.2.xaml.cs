@@ -16,6 +16,8 @@ namespace ImageQuality.Pages
         public XMLParser.MonoOptions pTextBarcodeB = new XMLParser.MonoOptions();
         MonoConversionControls PageControlFront, PageControlBack;
         bool bShowPageFront;
+        bool bAutoFront;
+        bool bAutoBack;
         bool bShowPageBack;
         public bool bTabChange;
         XMLParser.DevModeParser devParser = new XMLParser.DevModeParser();
@@ -53,6 +55,7 @@ namespace ImageQuality.Pages
 			PageControlFront.Optimization = this.cmbOptimizationFront.SelectedIndex;				
 			PageControlFront.MonoConversion = this.cmbMonoConversionFront.SelectedIndex;
 			PageControlFront.ThresHold = (int)this.sliderThresholdFront.Value;
+			bAutoFront = this.chkAutomaticF.IsChecked == true;
 		}
 
         public void GetPageValuesBack()
@@ -60,6 +63,7 @@ namespace ImageQuality.Pages
             PageControlBack.Optimization = this.cmbOptimizationBack.SelectedIndex;
             PageControlBack.MonoConversion = this.cmbMonoConversionBack.SelectedIndex;
             PageControlBack.ThresHold = (int)this.sliderThresholdBack.Value;
+            bAutoBack = this.chkAutomaticB.IsChecked == true;
         }
 
 
@@ -68,7 +72,7 @@ namespace ImageQuality.Pages
             bool bEnable = false;
 
             // Until ShowPageFront has run once, the control values are not the loaded settings, so
-            // a programmatic change must not enable Apply. Apply is enabled when any of the three
+            // a programmatic change must not enable Apply. Apply is enabled when any of the
             // values differs from the snapshot taken by GetPageValuesFront.
             if (bShowPageFront == false)
                 return;
@@ -78,6 +82,8 @@ namespace ImageQuality.Pages
             if (PageControlFront.MonoConversion != cmbMonoConversionFront.SelectedIndex)
                 bEnable = true;
             if (PageControlFront.ThresHold != (int)sliderThresholdFront.Value)
+                bEnable = true;
+            if (bAutoFront != (chkAutomaticF.IsChecked == true))
                 bEnable = true;
 
             btnApplyFront.IsEnabled = bEnable == true ? true : false;
@@ -96,6 +102,8 @@ namespace ImageQuality.Pages
             if (PageControlBack.MonoConversion != cmbMonoConversionBack.SelectedIndex)
                 bEnable = true;
             if (PageControlBack.ThresHold != (int)sliderThresholdBack.Value)
+                bEnable = true;
+            if (bAutoBack != (chkAutomaticB.IsChecked == true))
                 bEnable = true;
 
             btnApplyback.IsEnabled = bEnable == true ? true : false;
@@ -413,6 +421,7 @@ namespace ImageQuality.Pages
                 pTextBarcodeF.Auto = false;
             }
             (Application.Current.MainWindow as MainWindow).CardCtrlViewFront.SetTextBarcode = pTextBarcodeF;
+            UpdateApplyBtnStatusFront();
         }
 
         /// <summary>
@@ -445,6 +454,7 @@ namespace ImageQuality.Pages
                 pTextBarcodeB.Auto = false;
             }
             (Application.Current.MainWindow as MainWindow).CardCtrlViewFront.SetTextBarcode = pTextBarcodeB;
+            UpdateApplyBtnStatusBack();
         }
 
         /// <summary>

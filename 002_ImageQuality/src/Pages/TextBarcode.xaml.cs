@@ -27,6 +27,7 @@ namespace ImageQuality.Pages
         /// the page is first filled cannot enable Apply.
         /// </summary>
         bool bShowPageFront, bShowPageBack;
+        bool bAutoFront, bAutoBack;
 
         /// <summary>
         /// The first snapshot is taken before any settings are loaded, and Apply starts disabled.
@@ -64,6 +65,7 @@ namespace ImageQuality.Pages
             PageControlFront.Optimization = cmbOptimizationFront.SelectedIndex;
             PageControlFront.MonoConversion = cmbMonoConversionFront.SelectedIndex;
             PageControlFront.ThresHold = (int)sliderThresholdFront.Value;
+            bAutoFront = chkAutomaticF.IsChecked == true;
         }
         
         public void GetPageValuesBack()
@@ -71,10 +73,11 @@ namespace ImageQuality.Pages
             PageControlBack.Optimization = cmbOptimizationBack.SelectedIndex;
             PageControlBack.MonoConversion = cmbMonoConversionBack.SelectedIndex;
             PageControlBack.ThresHold = (int)sliderThresholdBack.Value;
+            bAutoBack = chkAutomaticB.IsChecked == true;
         }
 
         /// <summary>
-        /// Apply is enabled when any of the three controls differs from the baseline, and disabled
+        /// Apply is enabled when any of the four controls differs from the baseline, and disabled
         /// again once they all match it.
         /// </summary>
         public void UpdateApplyBtnStatusFront()
@@ -96,6 +99,10 @@ namespace ImageQuality.Pages
 
             // The slider snaps to ticks of 1, so the cast compares whole values.
             if (PageControlFront.ThresHold != (int)sliderThresholdFront.Value)
+            {
+                mybool = true;
+            }
+            if (bAutoFront != (chkAutomaticF.IsChecked == true))
             {
                 mybool = true;
             }              
@@ -121,6 +128,10 @@ namespace ImageQuality.Pages
             }
 
             if (PageControlBack.ThresHold != (int)sliderThresholdBack.Value)
+            {
+                mybool = true;
+            }
+            if (bAutoBack != (chkAutomaticB.IsChecked == true))
             {
                 mybool = true;
             }
@@ -481,6 +492,7 @@ namespace ImageQuality.Pages
                 pTextBarcodeF.Auto = false;
             }
             ((MainWindow)Application.Current.MainWindow).CardCtrlViewFront.SetTextBarcode = pTextBarcodeF;
+            UpdateApplyBtnStatusFront();
         }
 
         private void chkAutomaticB_Checked(object sender, RoutedEventArgs e)
@@ -510,6 +522,7 @@ namespace ImageQuality.Pages
             }
             
             ((MainWindow)Application.Current.MainWindow).CardCtrlViewFront.SetTextBarcode = pTextBarcodeB;
+            UpdateApplyBtnStatusBack();
         }
 
         /// <summary>
