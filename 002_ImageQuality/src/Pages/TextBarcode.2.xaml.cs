@@ -405,9 +405,8 @@ namespace ImageQuality.Pages
             {
                 szText = (string)cmbMonoConversionFront.SelectedItem;
                 // When Automatic is cleared, the sliders are re-enabled only if the selected
-                // conversion text equals one of these literal strings. Otherwise they stay locked
-                // at 128.
-                if (szText == "Barcode" || szText == "Text Mode" || szText == "Auto")
+                // conversion is Threshold. Otherwise they stay locked at 128.
+                if (szText == (string)ImageQuality.Properties.Resources.ResourceManager.GetString("IDS_MONO_THRESHOLD"))
                 {
                     sliderThresholdFront.IsEnabled = true;
                     sliderThresholdFrontvalue.IsEnabled = true;
@@ -440,7 +439,7 @@ namespace ImageQuality.Pages
             else
             {
                 szText = (string)cmbMonoConversionBack.SelectedItem;
-                if (szText == "Barcode" || szText == "Text Mode" || szText == "Auto")
+                if (szText == (string)ImageQuality.Properties.Resources.ResourceManager.GetString("IDS_MONO_THRESHOLD"))
                 {
                     sliderThresholdBack.IsEnabled = true;
                     sliderThresholdBackValue.IsEnabled = true;

@@ -478,7 +478,7 @@ namespace ImageQuality.Pages
             else
             {
                 string res = cmbMonoConversionFront.SelectedItem as string;
-                if (res == "Barcode" || res == "Text Mode" || res == "Auto")
+                if (res == "Threshold")
                 {
                     sliderThresholdFront.IsEnabled = true;
                     sliderThresholdFrontvalue.IsEnabled = true;
@@ -507,7 +507,7 @@ namespace ImageQuality.Pages
             else
             {
                 string res = cmbMonoConversionBack.SelectedItem as string;
-                if (res == "Barcode" || res == "Text Mode" || res == "Auto")
+                if (res == "Threshold")
                 {
                     sliderThresholdBack.IsEnabled = true;
                     sliderThresholdBackValue.IsEnabled = true;
@@ -546,7 +546,8 @@ namespace ImageQuality.Pages
                     // Apply is cleared before the reload, so the page re-derives its state from
                     // the stored settings.
                     btnApplyFront.IsEnabled = false;
-                    Fill_TextBarcode();
+                    pTextBarcodeF = ((MainWindow)Application.Current.MainWindow).m_Devmode.frontMono;
+                    ShowPageFront();
                 }
             }
             else
