@@ -811,7 +811,8 @@ namespace PrintingPreferences
                     break;
                 case 4:
                     {
-                        LaunchAdvancedSettings("Information");
+                        if ((nSecurity & 1) == 1)
+                            LaunchAdvancedSettings("Information");
                        
                         // After the tool returns, the previous tab is selected again, which raises
                         // this handler once more for that tab.
