@@ -228,12 +228,12 @@ namespace PrintingPreferences.Pages
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             ZMGeneralStatus eStatus = new ZMGeneralStatus();
-            GetPrinterStatus(ref eStatus);
-            // Error 0 and the three listed codes allow cleaning. Any other code shows the
-            // not-ready message and turns the button into OK. No clean is sent and no thread is
-            // started.
-            if (eStatus.error != 4001 &&
-                eStatus.error != 5001 && eStatus.error != 7048 && eStatus.error != 0)
+            bool bStatusRead = GetPrinterStatus(ref eStatus);
+            // Error 0 and the three listed codes allow cleaning. Any other code, or a status that
+            // could not be read, shows the not-ready message and turns the button into OK. No
+            // clean is sent and no thread is started.
+            if (!bStatusRead || (eStatus.error != 4001 &&
+                eStatus.error != 5001 && eStatus.error != 7048 && eStatus.error != 0))
             {
                 TxtHeading.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PREPAREWITDOT");
                 lblText.Text = PrintingPreferences.Properties.Resources.ResourceManager.GetString("IDS_CLEANING_PRINTERNOTREADY");
@@ -249,6 +249,7 @@ namespace PrintingPreferences.Pages
             // threadWatch is assigned only here. btnCancel_Click relies on bHasError to avoid
             // touching it when this point was not reached.
             threadWatch = new Thread(new ThreadStart(this.RefreshThread));
+            Closed += (s, args) => bExit = true;
             threadWatch.Start();
         }
     }

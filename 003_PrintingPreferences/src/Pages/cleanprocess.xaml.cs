@@ -46,6 +46,7 @@ namespace PrintingPreferences.Pages
             if (bHasError)
             {
                 Close();
+                return;
 
             }
             // These statuses end the cleaning cycle, so polling is stopped and the window closes.
@@ -58,6 +59,7 @@ namespace PrintingPreferences.Pages
                 if (threadWatch.ThreadState == ThreadState.Running)
                     threadWatch.Abort();
                 Close();
+                return;
 
             }
             StringBuilder szXML = new StringBuilder(((Int32)XMLParser.Caps.MAX_XML_SIZE));
@@ -273,11 +275,11 @@ namespace PrintingPreferences.Pages
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             ZMGeneralStatus myStatus = new ZMGeneralStatus();
-            GetPrinterStatus(ref myStatus);
+            bool bStatusRead = GetPrinterStatus(ref myStatus);
 
-            // Only these error codes, or no error, allow cleaning. Any other code shows a message
-            // and leaves the watcher unstarted.
-            if (myStatus.error != 4001 && myStatus.error != 5001 && myStatus.error != 7048 && myStatus.error != 0)
+            // Only these error codes, or no error, allow cleaning. Any other code, or a status
+            // that could not be read, shows a message and leaves the watcher unstarted.
+            if (!bStatusRead || (myStatus.error != 4001 && myStatus.error != 5001 && myStatus.error != 7048 && myStatus.error != 0))
             {
                 TxtHeading.Text = "Preparing to clean.";
                 lblText.Text = "The printer is not ready for cleaning.  Initiate cleaning again after all errors have been resolved.";
@@ -294,6 +296,7 @@ namespace PrintingPreferences.Pages
             // Threads are foreground by default, so this one keeps the process alive until bExit
             // is set.
             threadWatch = new System.Threading.Thread(new ThreadStart(RefreshThread));
+            Closed += (s, args) => bExit = true;
             threadWatch.Start();
 
         }
