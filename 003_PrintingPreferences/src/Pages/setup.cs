@@ -463,9 +463,11 @@ public void Fill_SetupPage()
             }
             RotateImage();
 
-            //Launch the Thread status
-            if (((MainWindow)System.Windows.Application.Current.MainWindow).ThStatus.ThreadState == System.Threading.ThreadState.Stopped
-                || ((MainWindow)System.Windows.Application.Current.MainWindow).ThStatus.ThreadState == System.Threading.ThreadState.Unstarted)
+            //Launch the Thread status. A finished thread cannot be started again, so a stopped one
+            // is replaced by a new one first.
+            if (((MainWindow)System.Windows.Application.Current.MainWindow).ThStatus.ThreadState == System.Threading.ThreadState.Stopped)
+                ((MainWindow)System.Windows.Application.Current.MainWindow).ThStatus = new System.Threading.Thread(new System.Threading.ThreadStart(((MainWindow)System.Windows.Application.Current.MainWindow).UpdateStatus));
+            if (((MainWindow)System.Windows.Application.Current.MainWindow).ThStatus.ThreadState == System.Threading.ThreadState.Unstarted)
             {
                 ((MainWindow)System.Windows.Application.Current.MainWindow).ThStatus.Start();
             }
