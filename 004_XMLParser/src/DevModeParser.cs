@@ -1452,18 +1452,18 @@ namespace XMLParser
                 }
             }
 
-            // Intensity is stored as "{RR,GG,BB}" (see AddKPanelElements). The fixed offsets 1, 4
-            // and 7 assume each channel has exactly two digits. Example: "{05,10,99}" gives red 5,
-            // green 10 and blue 99. A three-digit channel such as 128 shifts every later offset. A
-            // string shorter than 9 characters throws, and that exception ends the whole
-            // ParseDevmodeXML with false.
+            // Intensity is stored as "{RR,GG,BB}" (see AddKPanelElements). The channels are split
+            // at the commas, so each may have two or three digits. Example: "{05,10,99}" gives red
+            // 5, green 10 and blue 99. A string with fewer than three channels throws, and that
+            // exception ends the whole ParseDevmodeXML with false.
             node = xmlNode.SelectSingleNode("Intensity");
             if (node != null)
             {
                 string strTemp = node.InnerText.ToLower();
-                byte.TryParse(strTemp.Substring(1, 2), out panel.nearBlackLevel.rgbRed);
-                byte.TryParse(strTemp.Substring(4, 2), out panel.nearBlackLevel.rgbGreen);
-                byte.TryParse(strTemp.Substring(7, 2), out panel.nearBlackLevel.rgbBlue);
+                string[] channels = strTemp.Trim('{', '}').Split(',');
+                byte.TryParse(channels[0], out panel.nearBlackLevel.rgbRed);
+                byte.TryParse(channels[1], out panel.nearBlackLevel.rgbGreen);
+                byte.TryParse(channels[2], out panel.nearBlackLevel.rgbBlue);
                 node = null;
             }
 
@@ -1544,9 +1544,11 @@ namespace XMLParser
                 if (node != null) { devmode.dm.dmPaperSize = SHORT.Parse(node.InnerText); node = null; }
                 
                 node = xmlDocument.DocumentElement.SelectSingleNode("/TelvoTixPrinterSettings/dmPaperLength");
+                if (node == null) { node = xmlDocument.DocumentElement.SelectSingleNode("/TelvoTixPrinterSettings/dmPapaerLength"); }
                 if (node != null) { devmode.dm.dmPaperLength = SHORT.Parse(node.InnerText); node = null; }
                 
                 node = xmlDocument.DocumentElement.SelectSingleNode("/TelvoTixPrinterSettings/dmPaperWidth");
+                if (node == null) { node = xmlDocument.DocumentElement.SelectSingleNode("/TelvoTixPrinterSettings/dmPapaerWidth"); }
                 if (node != null) { devmode.dm.dmPaperWidth = SHORT.Parse(node.InnerText); node = null; }
                 
                 node = xmlDocument.DocumentElement.SelectSingleNode("/TelvoTixPrinterSettings/dmScale");
@@ -1857,8 +1859,8 @@ namespace XMLParser
 
         /// <summary>
         /// Writes devmode to strFilename as XML, overwriting any existing file. Exceptions are
-        /// caught, the writer is closed, and true is still returned. So the return value does not
-        /// show whether the file is complete.
+        /// caught, the writer is closed, and false is returned. So true means the file was
+        /// written in full.
         /// </summary>
         public bool SaveDevmodeXML(string strFilename, ref TelvoTixDevMode devmode)
         {
@@ -2048,6 +2050,7 @@ namespace XMLParser
             catch (Exception)
             {
                 if (devmodeWriter != null) { devmodeWriter.Close(); }
+                return false;
             }
             return true;
         }
@@ -2138,8 +2141,8 @@ namespace XMLParser
 
             Writer.WriteEndElement();
 
-            // D2 pads each channel to at least two digits, for example 5 becomes "05". This gives
-            // ParseKPanel fixed positions as long as every channel is below 100.
+            // D2 pads each channel to at least two digits, for example 5 becomes "05". ParseKPanel
+            // splits the channels at the commas, so a three-digit channel also reads back.
             CreateNodeWithAttribute(Writer, "Intensity", "{" + panelObject.nearBlackLevel.rgbRed.ToString("D2") + 
                                                              "," + panelObject.nearBlackLevel.rgbGreen.ToString("D2") + 
                                                              "," + panelObject.nearBlackLevel.rgbBlue.ToString("D2") + "}",

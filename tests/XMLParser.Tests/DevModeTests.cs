@@ -48,6 +48,8 @@ namespace XMLParser.Tests
             devmode.magData.trackAttributes1.trackDataFormat = MagDataFormatEnum.Hex;
             devmode.frontHalfPanel.HalfPanel_Offset = HalfPanelOffset.RIGHT_HALF;
             devmode.frontOverlay1.Area = new RECTF { left = 0.5f, top = 1, right = 2, bottom = 3 };
+            devmode.frontK.nearBlackLevel.rgbGreen = 128;
+            devmode.frontK.nearBlackLevel.rgbBlue = 99;
 
             TelvoTixDevMode reread = SaveAndReload(devmode);
 
@@ -60,6 +62,8 @@ namespace XMLParser.Tests
             Assert.Equal(MagDataFormatEnum.Hex, reread.magData.trackAttributes1.trackDataFormat);
             Assert.Equal(HalfPanelOffset.RIGHT_HALF, reread.frontHalfPanel.HalfPanel_Offset);
             Assert.Equal(0.5f, reread.frontOverlay1.Area.left);
+            Assert.Equal(128, reread.frontK.nearBlackLevel.rgbGreen);
+            Assert.Equal(99, reread.frontK.nearBlackLevel.rgbBlue);
         }
 
         [Theory]
