@@ -210,7 +210,7 @@ namespace XMLParser {
 
         /// <summary>
         /// On empty or unparsable input countryCodeList is left as passed in; a missing
-        /// supported_countries element makes countryNode null and throws.
+        /// supported_countries element is reported through errorText.
         /// </summary>
         public void ParseCountryCode(string CountrycodeXML, ref string[] countryCodeList, ref string errorText) {
 
@@ -229,6 +229,11 @@ namespace XMLParser {
             }
 
             XmlNode countryNode = doc.DocumentElement.SelectSingleNode("/wireless/supported_countries");
+            if (countryNode == null) {
+                errorText = "supported_countries element not found";
+                xml.Close();
+                return;
+            }
             XmlNodeList theList = countryNode.SelectNodes("country");
 
             // Sized by all child nodes, so non-country children leave null slots at the end of the

@@ -166,7 +166,7 @@ namespace XMLParser.Tests
         }
 
         [Fact]
-        public void CountryCode_TitleCases_MissingListThrows()
+        public void CountryCode_TitleCases_MissingListReported()
         {
             GeneralCapabilitiesXMLParser parser = new GeneralCapabilitiesXMLParser();
             string[] list = null;
@@ -174,7 +174,8 @@ namespace XMLParser.Tests
             parser.ParseCountryCode("<wireless><supported_countries><country>united states</country></supported_countries></wireless>", ref list, ref error);
             Assert.Equal(new[] { "United States" }, list);
 
-            Assert.Throws<NullReferenceException>(() => parser.ParseCountryCode("<wireless/>", ref list, ref error));
+            parser.ParseCountryCode("<wireless/>", ref list, ref error);
+            Assert.Equal("supported_countries element not found", error);
         }
     }
 }
