@@ -1392,9 +1392,8 @@ namespace XMLParser
                 pNode = pInfoNode.SelectSingleNode("thickness");
                 if (pNode != null)
                 {
-                    // Card thickness is a float, so parsing it depends on the current culture's
-                    // decimal separator.
-                    cardInfo.thickness = float.Parse(pNode.InnerText);
+                    // Card thickness is a float, parsed with the invariant culture's decimal point.
+                    cardInfo.thickness = float.Parse(pNode.InnerText, System.Globalization.CultureInfo.InvariantCulture);
                     pNode = null;
                 }
 

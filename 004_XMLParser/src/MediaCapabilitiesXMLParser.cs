@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using System.IO;
+using System.Globalization;
 
 namespace XMLParser
 {
@@ -66,10 +67,10 @@ namespace XMLParser
                     node = information.SelectSingleNode("thickness");
                     if (node != null)
                     {
-                        // float.Parse and int.Parse use the current culture. For example, "0.76"
-                        // may fail to parse on a machine that uses a comma as its decimal
+                        // The thickness is parsed with the invariant culture. For example, "0.76"
+                        // reads the same on a machine that uses a comma as its decimal
                         // separator.
-                        customCardInfo.thickness = float.Parse(node.InnerText);
+                        customCardInfo.thickness = float.Parse(node.InnerText, CultureInfo.InvariantCulture);
                         node = null;
                     }
 
