@@ -124,15 +124,16 @@ namespace XMLParser {
                 printerIDInformation = null;
             }
 
-            // Both hcb_fw_version lookups discard the node, so heaterVersion and mediaVersion are
-            // never filled here, and mab_fw_version is never read.
+            // heaterVersion comes from hcb_fw_version and mediaVersion from mab_fw_version.
             printerIDInformation = doc.DocumentElement.SelectSingleNode("/printer_id/hcb_fw_version");
             if (printerIDInformation != null) {
+                printerInfo.heaterVersion = printerIDInformation.InnerText;
                 printerIDInformation = null;
             }
 
-            printerIDInformation = doc.DocumentElement.SelectSingleNode("/printer_id/hcb_fw_version");
+            printerIDInformation = doc.DocumentElement.SelectSingleNode("/printer_id/mab_fw_version");
             if (printerIDInformation != null) {
+                printerInfo.mediaVersion = printerIDInformation.InnerText;
                 printerIDInformation = null;
             }
 

@@ -135,11 +135,14 @@ namespace XMLParser.Tests
             PrinterIDInfo info = new PrinterIDInfo();
             Assert.True(parser.GetPrinterIDInformation(
                 "<printer_id><printer_serial>S1</printer_serial><printhead_serial>PH</printhead_serial>" +
-                "<firmware_version>V1</firmware_version><wireless_physical_address>AA</wireless_physical_address></printer_id>", ref info));
+                "<firmware_version>V1</firmware_version><wireless_physical_address>AA</wireless_physical_address>" +
+                "<hcb_fw_version>H1</hcb_fw_version><mab_fw_version>M1</mab_fw_version></printer_id>", ref info));
             Assert.Equal("S1", info.serialNumber);
             Assert.Equal("PH", info.printHeadSerial);
             Assert.Equal("V1", info.fwVersion);
             Assert.Equal("AA", info.WirelessMAC);
+            Assert.Equal("H1", info.heaterVersion);
+            Assert.Equal("M1", info.mediaVersion);
             Assert.False(parser.GetPrinterIDInformation("", ref info));
 
             string version = "";
