@@ -199,7 +199,8 @@ namespace AdvancedSettings.Pages
             ZMGeneralStatus generalStatus = new ZMGeneralStatus();
             bool bStatusRead = GetPrinterStatus(ref generalStatus);
             // Only these codes and zero let cleaning start; any other error, or a status that
-            // could not be read, leaves the dialog showing an OK button, and no poll thread is created.
+            // could not be read, leaves the dialog showing an OK button, and no poll thread is
+            // created.
             if (!bStatusRead ||
                 (generalStatus.error != 4001 &&
                 generalStatus.error != 5001 &&

@@ -371,8 +371,8 @@ namespace ImageQuality.Pages
                         overlay.Area.right = rectf.bottom;
                         overlay.Area.bottom = (float)(areaCanvas.ActualWidth * m_nCardRatio - rectf.left);
                         // With Rotate 180 ticked, the drawn rectangle is discarded and the area
-                        // already held in the active panel's front overlay is kept. ShowPreview turns area editing off
-                        // in that state, so the canvas is not the source then.
+                        // already held in the active panel's front overlay is kept. ShowPreview turns
+                        // area editing off in that state, so the canvas is not the source then.
                         if (chkRotate180Front.IsChecked == true)
                         {
                             overlay.Area = (bOverlayPanel1 == true) ? pOverlayF1.Area : pOverlayF2.Area;
