@@ -94,6 +94,7 @@ namespace ImageQuality.Pages
         public int MonoConversion;
         public int ThresHold;
         public int Optimization;
+        public bool Auto;
     }
 
     public struct OverlayControls

@@ -16,8 +16,6 @@ namespace ImageQuality.Pages
         public XMLParser.MonoOptions pTextBarcodeB = new XMLParser.MonoOptions();
         MonoConversionControls PageControlFront, PageControlBack;
         bool bShowPageFront;
-        bool bAutoFront;
-        bool bAutoBack;
         bool bShowPageBack;
         public bool bTabChange;
         XMLParser.DevModeParser devParser = new XMLParser.DevModeParser();
@@ -55,7 +53,7 @@ namespace ImageQuality.Pages
 			PageControlFront.Optimization = this.cmbOptimizationFront.SelectedIndex;				
 			PageControlFront.MonoConversion = this.cmbMonoConversionFront.SelectedIndex;
 			PageControlFront.ThresHold = (int)this.sliderThresholdFront.Value;
-			bAutoFront = this.chkAutomaticF.IsChecked == true;
+			PageControlFront.Auto = this.chkAutomaticF.IsChecked == true;
 		}
 
         public void GetPageValuesBack()
@@ -63,7 +61,7 @@ namespace ImageQuality.Pages
             PageControlBack.Optimization = this.cmbOptimizationBack.SelectedIndex;
             PageControlBack.MonoConversion = this.cmbMonoConversionBack.SelectedIndex;
             PageControlBack.ThresHold = (int)this.sliderThresholdBack.Value;
-            bAutoBack = this.chkAutomaticB.IsChecked == true;
+            PageControlBack.Auto = this.chkAutomaticB.IsChecked == true;
         }
 
 
@@ -83,7 +81,7 @@ namespace ImageQuality.Pages
                 bEnable = true;
             if (PageControlFront.ThresHold != (int)sliderThresholdFront.Value)
                 bEnable = true;
-            if (bAutoFront != (chkAutomaticF.IsChecked == true))
+            if (PageControlFront.Auto != (chkAutomaticF.IsChecked == true))
                 bEnable = true;
 
             btnApplyFront.IsEnabled = bEnable == true ? true : false;
@@ -103,7 +101,7 @@ namespace ImageQuality.Pages
                 bEnable = true;
             if (PageControlBack.ThresHold != (int)sliderThresholdBack.Value)
                 bEnable = true;
-            if (bAutoBack != (chkAutomaticB.IsChecked == true))
+            if (PageControlBack.Auto != (chkAutomaticB.IsChecked == true))
                 bEnable = true;
 
             btnApplyback.IsEnabled = bEnable == true ? true : false;

@@ -27,7 +27,6 @@ namespace ImageQuality.Pages
         /// the page is first filled cannot enable Apply.
         /// </summary>
         bool bShowPageFront, bShowPageBack;
-        bool bAutoFront, bAutoBack;
 
         /// <summary>
         /// The first snapshot is taken before any settings are loaded, and Apply starts disabled.
@@ -65,7 +64,7 @@ namespace ImageQuality.Pages
             PageControlFront.Optimization = cmbOptimizationFront.SelectedIndex;
             PageControlFront.MonoConversion = cmbMonoConversionFront.SelectedIndex;
             PageControlFront.ThresHold = (int)sliderThresholdFront.Value;
-            bAutoFront = chkAutomaticF.IsChecked == true;
+            PageControlFront.Auto = chkAutomaticF.IsChecked == true;
         }
         
         public void GetPageValuesBack()
@@ -73,7 +72,7 @@ namespace ImageQuality.Pages
             PageControlBack.Optimization = cmbOptimizationBack.SelectedIndex;
             PageControlBack.MonoConversion = cmbMonoConversionBack.SelectedIndex;
             PageControlBack.ThresHold = (int)sliderThresholdBack.Value;
-            bAutoBack = chkAutomaticB.IsChecked == true;
+            PageControlBack.Auto = chkAutomaticB.IsChecked == true;
         }
 
         /// <summary>
@@ -102,7 +101,7 @@ namespace ImageQuality.Pages
             {
                 mybool = true;
             }
-            if (bAutoFront != (chkAutomaticF.IsChecked == true))
+            if (PageControlFront.Auto != (chkAutomaticF.IsChecked == true))
             {
                 mybool = true;
             }              
@@ -131,7 +130,7 @@ namespace ImageQuality.Pages
             {
                 mybool = true;
             }
-            if (bAutoBack != (chkAutomaticB.IsChecked == true))
+            if (PageControlBack.Auto != (chkAutomaticB.IsChecked == true))
             {
                 mybool = true;
             }
