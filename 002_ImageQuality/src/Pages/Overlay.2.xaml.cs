@@ -1263,6 +1263,9 @@ namespace ImageQuality.Pages
                 {
                     strBitmapFileName = "";
                     System.Windows.MessageBox.Show(Properties.Resources.ResourceManager.GetString("IDS_MSG_VALID_BITMAP"),
+                                                    (Application.Current as App).PrinterName,
+                                                    MessageBoxButton.OK,
+                                                    MessageBoxImage.Hand);
                     return;
                 }
 
@@ -1319,6 +1322,9 @@ namespace ImageQuality.Pages
                 {
                     strBitmapFileName = "";
                     System.Windows.MessageBox.Show(Properties.Resources.ResourceManager.GetString("IDS_MSG_VALID_BITMAP"),
+                                                    (Application.Current as App).PrinterName,
+                                                    MessageBoxButton.OK,
+                                                    MessageBoxImage.Hand);
                     return;
                 }
 
