@@ -325,15 +325,14 @@ namespace XMLParser
         /// </summary>
         private void GetMinMaxValueFloat(XmlNode xmlNode, ref MinMaxValFloat minMaxVal)
         {
-            // float.Parse follows the current thread culture, so the decimal separator it accepts
-            // depends on the machine running the parser.
-            minMaxVal.val = float.Parse(xmlNode.InnerText);
+            // The printer writes a dot before the decimals whatever the machine's culture.
+            minMaxVal.val = float.Parse(xmlNode.InnerText, System.Globalization.CultureInfo.InvariantCulture);
 
             String strHolder = xmlNode.Attributes["min"].Value;
-            minMaxVal.min = float.Parse(strHolder);
+            minMaxVal.min = float.Parse(strHolder, System.Globalization.CultureInfo.InvariantCulture);
 
             strHolder = xmlNode.Attributes["max"].Value;
-            minMaxVal.max = float.Parse(strHolder);
+            minMaxVal.max = float.Parse(strHolder, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         private void GetWiredParams(XmlNode wiredNode,
@@ -983,7 +982,7 @@ namespace XMLParser
                     {
                         // VtoI reads only the element text, with no min or max attributes, so its
                         // limits keep their earlier values.
-                        motorParams.vtoI.val = float.Parse(pNode.InnerText);
+                        motorParams.vtoI.val = float.Parse(pNode.InnerText, System.Globalization.CultureInfo.InvariantCulture);
                         pNode = null;
                     }
                 }
@@ -1460,7 +1459,7 @@ namespace XMLParser
                 }
 
                 // Custom 2 Parameter Settings
-                pNode = xmlNode.SelectSingleNode("card");
+                pNode = xmlNode.SelectSingleNode("card[2]");
                 if (pNode != null)
                 {
                     ReadCardInfo(pNode, ref printerConfig, ref errorText);

@@ -206,9 +206,9 @@ namespace XMLParser
         private void WriteMinMaxValueFloat(ref XmlWriter xmlWriter, string element, MinMaxValFloat minMaxValue)
         {
             xmlWriter.WriteStartElement(element);
-            xmlWriter.WriteAttributeString("min", minMaxValue.min.ToString());
-            xmlWriter.WriteAttributeString("max", minMaxValue.max.ToString());
-            xmlWriter.WriteString(minMaxValue.val.ToString());
+            xmlWriter.WriteAttributeString("min", minMaxValue.min.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            xmlWriter.WriteAttributeString("max", minMaxValue.max.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            xmlWriter.WriteString(minMaxValue.val.ToString(System.Globalization.CultureInfo.InvariantCulture));
             xmlWriter.WriteEndElement();
         }
 
@@ -371,7 +371,7 @@ namespace XMLParser
             xmlWriter.WriteStartElement("information");
             xmlWriter.WriteElementString("type", customCardInfo.type.ToString());
             xmlWriter.WriteElementString("description", customCardInfo.description);
-            xmlWriter.WriteElementString("thickness", customCardInfo.thickness.ToString());
+            xmlWriter.WriteElementString("thickness", customCardInfo.thickness.ToString(System.Globalization.CultureInfo.InvariantCulture));
             xmlWriter.WriteElementString("mag_stripe", customCardInfo.magStripe ? "yes" : "no");
             xmlWriter.WriteElementString("coercivity", CoercivityToString(customCardInfo.coercivity));
             xmlWriter.WriteElementString("contact_encode", customCardInfo.contactEncode ? "yes" : "no");

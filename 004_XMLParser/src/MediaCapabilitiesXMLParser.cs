@@ -156,28 +156,28 @@ namespace XMLParser
                     {
                         // Unlike the temperatures, no new MinMaxVal is created here. The value is
                         // written into whatever object transferSpeed already holds.
-                        customCardInfo.transferSpeed.inputSingle.val = float.Parse(node.InnerText);
+                        customCardInfo.transferSpeed.inputSingle.val = float.Parse(node.InnerText, CultureInfo.InvariantCulture);
                         node = null;
                     }
 
                     node = xferSpeed.SelectSingleNode("input_double");
                     if (node != null)
                     {
-                        customCardInfo.transferSpeed.inputDouble.val = float.Parse(node.InnerText);
+                        customCardInfo.transferSpeed.inputDouble.val = float.Parse(node.InnerText, CultureInfo.InvariantCulture);
                         node = null;
                     }
 
                     node = xferSpeed.SelectSingleNode("output_single");
                     if (node != null)
                     {
-                        customCardInfo.transferSpeed.outputSingle.val = float.Parse(node.InnerText);
+                        customCardInfo.transferSpeed.outputSingle.val = float.Parse(node.InnerText, CultureInfo.InvariantCulture);
                         node = null;
                     }
 
                     node = xferSpeed.SelectSingleNode("output_double");
                     if (node != null)
                     {
-                        customCardInfo.transferSpeed.outputDouble.val = float.Parse(node.InnerText);
+                        customCardInfo.transferSpeed.outputDouble.val = float.Parse(node.InnerText, CultureInfo.InvariantCulture);
                         node = null;
                     }
 
@@ -208,7 +208,7 @@ namespace XMLParser
                     {
                         // This writes into the existing speedAdjust instead of allocating one, the
                         // same way the transfer speeds are handled.
-                        customCardInfo.lamAdjustments.speedAdjust.val = float.Parse(node.InnerText);
+                        customCardInfo.lamAdjustments.speedAdjust.val = float.Parse(node.InnerText, CultureInfo.InvariantCulture);
                         node = null;
                     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using Xunit;
 using XMLParser;
@@ -16,6 +17,7 @@ namespace XMLParser.Tests
             "<mech_adjustments><card_smart_card_x_offset min=\"0\" max=\"10\">1</card_smart_card_x_offset></mech_adjustments>" +
             "<cleaning_thresholds><x_direction_card_path min=\"0\" max=\"9000\">5000</x_direction_card_path></cleaning_thresholds>" +
             "<cleaning><cleaning_deadline_is_soft>enabled</cleaning_deadline_is_soft></cleaning>" +
+            "<cards><card><information><type>0</type></information></card><card><information><type>1</type></information></card></cards>" +
             "<feeder_mode>auto</feeder_mode></configuration>";
 
         static ZMConfiguration Parse(string xml, out string error)
@@ -49,6 +51,8 @@ namespace XMLParser.Tests
             Assert.Equal(5000, config.cleaningThresholds.xDirectionCardPath.val);
             Assert.True(config.cleaningThresholds.CleaningDeadlineisSoft);
             Assert.Equal(eFeedMode.auto, config.FeederMode);
+            Assert.Equal(0, config.custom1.type);
+            Assert.Equal(1, config.custom2.type);
         }
 
         [Fact]
@@ -146,6 +150,29 @@ namespace XMLParser.Tests
             config.mechAdjustments.contact_x_offset = new MinMaxVal { min = 0, max = 10, val = 7 };
             ZMConfiguration reread = SendAndReRead(config, ConfigXMLWriter.ConfigType.SC_mechanical_adjustment);
             Assert.Equal(7, reread.mechAdjustments.contact_x_offset.val);
+        }
+
+        [Fact]
+        public void RoundTrip_SpeedAdjustKeepsItsDecimalsWhereTheCultureUsesACommaForThem()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            comma.NumberFormat.NumberGroupSeparator = ".";
+            CultureInfo.CurrentCulture = comma;
+            try
+            {
+                ZMConfiguration config = Parse(Config.Replace("</mech_adjustments>",
+                    "<print_speed_adjust min=\"0.5\" max=\"2\">1.5</print_speed_adjust></mech_adjustments>"), out string error);
+                Assert.Equal(1.5f, config.mechAdjustments.printSpeedAdjust.val);
+                ZMConfiguration reread = SendAndReRead(config, ConfigXMLWriter.ConfigType.SC_mechanical_adjustment);
+                Assert.Equal(0.5f, reread.mechAdjustments.printSpeedAdjust.min);
+                Assert.Equal(1.5f, reread.mechAdjustments.printSpeedAdjust.val);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

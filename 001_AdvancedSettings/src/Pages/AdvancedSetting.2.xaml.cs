@@ -406,8 +406,7 @@ namespace AdvancedSettings.Pages
             cmbType1.Items.Clear();
             // Here the per-track lists hold three entries: 0 ISO, 1 BINARY, 2 CUSTOM. This is the
             // order Save_magneticSettings uses to map an index back to a TrackType.
-            // Fill_MagneticEncode fills four entries with AAMVA at 1, so an index means a
-            // different type depending on which fill ran last.
+            // Fill_MagneticEncode fills the same three first and adds AAMVA at 3.
             cmbType1.Items.Add("ISO");
             cmbType1.Items.Add("BINARY");
             cmbType1.Items.Add("CUSTOM");
@@ -936,8 +935,8 @@ namespace AdvancedSettings.Pages
         }
 
         /// <summary>
-        /// Fills the controls straight from the devmode using four-entry type lists. It does not
-        /// take a new change baseline or set bValueFilled.
+        /// Fills the controls straight from the devmode using four-entry type lists, AAMVA last.
+        /// It does not take a new change baseline or set bValueFilled.
         /// </summary>
         public void Fill_MagneticEncode()
         {
@@ -950,23 +949,23 @@ namespace AdvancedSettings.Pages
             cmbEncodeType.Items.Add("BINARY");
             cmbEncodeType.Items.Add("CUSTOM");
 
-            // Four entries here, with AAMVA at index 1, unlike the three-entry lists in
-            // Fill_AdvancedSettings and in the mapping in Save_magneticSettings.
+            // Four entries here: the three of Fill_AdvancedSettings and Save_magneticSettings,
+            // then AAMVA at index 3, which Save_magneticSettings leaves unchanged.
             cmbType1.Items.Clear();
             cmbType1.Items.Add("ISO");
-            cmbType1.Items.Add("AAMVA");
             cmbType1.Items.Add("BINARY");
             cmbType1.Items.Add("CUSTOM");
+            cmbType1.Items.Add("AAMVA");
             cmbType2.Items.Clear();
             cmbType2.Items.Add("ISO");
-            cmbType2.Items.Add("AAMVA");
             cmbType2.Items.Add("BINARY");
             cmbType2.Items.Add("CUSTOM");
+            cmbType2.Items.Add("AAMVA");
             cmbType3.Items.Clear();
             cmbType3.Items.Add("ISO");
-            cmbType3.Items.Add("AAMVA");
             cmbType3.Items.Add("BINARY");
             cmbType3.Items.Add("CUSTOM");
+            cmbType3.Items.Add("AAMVA");
 
             cmbCoercivity.Items.Clear();
             cmbCoercivity.Items.Add(Properties.Resources.ResourceManager.GetString("IDS_COER_LOW"));
@@ -1047,7 +1046,7 @@ namespace AdvancedSettings.Pages
             //Now set the tracktype based on the encoding type
             if (((MainWindow)Application.Current.MainWindow).m_Devmode.magData.magEncodeType == XMLParser.MagEncodingTypeEnum.MAG_CUSTOM_TYPE)
             {
-                // In this method cmbType1..3 hold four entries (ISO, AAMVA, BINARY, CUSTOM).
+                // In this method cmbType1..3 hold four entries (ISO, BINARY, CUSTOM, AAMVA).
                 // ConfigurePerTrackType reads only the index: 2 gives the fully editable set and 1
                 // keeps density editable.
                 switch (((MainWindow)Application.Current.MainWindow).m_Devmode.magData.trackAttributes1.TrackType)
@@ -1057,15 +1056,15 @@ namespace AdvancedSettings.Pages
                         break;
 
                     case XMLParser.MagEncodingTypeEnum.MAG_AAMVA:
-                        cmbType1.SelectedIndex = 1;
+                        cmbType1.SelectedIndex = 3;
                         break;
 
                     case XMLParser.MagEncodingTypeEnum.MAG_BINARY:
-                        cmbType1.SelectedIndex = 2;
+                        cmbType1.SelectedIndex = 1;
                         break;
 
                     case XMLParser.MagEncodingTypeEnum.MAG_CUSTOM_TYPE:
-                        cmbType1.SelectedIndex = 3;
+                        cmbType1.SelectedIndex = 2;
                         break;
                 }
                 switch (((MainWindow)Application.Current.MainWindow).m_Devmode.magData.trackAttributes2.TrackType)
@@ -1075,15 +1074,15 @@ namespace AdvancedSettings.Pages
                         break;
 
                     case XMLParser.MagEncodingTypeEnum.MAG_AAMVA:
-                        cmbType2.SelectedIndex = 1;
+                        cmbType2.SelectedIndex = 3;
                         break;
 
                     case XMLParser.MagEncodingTypeEnum.MAG_BINARY:
-                        cmbType2.SelectedIndex = 2;
+                        cmbType2.SelectedIndex = 1;
                         break;
 
                     case XMLParser.MagEncodingTypeEnum.MAG_CUSTOM_TYPE:
-                        cmbType2.SelectedIndex = 3;
+                        cmbType2.SelectedIndex = 2;
                         break;
                 }
                 switch (((MainWindow)Application.Current.MainWindow).m_Devmode.magData.trackAttributes3.TrackType)
@@ -1093,15 +1092,15 @@ namespace AdvancedSettings.Pages
                         break;
 
                     case XMLParser.MagEncodingTypeEnum.MAG_AAMVA:
-                        cmbType3.SelectedIndex = 1;
+                        cmbType3.SelectedIndex = 3;
                         break;
 
                     case XMLParser.MagEncodingTypeEnum.MAG_BINARY:
-                        cmbType3.SelectedIndex = 2;
+                        cmbType3.SelectedIndex = 1;
                         break;
 
                     case XMLParser.MagEncodingTypeEnum.MAG_CUSTOM_TYPE:
-                        cmbType3.SelectedIndex = 3;
+                        cmbType3.SelectedIndex = 2;
                         break;
                 }
             }

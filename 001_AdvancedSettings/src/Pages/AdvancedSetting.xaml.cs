@@ -282,7 +282,7 @@ namespace AdvancedSettings.Pages
             cmbCoercivity.Items.Add("Low");
             cmbCoercivity.Items.Add("High");
 
-            if (mainWindow.m_Devmode.magData.magEncodeCoercivity == MagCoercivityEnum.HighCo)
+            if (mainWindow.m_Devmode.magData.magEncodeCoercivity == MagCoercivityEnum.LowCo)
             {
                 cmbCoercivity.SelectedIndex = 0;
             }
@@ -800,8 +800,9 @@ namespace AdvancedSettings.Pages
         }
 
         /// <summary>
-        /// This is an alternative fill taken straight from the devmode. Its track type lists have
-        /// four items with AAMVA at index 1, and its switches map stored types onto that order. It
+        /// This is an alternative fill taken straight from the devmode. Its track type lists start
+        /// with the ISO, BINARY, CUSTOM order that ConfigurePerTrackType and Save_magneticSettings
+        /// read, with AAMVA added as index 3, which Save leaves unchanged. It
         /// neither takes a snapshot nor sets bValueFilled, so the Apply button keeps comparing
         /// against the last GetPageValues.
         /// </summary>
@@ -816,19 +817,19 @@ namespace AdvancedSettings.Pages
             cmbEncodeType.Items.Add("CUSTOM");
             cmbType1.Items.Clear();
             cmbType1.Items.Add("ISO");
-            cmbType1.Items.Add("AAMVA");
             cmbType1.Items.Add("BINARY");
             cmbType1.Items.Add("CUSTOM");
+            cmbType1.Items.Add("AAMVA");
             cmbType2.Items.Clear();
             cmbType2.Items.Add("ISO");
-            cmbType2.Items.Add("AAMVA");
             cmbType2.Items.Add("BINARY");
             cmbType2.Items.Add("CUSTOM");
+            cmbType2.Items.Add("AAMVA");
             cmbType3.Items.Clear();
             cmbType3.Items.Add("ISO");
-            cmbType3.Items.Add("AAMVA");
             cmbType3.Items.Add("BINARY");
             cmbType3.Items.Add("CUSTOM");
+            cmbType3.Items.Add("AAMVA");
             cmbCoercivity.Items.Clear();
             cmbCoercivity.Items.Add("Low");
             cmbCoercivity.Items.Add("High");
@@ -839,7 +840,7 @@ namespace AdvancedSettings.Pages
             btnVerification.IsChecked = mainWindow.m_Devmode.magData.MagVerifyRequired;
             btnEraseBeforeEncode.IsChecked = mainWindow.m_Devmode.magData.magEraseEncode;
 
-            cmbCoercivity.SelectedIndex = (mainWindow.m_Devmode.magData.magEncodeCoercivity == MagCoercivityEnum.LowCo) ? 1 : 0;
+            cmbCoercivity.SelectedIndex = (mainWindow.m_Devmode.magData.magEncodeCoercivity == MagCoercivityEnum.LowCo) ? 0 : 1;
             // The raw enum value remains the index only for values the switch below does not name.
             // The switch replaces it for the four known types.
             cmbEncodeType.SelectedIndex = (int)mainWindow.m_Devmode.magData.magEncodeType;
@@ -910,13 +911,13 @@ namespace AdvancedSettings.Pages
                         cmbType1.SelectedIndex = 0;
                         break;
                     case MagEncodingTypeEnum.AAMVA:
-                        cmbType1.SelectedIndex = 1;
+                        cmbType1.SelectedIndex = 3;
                         break;
                     case MagEncodingTypeEnum.Binary:
-                        cmbType1.SelectedIndex = 2;
+                        cmbType1.SelectedIndex = 1;
                         break;
                     case MagEncodingTypeEnum.Custom:
-                        cmbType1.SelectedIndex = 3;
+                        cmbType1.SelectedIndex = 2;
                         break;
                 }
                 switch (mainWindow.m_Devmode.magData.trackAttributes2.TrackType)
@@ -925,13 +926,13 @@ namespace AdvancedSettings.Pages
                         cmbType2.SelectedIndex = 0;
                         break;
                     case MagEncodingTypeEnum.AAMVA:
-                        cmbType2.SelectedIndex = 1;
+                        cmbType2.SelectedIndex = 3;
                         break;
                     case MagEncodingTypeEnum.Binary:
-                        cmbType2.SelectedIndex = 2;
+                        cmbType2.SelectedIndex = 1;
                         break;
                     case MagEncodingTypeEnum.Custom:
-                        cmbType2.SelectedIndex = 3;
+                        cmbType2.SelectedIndex = 2;
                         break;
                 }
                 switch (mainWindow.m_Devmode.magData.trackAttributes3.TrackType)
@@ -940,13 +941,13 @@ namespace AdvancedSettings.Pages
                         cmbType3.SelectedIndex = 0;
                         break;
                     case MagEncodingTypeEnum.AAMVA:
-                        cmbType3.SelectedIndex = 1;
+                        cmbType3.SelectedIndex = 3;
                         break;
                     case MagEncodingTypeEnum.Binary:
-                        cmbType3.SelectedIndex = 2;
+                        cmbType3.SelectedIndex = 1;
                         break;
                     case MagEncodingTypeEnum.Custom:
-                        cmbType3.SelectedIndex = 3;
+                        cmbType3.SelectedIndex = 2;
                         break;
                 }
             }
@@ -1093,10 +1094,10 @@ namespace AdvancedSettings.Pages
             mainWindow.m_Devmode.magData.trackAttributes1.trackDataFormat = (btnHex.IsChecked == true)?MagDataFormatEnum.Hex:MagDataFormatEnum.Ascii;
             mainWindow.m_Devmode.magData.trackAttributes2.trackDataFormat = (btnHex.IsChecked == true) ? MagDataFormatEnum.Hex : MagDataFormatEnum.Ascii;
             mainWindow.m_Devmode.magData.trackAttributes3.trackDataFormat = (btnHex.IsChecked == true) ? MagDataFormatEnum.Hex : MagDataFormatEnum.Ascii;
-            // Index 0 is saved as HighCo and index 1 as LowCo. Fill_AdvancedSettings and
-            // Fill_MagneticEncode use the same mapping when loading, so all three must change
-            // together.
-            mainWindow.m_Devmode.magData.magEncodeCoercivity = (cmbCoercivity.SelectedIndex == 0) ? MagCoercivityEnum.HighCo : MagCoercivityEnum.LowCo;
+            // Index 0 ("Low") is saved as LowCo and index 1 ("High") as HighCo.
+            // Fill_AdvancedSettings and Fill_MagneticEncode use the same mapping when loading, so
+            // all three must change together.
+            mainWindow.m_Devmode.magData.magEncodeCoercivity = (cmbCoercivity.SelectedIndex == 0) ? MagCoercivityEnum.LowCo : MagCoercivityEnum.HighCo;
             // The indexes follow the order in which the fill methods add the items: ISO, AAMVA,
             // BINARY, CUSTOM. With no selection (-1), magEncodeType keeps its previous value.
             switch (cmbEncodeType.SelectedIndex)
@@ -1642,9 +1643,9 @@ namespace AdvancedSettings.Pages
                         cmbType1.IsEnabled = true;
                         cmbType2.IsEnabled = true;
                         cmbType3.IsEnabled = true;
-                        cmbType1.SelectedIndex = (int)(Application.Current.MainWindow as MainWindow).m_Devmode.magData.trackAttributes1.TrackType;
-                        cmbType2.SelectedIndex = (int)(Application.Current.MainWindow as MainWindow).m_Devmode.magData.trackAttributes2.TrackType;
-                        cmbType3.SelectedIndex = (int)(Application.Current.MainWindow as MainWindow).m_Devmode.magData.trackAttributes3.TrackType;
+                        cmbType1.SelectedValue = (Application.Current.MainWindow as MainWindow).m_Devmode.magData.trackAttributes1.TrackType.ToString().ToUpperInvariant();
+                        cmbType2.SelectedValue = (Application.Current.MainWindow as MainWindow).m_Devmode.magData.trackAttributes2.TrackType.ToString().ToUpperInvariant();
+                        cmbType3.SelectedValue = (Application.Current.MainWindow as MainWindow).m_Devmode.magData.trackAttributes3.TrackType.ToString().ToUpperInvariant();
                     }
                     else
                     {
@@ -1785,7 +1786,7 @@ namespace AdvancedSettings.Pages
         /// This resets the controls only; nothing reaches the devmode or the file until Apply.
         /// Setting cmbEncodeType to 0 loads the ISO track presets through its handler only if ISO
         /// was not already selected. Otherwise the track fields keep their current values, and the
-        /// same holds for the cmbType selections. Coercivity index 1 is saved as LowCo.
+        /// same holds for the cmbType selections. Coercivity index 1 is saved as HighCo.
         /// </summary>
         private void btnRestoreDefaults_Click(object sender, RoutedEventArgs e)
         {

@@ -727,6 +727,7 @@ namespace PrintingPreferences.Pages
             }
             btnPrintFrontOnBack.IsEnabled = false;
             btnPrintFrontOnBack.IsChecked = false;
+            pDevmode.printFrontOnBackSide = false;
 
             // Select default rotate option
             cmbRotate.SelectedIndex = 0;
@@ -1502,7 +1503,7 @@ namespace PrintingPreferences.Pages
                     {
                         cmbCombination.Items.Add("WrO Front");
                         cmbCombination.SelectedIndex = 0;
-                        m_nFrontColor = Print_Type.PRINT_TYPE_YMCO;
+                        m_nFrontColor = Print_Type.PRINT_TYPE_KO;
                         m_nBackColor = Print_Type.PRINT_TYPE_NONE;
                     }
                     break;
@@ -2540,10 +2541,10 @@ namespace PrintingPreferences.Pages
                         BackColor = XMLParser.Print_Type.PRINT_TYPE_KO;
                     }
                     break;
-                // K media always saves front-only colours, whatever the checkbox says.
+                // K media saves K on the back too when both sides are printed.
                 case XMLParser.MediaType.DMMEDIA_K:
                     FrontColor = XMLParser.Print_Type.PRINT_TYPE_MONO_K;
-                    BackColor = Print_Type.PRINT_TYPE_NONE;
+                    BackColor = (nSide == PrinterSides.Double) ? XMLParser.Print_Type.PRINT_TYPE_MONO_K : Print_Type.PRINT_TYPE_NONE;
                     break;
 
                 case XMLParser.MediaType.DMMEDIA_KDO:

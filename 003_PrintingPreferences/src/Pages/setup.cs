@@ -705,6 +705,7 @@ public bool RestoreDefaultvalues()
 
             btnPrintFrontOnBack.IsEnabled = false;
             btnPrintFrontOnBack.IsChecked = false;
+            pDevmode.printFrontOnBackSide = false;
 
             cmbRotate.SelectedIndex = 0;   // ie default
             sldCopies.Value = 1;                 // ie default
@@ -2538,7 +2539,7 @@ public bool SaveRibbonCombinations(MediaType mediaType, ref Print_Type FrontColo
                     break;
                 case MediaType.MT_K:
                     FrontColor = Print_Type.kPT_K_c;
-                    BackColor = Print_Type.kPT_NONE;
+                    BackColor = (nSide == PrinterSides.kPS_Duplex) ? Print_Type.kPT_K_c : Print_Type.kPT_NONE;
                     break;
 
                 case MediaType.MT_KDO:
